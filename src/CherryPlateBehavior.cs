@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class CherryPlateBehavior : MonoBehaviour {
+
+	// array for cherry behavior
+	private CherryBehavior[] cherryBehaviors;
+
+
+	private Transform plateSurface;
+
+	// Use this for initialization
+	void Start () {
+		cherryBehaviors = (CherryBehavior[])FindObjectsOfType(typeof(CherryBehavior));
+
+		plateSurface = transform.FindChild("PlateSurface");
+		
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	
+	}
+
+
+
+	 /// <summary>
+	 /// Picks a point within a sphere whose radius is the collider bounds' half-diagonal, in the
+	 /// plate's local space.
+	 /// </summary>
+	 Vector3 getRandomPointOnPlate(){
+		Bounds surface = plateSurface.GetComponent<SphereCollider>().bounds;
+		Vector3 randomPoint = Random.insideUnitSphere * surface.extents.magnitude;
+
+
+		 
+		
+		return transform.TransformPoint(randomPoint)  ;
+	}
+
+
+	public void putOnPlate(GameObject gameObject){
+	
+		Vector3 randomPosition = getRandomPointOnPlate();
+		// z is taken from the plate surface so the cherry lies on it regardless of the random z.
+		gameObject.transform.position = new Vector3(randomPosition.x ,randomPosition.y , plateSurface.position.z);
+		gameObject.transform.parent = transform;
+	}
+
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class CornSoupSpoon : MonoBehaviour
+{
+	List<Rigidbody> touched;
+
+	
+	// Use this for initialization
+	void Start ()
+	{
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	}
+	
+	void FixedUpdate()
+	{
+		
+	}
+	
+	/// <summary>
+	/// While anything stays in the trigger, every rigidbody within 1 unit gets a velocity-change
+	/// push away from the spoon each physics step.
+	/// </summary>
+	void OnTriggerStay(Collider collider)
+	{
+		
+		Collider[] allObjectsClose = Physics.OverlapSphere(transform.position, 1.0f);
+		
+			foreach (Collider element in allObjectsClose)
+			{
+				if (element.rigidbody != null)				
+					{
+						element.rigidbody.AddExplosionForce(3.0f, transform.position, 1.0f, 0, ForceMode.VelocityChange);
+					}
+			}
+	}
+}
