@@ -1,0 +1,18 @@
+// The host's scene table: one set-up per scene name, standing in for the unwritten scene files.
+using UnityEngine;
+
+namespace Player
+{
+	public static class SceneTable
+	{
+		/// <summary>The studio logo, where the game starts.</summary>
+		public const string First = "logo";
+
+		public static void Register()
+		{
+			Host.Scenes[First] = StartScenes.Logo;
+			Host.Scenes["Intro"] = StartScenes.Intro;
+			Host.Scenes["main"] = MainScene.Build;
+		}
+	}
+}
