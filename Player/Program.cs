@@ -78,6 +78,14 @@ namespace Player
 					case "wait": Frames(Seconds(arg)); break;
 					case "frames": Frames(int.Parse(arg)); break;
 					case "find": Find(arg); break;
+					case "tap": if (Press(arg)) Release(); break;
+					case "press": Press(arg); break;
+					case "move": Move(arg); break;
+					case "release": Release(); break;
+					case "drag": Drag(arg); break;
+					case "hold": Frames(Seconds(arg)); break;
+					case "key": Key(arg); break;
+					case "repeat": Repeat(arg); break;
 					case "quit": return false;
 					default: Console.WriteLine("unknown command: " + words[0]); break;
 				}
@@ -91,7 +99,7 @@ namespace Player
 
 		private static int Seconds(string text)
 		{
-			return (int)Math.Ceiling(float.Parse(text, System.Globalization.CultureInfo.InvariantCulture) / Host.FrameTime - 1e-3);
+			return (int)Math.Ceiling(Number(text) / Host.FrameTime - 1e-3);
 		}
 
 		public void Frames(int count)
@@ -101,6 +109,99 @@ namespace Player
 				Host.Frame();
 				WatchSaves(true);
 			}
+		}
+
+		/// <summary>Puts the finger down on the object (its collider's middle, seen through the camera that shows it).</summary>
+		private bool Press(string target)
+		{
+			Vector3? point = Aim(target);
+			if (point == null) return false;
+			Host.SetPointer(point.Value, true);
+			Frames(1);
+			return true;
+		}
+
+		/// <summary>Slides the finger to the object over a third of a second.</summary>
+		private void Move(string target)
+		{
+			Vector3? point = Aim(target);
+			if (point == null) return;
+			Vector3 start = Host.PointerPosition;
+			const int steps = 10;
+			for (int i = 1; i <= steps; i++)
+			{
+				Host.SetPointer(start + (point.Value - start) * ((float)i / steps), Host.PointerPressed);
+				Frames(1);
+			}
+		}
+
+		private void Release()
+		{
+			Host.SetPointer(Host.PointerPosition, false);
+			Frames(1);
+		}
+
+		private void Drag(string targets)
+		{
+			string[] names = targets.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+			if (names.Length != 2) { Console.WriteLine("drag needs two objects"); return; }
+			if (!Press(names[0])) return;
+			Move(names[1]);
+			Release();
+		}
+
+		private void Key(string name)
+		{
+			if (name.ToLowerInvariant() != "escape") { Console.WriteLine("unknown key: " + name); return; }
+			Host.SetEscapeKey(true);
+			Frames(1);
+			Host.SetEscapeKey(false);
+			Frames(1);
+		}
+
+		/// <summary>"repeat N COMMAND": the command N times, e.g. a stroke.</summary>
+		private void Repeat(string arg)
+		{
+			string[] parts = arg.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			int times = int.Parse(parts[0]);
+			for (int i = 0; i < times && !Host.HasQuit; i++) Run(parts[1]);
+		}
+
+		/// <summary>
+		/// The screen point of "NAME" or "NAME@dx,dy" (an offset in world units): the middle of the
+		/// object's collider, else its position, through the main camera or the first other camera
+		/// that shows it.
+		/// </summary>
+		private static Vector3? Aim(string target)
+		{
+			string[] parts = target.Split('@');
+			GameObject go = GameObject.Find(parts[0]);
+			if (go == null) { Console.WriteLine(parts[0] + ": none"); return null; }
+			Collider collider = go.GetComponent<Collider>();
+			Vector3 world = collider != null && collider.enabled ? collider.bounds.center : go.transform.position;
+			if (parts.Length > 1)
+			{
+				string[] offset = parts[1].Split(',');
+				world += new Vector3(Number(offset[0]), Number(offset[1]), 0);
+			}
+			List<Camera> cameras = new List<Camera>();
+			if (Camera.main != null) cameras.Add(Camera.main);
+			foreach (Camera c in (Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera)))
+			{
+				if (c.enabled && !cameras.Contains(c)) cameras.Add(c);
+			}
+			foreach (Camera c in cameras)
+			{
+				Vector3 p = c.WorldToScreenPoint(world);
+				if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height && p.z > 0) return new Vector3(p.x, p.y, 0);
+			}
+			Console.WriteLine(parts[0] + ": not on the screen");
+			return null;
+		}
+
+		private static float Number(string text)
+		{
+			return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		private static void Find(string name)

@@ -18,6 +18,20 @@ namespace UnityEngine
 		public static string persistentDataPath = ".";
 		public static string resourcesFolder = "Resources";
 		public static bool isEditor;
+		public static int screenWidth = 1024;
+		public static int screenHeight = 768;
+
+		/// <summary>The device's pointer (a finger, or the mouse) in screen pixels, and whether it is down.</summary>
+		public static void SetPointer(Vector3 screenPosition, bool pressed)
+		{
+			Input.pointer = screenPosition;
+			Input.pressed = pressed;
+		}
+
+		public static bool PointerPressed { get { return Input.pressed; } }
+		public static Vector3 PointerPosition { get { return Input.pointer; } }
+
+		public static void SetEscapeKey(bool down) { Input.escape = down; }
 
 		/// <summary>The set-up that builds each scene, by scene name.</summary>
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
@@ -144,10 +158,12 @@ namespace UnityEngine
 		{
 			frameCount++;
 			time += FrameTime * Time.timeScale;
+			Input.BeginFrame();
 
 			StartPending();
 			foreach (MonoBehaviour mb in Running()) Call(mb, "Update");
 			foreach (MonoBehaviour mb in Running()) Call(mb, "FixedUpdate");
+			Guard(Physics.Step);
 			RunInvokes();
 			RunCoroutines();
 			foreach (Component c in components.ToArray())
