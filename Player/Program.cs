@@ -12,12 +12,16 @@ namespace Player
 	{
 		private const string Usage =
 			"usage: dotnet run --project Player -- [--scene NAME] [--platform NAME] [--language NAME]\n" +
-			"       [--data FOLDER] [--seed N] [--input FILE]";
+			"       [--data FOLDER] [--seed N] [--input FILE] [--server ADDRESS]";
+
+		/// <summary>The game server's addresses as the game names them (its live and its test server).</summary>
+		private static readonly string[] GameServer = { "gt.gamehouse.example:8080", "192.168.0.88:8080" };
 
 		public static int Main(string[] args)
 		{
 			string scene = SceneTable.First;
 			string input = null;
+			string server = "127.0.0.1:8080";
 			string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "restaurant-game");
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -30,6 +34,7 @@ namespace Player
 					case "--data": data = value; i++; break;
 					case "--seed": UnityEngine.Random.seed = int.Parse(value); i++; break;
 					case "--input": input = value; i++; break;
+					case "--server": server = value; i++; break;
 					default:
 						Console.Error.WriteLine(Usage);
 						return 2;
@@ -40,6 +45,7 @@ namespace Player
 			Host.persistentDataPath = Path.GetFullPath(data);
 			Host.resourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 			Host.Output = (kind, text) => Console.WriteLine(kind + ": " + text);
+			foreach (string address in GameServer) Host.MapServer(address, server);
 			SceneTable.Register();
 
 			Session session = new Session();
@@ -86,6 +92,7 @@ namespace Player
 					case "hold": Frames(Seconds(arg)); break;
 					case "key": Key(arg); break;
 					case "repeat": Repeat(arg); break;
+					case "type": TypeText(arg); break;
 					case "quit": return false;
 					default: Console.WriteLine("unknown command: " + words[0]); break;
 				}
@@ -156,6 +163,15 @@ namespace Player
 			Host.SetEscapeKey(true);
 			Frames(1);
 			Host.SetEscapeKey(false);
+			Frames(1);
+		}
+
+		/// <summary>Types into the touch-screen keyboard, then presses its "done" key.</summary>
+		private void TypeText(string text)
+		{
+			if (!Host.Type(text)) { Console.WriteLine("no keyboard is open"); return; }
+			Frames(1);
+			Host.CloseKeyboard();
 			Frames(1);
 		}
 

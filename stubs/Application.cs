@@ -117,6 +117,11 @@ namespace UnityEngine
 			{
 				case ".txt": case ".bytes": case ".xml": case ".json": case ".csv": case ".htm": case ".html":
 					return new TextAsset(File.ReadAllBytes(file));
+				case ".png": case ".jpg": case ".jpeg":
+					Texture2D texture = new Texture2D(1, 1);
+					return texture.LoadImage(File.ReadAllBytes(file)) ? texture : null;
+				case ".wav": case ".ogg": case ".mp3":
+					return AudioClip.FromBytes(File.ReadAllBytes(file));
 				default:
 					return null;
 			}

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: orthographic cameras and the audio listener. Camera.main is the
+// Stand-in for the Unity engine: orthographic cameras. Camera.main is the
 // first enabled camera tagged "MainCamera".
 using System.Collections.Generic;
 
@@ -60,9 +60,5 @@ namespace UnityEngine
 		{
 			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane)), transform.rotation * Vector3.forward);
 		}
-	}
-
-	public sealed class AudioListener : Behaviour
-	{
 	}
 }

@@ -18,6 +18,9 @@ namespace UnityEngine
 		public static string persistentDataPath = ".";
 		public static string resourcesFolder = "Resources";
 		public static bool isEditor;
+		public static string deviceModel = "Desktop";
+		public static string deviceName = "player";
+		public static iPhoneGeneration iPhoneGeneration = iPhoneGeneration.Unknown;
 		public static int screenWidth = 1024;
 		public static int screenHeight = 768;
 
@@ -32,6 +35,23 @@ namespace UnityEngine
 		public static Vector3 PointerPosition { get { return Input.pointer; } }
 
 		public static void SetEscapeKey(bool down) { Input.escape = down; }
+
+		/// <summary>Types into the open touch-screen keyboard; false when none is open.</summary>
+		public static bool Type(string text)
+		{
+			if (TouchScreenKeyboard.open == null) return false;
+			TouchScreenKeyboard.open.text = text;
+			return true;
+		}
+
+		/// <summary>The "done" key: the keyboard closes.</summary>
+		public static void CloseKeyboard() { TouchScreenKeyboard.open = null; }
+
+		/// <summary>The game's server (host:port as the game names it) is reached at this address on this machine.</summary>
+		public static void MapServer(string gameAddress, string localAddress) { WWW.addresses[gameAddress] = localAddress; }
+
+		/// <summary>A sound for the scene set-ups.</summary>
+		public static AudioClip Sound(string name, float length) { return new AudioClip { name = name, m_Length = length }; }
 
 		/// <summary>The set-up that builds each scene, by scene name.</summary>
 		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
@@ -435,6 +455,11 @@ namespace UnityEngine
 		{
 			if (target.destroyed) return;
 			GameObject go = target as GameObject;
+			if (go == null && !(target is Component))
+			{
+				target.destroyed = true;
+				return;
+			}
 			if (go == null)
 			{
 				Component c = (Component)target;

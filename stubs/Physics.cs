@@ -83,16 +83,6 @@ namespace UnityEngine
 
 		internal virtual Bounds WorldBounds() { return new Bounds(transform.position, Vector3.zero); }
 
-		/// <summary>The box with this local center and size, seen in the world.</summary>
-		internal Bounds BoxBounds(Vector3 center, Vector3 size)
-		{
-			Quaternion r = transform.rotation;
-			Vector3 s = Vector3.Scale(transform.lossyScale, size) * 0.5f;
-			Vector3 ax = r * new Vector3(s.x, 0, 0), ay = r * new Vector3(0, s.y, 0), az = r * new Vector3(0, 0, s.z);
-			Vector3 half = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
-			return new Bounds(transform.TransformPoint(center), half * 2f);
-		}
-
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
@@ -111,7 +101,7 @@ namespace UnityEngine
 
 		public Vector3 extents { get { return size * 0.5f; } set { size = value * 2f; } }
 
-		internal override Bounds WorldBounds() { return BoxBounds(center, size); }
+		internal override Bounds WorldBounds() { return transform.BoxBounds(center, size); }
 	}
 
 	public class SphereCollider : Collider
@@ -139,7 +129,7 @@ namespace UnityEngine
 		{
 			Vector3 size = new Vector3(radius * 2f, radius * 2f, radius * 2f);
 			size[direction] = Math.Max(height, radius * 2f);
-			return BoxBounds(center, size);
+			return transform.BoxBounds(center, size);
 		}
 	}
 

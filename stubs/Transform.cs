@@ -79,6 +79,16 @@ namespace UnityEngine
 			return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
 		}
 
+		/// <summary>The box with this local center and size, seen in the world.</summary>
+		internal Bounds BoxBounds(Vector3 center, Vector3 size)
+		{
+			Quaternion r = rotation;
+			Vector3 s = Vector3.Scale(lossyScale, size) * 0.5f;
+			Vector3 ax = r * new Vector3(s.x, 0, 0), ay = r * new Vector3(0, s.y, 0), az = r * new Vector3(0, 0, s.z);
+			Vector3 half = new Vector3(System.Math.Abs(ax.x) + System.Math.Abs(ay.x) + System.Math.Abs(az.x), System.Math.Abs(ax.y) + System.Math.Abs(ay.y) + System.Math.Abs(az.y), System.Math.Abs(ax.z) + System.Math.Abs(ay.z) + System.Math.Abs(az.z));
+			return new Bounds(TransformPoint(center), half * 2f);
+		}
+
 		/// <summary>Moves along this object's own axes.</summary>
 		public void Translate(Vector3 translation) { position += rotation * translation; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
