@@ -12,7 +12,8 @@ namespace Player
 	{
 		private const string Usage =
 			"usage: dotnet run --project Player -- [--scene NAME] [--platform NAME] [--language NAME]\n" +
-			"       [--data FOLDER] [--seed N] [--input FILE] [--server ADDRESS]";
+			"       [--data FOLDER] [--seed N] [--input FILE] [--server ADDRESS]\n" +
+			"       [--expansion FOLDER|none]";
 
 		/// <summary>The game server's addresses as the game names them (its live and its test server).</summary>
 		private static readonly string[] GameServer = { "gt.gamehouse.example:8080", "192.168.0.88:8080" };
@@ -22,6 +23,7 @@ namespace Player
 			string scene = SceneTable.First;
 			string input = null;
 			string server = "127.0.0.1:8080";
+			string expansion = null;
 			string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "restaurant-game");
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -35,6 +37,7 @@ namespace Player
 					case "--seed": UnityEngine.Random.seed = int.Parse(value); i++; break;
 					case "--input": input = value; i++; break;
 					case "--server": server = value; i++; break;
+					case "--expansion": expansion = value; i++; break;
 					default:
 						Console.Error.WriteLine(Usage);
 						return 2;
@@ -43,6 +46,9 @@ namespace Player
 
 			Directory.CreateDirectory(data);
 			Host.persistentDataPath = Path.GetFullPath(data);
+			if (expansion == null) expansion = Path.Combine(Host.persistentDataPath, "obb");
+			if (expansion != "none") Directory.CreateDirectory(expansion);
+			GooglePlayDownloader.expansionFolder = expansion == "none" ? null : Path.GetFullPath(expansion);
 			Host.resourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 			Host.Output = (kind, text) => Console.WriteLine(kind + ": " + text);
 			foreach (string address in GameServer) Host.MapServer(address, server);
