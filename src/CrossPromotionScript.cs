@@ -74,7 +74,7 @@ public class CrossPromotionScript : MonoBehaviour
 	{
 	}
 	
-	private void Init()
+	protected void Init()
 	{
 		bundleVersion = this.GetVersionFromResources();
 		

@@ -141,7 +141,7 @@ public class tk2dTextureLoader : MonoBehaviour {
 		if (atlasFile!=null) {
 			data = atlasFile.bytes;
 		} else {
-			if (PlatformChecker.GetPlatform() == TargetPlatform.Android) {
+			if (PlatformChecker.GetPlatform() == DeploymentPlatform.Android) {
 				string obbFilePath = "jar:file://" + GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath()) + "!/" + collection.spriteCollectionName + ".bytes";
 				Debug.Log("loading obb collection: " + obbFilePath);
 				WWW www = new WWW(obbFilePath);
