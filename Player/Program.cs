@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 namespace Player
@@ -90,6 +91,7 @@ namespace Player
 					case "wait": Frames(Seconds(arg)); break;
 					case "frames": Frames(int.Parse(arg)); break;
 					case "find": Find(arg); break;
+					case "look": Look(); break;
 					case "tap": if (Press(arg)) Release(); break;
 					case "press": Press(arg); break;
 					case "move": Move(arg); break;
@@ -197,15 +199,23 @@ namespace Player
 		private static Vector3? Aim(string target)
 		{
 			string[] parts = target.Split('@');
-			GameObject go = GameObject.Find(parts[0]);
+			GameObject go = Named(parts[0]);
 			if (go == null) { Console.WriteLine(parts[0] + ": none"); return null; }
-			Collider collider = go.GetComponent<Collider>();
-			Vector3 world = collider != null && collider.enabled ? collider.bounds.center : go.transform.position;
+			Vector3 offset = Vector3.zero;
 			if (parts.Length > 1)
 			{
-				string[] offset = parts[1].Split(',');
-				world += new Vector3(Number(offset[0]), Number(offset[1]), 0);
+				string[] xy = parts[1].Split(',');
+				offset = new Vector3(Number(xy[0]), Number(xy[1]), 0);
 			}
+			Vector3? point = ScreenPoint(go, offset);
+			if (point == null) Console.WriteLine(parts[0] + ": not on the screen");
+			return point;
+		}
+
+		private static Vector3? ScreenPoint(GameObject go, Vector3 offset)
+		{
+			Collider collider = go.GetComponent<Collider>();
+			Vector3 world = (collider != null && collider.enabled ? collider.bounds.center : go.transform.position) + offset;
 			List<Camera> cameras = new List<Camera>();
 			if (Camera.main != null) cameras.Add(Camera.main);
 			foreach (Camera c in (Camera[])UnityEngine.Object.FindObjectsOfType(typeof(Camera)))
@@ -217,7 +227,6 @@ namespace Player
 				Vector3 p = c.WorldToScreenPoint(world);
 				if (p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height && p.z > 0) return new Vector3(p.x, p.y, 0);
 			}
-			Console.WriteLine(parts[0] + ": not on the screen");
 			return null;
 		}
 
@@ -226,10 +235,39 @@ namespace Player
 			return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
+		/// <summary>Prints the objects that can be touched where the cameras look: those with an enabled collider.</summary>
+		private static void Look()
+		{
+			SortedSet<string> names = new SortedSet<string>();
+			foreach (Collider c in (Collider[])UnityEngine.Object.FindObjectsOfType(typeof(Collider)))
+			{
+				if (c.enabled && ScreenPoint(c.gameObject, Vector3.zero) != null) names.Add(c.gameObject.name);
+			}
+			Console.WriteLine("on the screen: " + string.Join(", ", names));
+		}
+
+		/// <summary>GameObject.Find, or with a "*" in the name the first object whose name fits the pattern.</summary>
+		private static GameObject Named(string name)
+		{
+			if (!name.Contains("*")) return GameObject.Find(name);
+			Regex pattern = new Regex("^" + Regex.Escape(name).Replace("\\*", ".*") + "$");
+			foreach (GameObject go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+			{
+				if (pattern.IsMatch(go.name)) return go;
+			}
+			return null;
+		}
+
+		/// <summary>Where the object is, whether it is shown, and which sprite animation and frame it shows.</summary>
 		private static void Find(string name)
 		{
-			GameObject go = GameObject.Find(name);
-			Console.WriteLine(go == null ? name + ": none" : name + ": at " + go.transform.position);
+			GameObject go = Named(name);
+			if (go == null) { Console.WriteLine(name + ": none"); return; }
+			string text = go.name + ": at " + go.transform.position;
+			if (go.renderer != null && !go.renderer.enabled) text += ", hidden";
+			PackedSprite sprite = go.GetComponent<PackedSprite>();
+			if (sprite != null && sprite.GetCurAnim() != null) text += ", showing " + sprite.GetCurAnim().name + " frame " + sprite.GetCurAnim().GetCurPosition();
+			Console.WriteLine(text);
 		}
 
 		/// <summary>Prints each file in the data folder that was written since the last look.</summary>

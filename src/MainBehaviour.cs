@@ -137,7 +137,8 @@ public class MainBehaviour : MonoBehaviour
 
     /// <summary>
     /// Rebuilds the game pool from every game type, minus the excluded games and the games that
-    /// current guests are already thinking about.
+    /// current guests are already thinking about; one game is always left, so the pool is never
+    /// empty even when the guests hold every game.
     /// </summary>
     private void resetPlayList()
     {
@@ -150,7 +151,7 @@ public class MainBehaviour : MonoBehaviour
 
         foreach (RestaurantClientBehaviour client in restaurantClients)
         {
-            if (playList.Contains(client.gameType))
+            if (playList.Contains(client.gameType) && playList.Count > 1)
             {
                 playList.Remove(client.gameType);
             }

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine: the Animation component with clips that have a length and events
-// (a method called by name when the clip passes that time), AnimationState and WrapMode.
+// Stand-in for the Unity engine: the Animation component with clips that have a length, events (a
+// method called by name when the clip passes that time) and position curves, AnimationState and
+// WrapMode.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,13 +20,72 @@ namespace UnityEngine
 		public Object objectReferenceParameter;
 	}
 
+	public struct Keyframe
+	{
+		public float time;
+		public float value;
+
+		public Keyframe(float time, float value) { this.time = time; this.value = value; }
+	}
+
+	/// <summary>Straight lines between the keys, held before the first and after the last.</summary>
+	public sealed class AnimationCurve
+	{
+		public Keyframe[] keys;
+
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+		{
+			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+		}
+
+		public float Evaluate(float time)
+		{
+			if (keys.Length == 0) return 0;
+			if (time <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+			{
+				if (time <= keys[i].time)
+				{
+					float span = keys[i].time - keys[i - 1].time;
+					float t = span <= 0 ? 1 : (time - keys[i - 1].time) / span;
+					return keys[i - 1].value + (keys[i].value - keys[i - 1].value) * t;
+				}
+			}
+			return keys[keys.Length - 1].value;
+		}
+	}
+
 	public sealed class AnimationClip : Object
 	{
 		public float length;
 		public WrapMode wrapMode;
 		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+		internal readonly List<KeyValuePair<string, AnimationCurve>> curves = new List<KeyValuePair<string, AnimationCurve>>();
 
 		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
+
+		/// <summary>Animates a transform's "localPosition.x" (or y, z) on the object at the path under the animated one ("" for itself).</summary>
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			if (type != typeof(Transform) || !propertyName.StartsWith("localPosition.")) throw new ArgumentException("only Transform localPosition curves: " + propertyName);
+			curves.Add(new KeyValuePair<string, AnimationCurve>(relativePath + "|" + propertyName.Substring(propertyName.Length - 1), curve));
+		}
+
+		/// <summary>Writes the pose at that time.</summary>
+		internal void SampleAt(Transform root, float time)
+		{
+			foreach (KeyValuePair<string, AnimationCurve> c in curves)
+			{
+				string[] key = c.Key.Split('|');
+				Transform target = key[0].Length == 0 ? root : root.Find(key[0]);
+				if (target == null) continue;
+				Vector3 p = target.localPosition;
+				p["xyz".IndexOf(key[1])] = c.Value.Evaluate(time);
+				target.localPosition = p;
+			}
+		}
 	}
 
 	public sealed class AnimationState
@@ -147,8 +207,14 @@ namespace UnityEngine
 			foreach (AnimationState s in States) { s.playing = false; s.time = 0; }
 		}
 
-		/// <summary>The clips carry no curves here, so there is no pose to write.</summary>
-		public void Sample() { }
+		/// <summary>Writes the pose of the playing clips at their times.</summary>
+		public void Sample()
+		{
+			foreach (AnimationState s in States)
+			{
+				if (s.playing) s.clip.SampleAt(transform, s.time);
+			}
+		}
 
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(States).GetEnumerator(); }
 
@@ -167,6 +233,7 @@ namespace UnityEngine
 				s.fresh = false;
 				s.time += Time.deltaTime * s.speed;
 				float length = s.clip.length;
+				s.clip.SampleAt(transform, Math.Min(s.time, length));
 				if (s.time < length || s.speed <= 0)
 				{
 					FireEvents(s, before, s.time);

@@ -82,6 +82,26 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// As Unity's deserializing does: a script's serialized strings, arrays, lists and plain
+		/// serializable objects are never null.
+		/// </summary>
+		internal static void FillSerializedDefaults(Component c)
+		{
+			if (c.GetType().Assembly == engine) return;
+			for (Type type = c.GetType(); type != null && type.Assembly != engine; type = type.BaseType)
+			{
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				{
+					Type t = f.FieldType;
+					if (f.IsInitOnly || f.IsNotSerialized || f.GetValue(c) != null || !Serializable(t) || typeof(Object).IsAssignableFrom(t)) continue;
+					if (t == typeof(string)) f.SetValue(c, "");
+					else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+					else if (!t.IsValueType && t.GetConstructor(Type.EmptyTypes) != null) f.SetValue(c, Activator.CreateInstance(t));
+				}
+			}
+		}
+
 		private static bool Serializable(Type t)
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;

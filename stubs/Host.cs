@@ -82,6 +82,7 @@ namespace UnityEngine
 
 		internal static void Added(Component c)
 		{
+			Cloner.FillSerializedDefaults(c);
 			components.Add(c);
 			if (buildDepth > 0 || c.gameObject.isAsset) pendingAwake.Add(c);
 			else Awake(c);

@@ -212,27 +212,21 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>A name with slashes is a path from a root object; otherwise the first object so named.</summary>
+		/// <summary>
+		/// The first object so named. A name with slashes is a path of names down the hierarchy; with a
+		/// leading slash the path starts at a root object.
+		/// </summary>
 		public static GameObject Find(string name)
 		{
 			if (name == null) return null;
-			if (name.Contains("/"))
-			{
-				string path = name.TrimStart('/');
-				int slash = path.IndexOf('/');
-				string rootName = slash < 0 ? path : path.Substring(0, slash);
-				foreach (GameObject go in Host.SceneObjects())
-				{
-					if (go.transform.parent != null || go.name != rootName) continue;
-					if (slash < 0) return go;
-					Transform found = go.transform.Find(path.Substring(slash + 1));
-					if (found != null) return found.gameObject;
-				}
-				return null;
-			}
+			bool fromRoot = name.StartsWith("/");
+			string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (GameObject go in Host.SceneObjects())
 			{
-				if (go.name == name) return go;
+				if (go.name != parts[0] || (fromRoot && go.transform.parent != null)) continue;
+				if (parts.Length == 1) return go;
+				Transform found = go.transform.Find(parts[1]);
+				if (found != null) return found.gameObject;
 			}
 			return null;
 		}

@@ -59,10 +59,10 @@ namespace UnityEngine
 				uri.Port = parts.Length > 1 ? int.Parse(parts[1]) : 80;
 			}
 			if (uri.Host != "127.0.0.1" && uri.Host != "localhost") throw new HttpRequestException("Could not resolve host: " + uri.Host);
-			using (HttpResponseMessage response = client.GetAsync(uri.Uri).Result)
+			using (HttpResponseMessage response = client.GetAsync(uri.Uri).GetAwaiter().GetResult())
 			{
 				if (!response.IsSuccessStatusCode) throw new HttpRequestException((int)response.StatusCode + " " + response.ReasonPhrase);
-				return response.Content.ReadAsByteArrayAsync().Result;
+				return response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
 			}
 		}
 
@@ -70,7 +70,13 @@ namespace UnityEngine
 		{
 			if (m_Bytes != null || m_Error != null) return;
 			try { m_Bytes = download.Result; }
-			catch (AggregateException e) { m_Error = (e.InnerException ?? e).Message; m_Bytes = new byte[0]; }
+			catch (AggregateException e)
+			{
+				Exception inner = e;
+				while (inner is AggregateException && inner.InnerException != null) inner = inner.InnerException;
+				m_Error = inner.Message;
+				m_Bytes = new byte[0];
+			}
 		}
 
 		public bool isDone { get { Finish(); return true; } }

@@ -1,5 +1,7 @@
-// Helpers for the scene set-ups: objects, components with their field values, animation clips.
+// Helpers for the scene set-ups: objects, components with their field values, pictures, colliders,
+// animation clips with events and position curves, sounds and prefabs.
 using System;
+using System.Globalization;
 using UnityEngine;
 
 namespace Player
@@ -14,12 +16,42 @@ namespace Player
 			return go;
 		}
 
+		/// <summary>A script is always added; an engine component is reused when the object has one.</summary>
 		public static T Add<T>(GameObject go, Action<T> init = null) where T : Component
 		{
 			T c = go.GetComponent<T>();
 			if (c == null || c is MonoBehaviour) c = go.AddComponent<T>();
 			if (init != null) init(c);
 			return c;
+		}
+
+		/// <summary>Something drawn, of that size.</summary>
+		public static Renderer Picture(GameObject go, float width, float height, bool shown = true)
+		{
+			return Add<MeshRenderer>(go, r => { r.size = new Vector3(width, height, 0); r.enabled = shown; });
+		}
+
+		public static BoxCollider Box(GameObject go, float width, float height)
+		{
+			return Add<BoxCollider>(go, b => b.size = new Vector3(width, height, 1));
+		}
+
+		/// <summary>A picture with a collider that reports taps (UnityInputDetectorBehaviour).</summary>
+		public static UnityInputDetectorBehaviour Button(GameObject go, float width, float height)
+		{
+			Picture(go, width, height);
+			Box(go, width, height);
+			return Add<UnityInputDetectorBehaviour>(go);
+		}
+
+		public static AudioClip Sound(string name, float seconds = 1f)
+		{
+			return Host.Sound(name, seconds);
+		}
+
+		public static AudioSource Speaker(GameObject go, AudioClip clip = null)
+		{
+			return Add<AudioSource>(go, a => { a.clip = clip; a.playOnAwake = false; });
 		}
 
 		/// <summary>Adds a clip to the object's Animation; each event is "seconds:methodName".</summary>
@@ -29,10 +61,34 @@ namespace Player
 			foreach (string e in events)
 			{
 				string[] parts = e.Split(':');
-				clip.AddEvent(new AnimationEvent { time = float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture), functionName = parts[1] });
+				clip.AddEvent(new AnimationEvent { time = float.Parse(parts[0], CultureInfo.InvariantCulture), functionName = parts[1] });
 			}
 			Add<Animation>(go).AddClip(clip, name);
 			return clip;
+		}
+
+		/// <summary>Moves the object at the path ("" for the animated one) along an axis over the whole clip.</summary>
+		public static AnimationClip Move(AnimationClip clip, string path, char axis, float from, float to)
+		{
+			clip.SetCurve(path, typeof(Transform), "localPosition." + axis, AnimationCurve.Linear(0, from, clip.length, to));
+			return clip;
+		}
+
+		/// <summary>A sprite frame animation; at 0 frames a second it only shows the chosen frame.</summary>
+		public static UVAnimation Anim(string name, int frames, float framerate = 0, int loopCycles = 0)
+		{
+			return new UVAnimation { name = name, frameCount = frames, framerate = framerate, loopCycles = loopCycles };
+		}
+
+		public static PackedSprite Sprite(GameObject go, float width, float height, params UVAnimation[] animations)
+		{
+			return Add<PackedSprite>(go, p => { p.width = width; p.height = height; p.animations = animations; p.playAnimOnStart = animations.Length > 0; });
+		}
+
+		/// <summary>A prefab that Resources.Load finds under the path.</summary>
+		public static GameObject Prefab(string path, Func<GameObject> build)
+		{
+			return Host.BuildAsset(path, build);
 		}
 	}
 }

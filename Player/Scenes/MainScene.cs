@@ -1,4 +1,7 @@
-// Set-up of the main building ("main").
+// Set-up of the main building ("main") and of the guest prefabs: what the scripts look up there.
+// The building is the root object; floor n is seen with the camera at y = 10 n, the road (the start
+// screen) at x = -20. The camera starts in the building; the intro's clips hold it on the road.
+using System;
 using UnityEngine;
 using static Player.Kit;
 
@@ -6,8 +9,241 @@ namespace Player
 {
 	public static class MainScene
 	{
+		public const float FloorHeight = 10f;
+		public const float RoadX = -20f;
+
 		public static void Build()
 		{
+			Prefabs();
+			GameObject building = Building();
+			StartScreen();
+			Car();
+			Panda(building);
+			Sounds();
+			Lock();
+			Add<CrossPromotionScript2>(Obj("CrossPromotion"), c => ((CrossPromotionScript)c).gameId = 3);
+			Add<AndroidBackButton>(Obj("AndroidBackButton"));
+		}
+
+		/// <summary>MainBehaviour and the scrolling on the root; floors, road, seats, chairs, tables, plates and bins below it.</summary>
+		private static GameObject Building()
+		{
+			GameObject building = Obj("MainBuilding");
+			Add<BuildingScrollingBehaviour>(building);
+			Speaker(building);
+			for (int floor = 0; floor < 3; floor++)
+			{
+				Picture(Obj("Floor" + (floor + 1), building, 0, floor * FloorHeight, 5), 13.3f, FloorHeight);
+			}
+			Picture(Obj("Road", building, RoadX, 0, 5), 13.3f, FloorHeight);
+			for (int i = 1; i <= 3; i++)
+			{
+				Add<SitBehaviour>(Obj("Sit" + i, building, 0.5f + 1.5f * i, -3.6f, 0), s => s.sitId = i);
+			}
+
+			GameObject plates = Obj("DirtyPlates", building);
+			Add<DirtyPlatesGameBehaviour>(plates);
+			GameObject sparks = Prefab("Main/Sparks", () => { GameObject s = Obj("Sparks"); Add<ParticleEmitter>(s); return s; });
+			int chairId = 1;
+			for (int floor = 0; floor < 3; floor++)
+			{
+				foreach (float x in new[] { -3f, 1.5f })
+				{
+					int id = chairId++;
+					float y = floor * FloorHeight + 0.5f;
+					GameObject chair = Obj("Chair" + id, building, x, y, 0);
+					Add<ChairBehaviour>(chair, c => { c.chairId = id; c.floor = floor; });
+					Obj("chairMarker", chair);
+					GameObject table = Obj("Table" + id, building, x + 1.5f, y, 0.5f);
+					Button(table, 1.5f, 1f);
+					Add<TableBehaviour>(table);
+					GameObject plate = Obj("Plate" + id, plates, x + 1.5f, y + 0.6f, 0.2f);
+					Sprite(plate, 0.6f, 0.3f, Anim("Plate", 2));
+					Box(plate, 0.6f, 0.3f);
+					Add<UnityInputDetectorBehaviour>(plate);
+					Speaker(plate);
+					Add<DirtyPlateBehaviour>(plate, p => { p.plateId = id; p.sparks = sparks; p.cleaningPlateSound = Sound("S064PLATEONDIRTYPLATESTAND"); });
+				}
+			}
+			GameObject bin = Obj("DishBin", plates, -5.5f, 3f, 0);
+			Sprite(bin, 1.2f, 1.2f, Anim("Fill", 4));
+			Box(bin, 1.2f, 1.2f);
+			Add<UnityInputDetectorBehaviour>(bin);
+			Add<DishBinBehaviour>(bin);
+			Picture(Obj("Glow", bin), 1.4f, 1.4f, false);
+
+			GameObject trash = Obj("TrashBinSet", building, 5.5f, 3.5f, 0);
+			Button(trash, 1f, 1f);
+			Add<TrashBinSetBehaviour>(trash);
+			// Added last, so that it starts after the plates: loading the save marks plates dirty.
+			Add<MainBehaviour>(building, m => m.clickSound = Sound("S063CLICKONANIMALS"));
+			return building;
+		}
+
+		/// <summary>
+		/// The start screen on the road and the intro: the camera and the UI are children of the
+		/// intro object until its clip ends. "StartScreen" holds the camera on the road;
+		/// "StartAnimation" brings it into the building and calls the intro's methods on the way.
+		/// </summary>
+		private static void StartScreen()
+		{
+			GameObject intro = Obj("StartAnimation");
+			GameObject camera = Obj("Main Camera", intro, 0, 0, -10);
+			camera.tag = "MainCamera";
+			Add<Camera>(camera);
+			Add<AudioListener>(camera);
+
+			GameObject ui = Obj("UI", intro, RoadX, 0, -1);
+			Button(Obj("PlayButton", ui, 0, -1.5f), 3f, 1.5f);
+			Add<PlayButtonBehavior>(ui.transform.Find("PlayButton").gameObject);
+			Add<ParticleEmitter>(Obj("PlayButtonSmokePoof", ui, 0, -1.5f), p => p.emit = false);
+
+			GameObject home = Obj("HomeButton", camera, -5.8f, 4.2f, 5);
+			Button(home, 1f, 1f);
+			Add<HomeButtonBehaviour>(home);
+
+			GameObject banner = Obj("AddBannerButton", camera, 4.5f, 4.3f, 5);
+			Button(banner, 3f, 0.8f);
+			Add<TextMesh>(Obj("Text", banner));
+			Add<Animation>(banner, a => a.playAutomatically = false);
+			Clip(banner, "PopOut", 0.5f);
+			Add<AddBannerButtonBehaviour>(banner);
+
+			GameObject debug = Obj("DebugButtons", camera, -6f, -1f, 5);
+			Add<DebugButtonsBehaviour>(debug);
+			int row = 0;
+			foreach (string game in new[] { "05Soup", "06Yogurt", "07Washing", "08ScrambleEgg" })
+			{
+				GameObject button = Obj("Debug" + game, debug, 0, -0.8f * row++);
+				Button(button, 0.6f, 0.6f);
+				Add<TextMesh>(button, t => t.text = game);
+			}
+
+			Promotion(camera);
+
+			Add<Animation>(intro, a => a.playAutomatically = false);
+			AnimationClip still = Move(Move(Clip(intro, "StartScreen", 1f), "Main Camera", 'x', RoadX, RoadX), "Main Camera", 'y', 0, 0);
+			still.wrapMode = WrapMode.Loop;
+			AnimationClip clip = Clip(intro, "StartAnimation", 5f, "0.2:MakePlayButtonSmokePoof", "3:PopOutAddBannerButton", "3.5:AnimatePromotionScreen",
+				"4:addNewAnimalAndPlayPandaAnimation", "5:startGame");
+			Move(Move(clip, "Main Camera", 'x', RoadX, 0), "Main Camera", 'y', 0, 0);
+			Add<StartAnimationBehaviour>(intro);
+		}
+
+		/// <summary>The promo tile: a spinner until the cross-promotion image has come.</summary>
+		private static void Promotion(GameObject camera)
+		{
+			GameObject tile = Obj("ScreenPromotion", camera, 5.2f, 2.4f, 6);
+			Button(tile, 2f, 1.5f);
+			Add<Animation>(tile, a => a.playAutomatically = false);
+			Clip(tile, "ScreenIn", 0.5f, "0.5:OnScreenAnimation");
+			GameObject image = Obj("PromotionalImage", tile);
+			Picture(image, 2f, 1.5f, false).sharedMaterial = new Material("") { name = "PromotionalImage" };
+			Add<TexturePlane>(image, p => { p.width = 2f; p.height = 1.5f; });
+			Picture(Obj("LoadingImage", tile), 0.5f, 0.5f);
+			Add<tk2dAnimatedSprite>(tile.transform.Find("LoadingImage").gameObject);
+			Add<tk2dTextMesh>(Obj("Text", tile));
+			Speaker(Obj("PopUpSound", tile), Sound("PopUp"));
+			Add<ScreenPromotionScript2>(tile);
+		}
+
+		/// <summary>The car: it drives in along the road to its stop, and out again.</summary>
+		private static void Car()
+		{
+			GameObject car = Obj("CarSet", null, -30f, -3.5f, -0.5f);
+			Button(car, 3f, 1.5f);
+			Speaker(car);
+			Picture(Obj("Car", car), 3f, 1.5f);
+			Obj("CarPassengerMarker", car, 0.5f, -0.5f, -0.2f);
+			Add<Animation>(car, a => a.playAutomatically = false);
+			Move(Clip(car, "DriveIn", 2.5f, "2:stopAndShowPassenger", "2.5:setCarToReady"), "", 'x', -30f, -4.5f);
+			Move(Clip(car, "DriveOut", 2f), "", 'x', -4.5f, 20f);
+			Move(Clip(car, "PassBy", 3f), "", 'x', -30f, 20f);
+			Add<CarSetBehaviour>(car, c => { c.carOpen = Sound("S062DOOROPEN"); c.carStop = Sound("S062CARSTOP"); c.carDriveAway = Sound("S061CARRUNNING"); });
+		}
+
+		private static void Panda(GameObject building)
+		{
+			GameObject panda = Obj("Panda", building, 5.5f, 1f, 0);
+			Button(panda, 1.5f, 2f);
+			Picture(Obj("HandDown", panda, 0.5f, 0), 0.4f, 0.4f);
+			Picture(Obj("Hand", Obj("HandUp", panda, 0.5f, 0.6f)), 0.4f, 0.4f);
+			GameObject head = Obj("Head", panda, 0, 0.7f);
+			Sprite(Obj("Mouth", head, 0, -0.2f), 0.3f, 0.2f, Anim("Smile", 1), Anim("Wow", 1));
+			Sprite(Obj("Eye", Obj("Eyes", head, 0, 0.2f)), 0.4f, 0.2f, Anim("Blink", 3, 10), Anim("Close", 1));
+			Add<Animation>(panda, a => a.playAutomatically = false);
+			Clip(panda, "PandaWaveAnimation", 1.5f, "0:hideHandDown", "0:showHandUp", "0:showSmile", "1.5:hideHandUp", "1.5:showHandDown", "1.5:showNormalMouth");
+			Clip(panda, "PandaBlinkAnimation", 0.5f, "0:eyesClose", "0.5:eyesBlink");
+			Add<PandaBehaviour>(panda);
+		}
+
+		/// <summary>Effects on the object, the music on its first child.</summary>
+		private static void Sounds()
+		{
+			GameObject sounds = Obj("Sounds");
+			Speaker(Obj("Music", sounds));
+			Speaker(sounds);
+			Add<SoundBehavior>(sounds, s =>
+			{
+				s.backgroundMusic = Sound("M4STARTSCREENMUSIC", 60f);
+				s.objectSounds = new[] { Sound("M2MAINBUILDINGBACKGROUNDMUSIC", 60f), Sound("M4STARTSCREENMUSIC", 60f) };
+			});
+		}
+
+		/// <summary>The parent lock window, hidden until something brings it up.</summary>
+		private static void Lock()
+		{
+			GameObject parentLock = Obj("ParentLock", null, 0, 0, -6);
+			Button(Obj("CloseButton", parentLock, 3f, 2.5f), 0.8f, 0.8f);
+			Button(Obj("TapArea", parentLock, 0, -0.5f), 4f, 3f);
+			Add<tk2dTextMesh>(Obj("TextTapNumber", Obj("Text", parentLock, 0, 1.8f)));
+			Add<ParticleEmitter>(Obj("LockParticles", parentLock), p => p.emit = false);
+			Speaker(Obj("LockSound", parentLock), Sound("LockTap", 0.3f));
+			Add<ParentLock>(parentLock);
+		}
+
+		/// <summary>
+		/// The guests: "Main/Animals/Full/ANIMALFullPrefab" (arriving and on a seat) and
+		/// "Main/Animals/Table/ANIMALTable" (at a chair, with the thinking cloud of its game).
+		/// </summary>
+		private static void Prefabs()
+		{
+			GameObject cloud = Prefab("Main/Animals/ThinkingCloud", () =>
+			{
+				GameObject c = Obj("ThinkingCloud");
+				Button(c, 1f, 0.8f);
+				Add<ThinkingCloudBehaviour>(c);
+				UVAnimation[] icons = Array.ConvertAll(Enum.GetNames(typeof(RestaurantClientBehaviour.GameType)), game => Anim(game, 1));
+				Sprite(Obj("ThinkingCloudIcon", c, 0, 0, -0.1f), 0.6f, 0.5f, icons).playAnimOnStart = false;
+				return c;
+			});
+			foreach (string animal in Enum.GetNames(typeof(MiniGameAnimalType)))
+			{
+				Prefab("Main/Animals/Full/" + animal + "FullPrefab", () =>
+				{
+					GameObject guest = Guest(animal, "FullPrefab");
+					Obj("FeetMarker", guest, 0, -0.75f);
+					return guest;
+				});
+				Prefab("Main/Animals/Table/" + animal + "Table", () =>
+				{
+					GameObject guest = Guest(animal, "Table");
+					Obj("bottomMarker", guest, 0, -0.75f);
+					Obj("cloudMarker", guest, 0.8f, 1.2f, -0.5f);
+					guest.GetComponent<RestaurantClientBehaviour>().thinkingCloud = cloud;
+					return guest;
+				});
+			}
+		}
+
+		private static GameObject Guest(string animal, string kind)
+		{
+			GameObject guest = Obj(animal + kind, null, 0, 0, -1);
+			Button(guest, 1f, 1.5f);
+			Speaker(guest);
+			Sprite(Obj("Face", Obj("Expression", guest, 0, 0.4f, -0.1f)), 0.5f, 0.3f, Anim("Happy", 3, 10)).playAnimOnStart = false;
+			Add<RestaurantClientBehaviour>(guest, r => { r.happySound = Sound(animal + " happy"); r.hungrySound = Sound(animal + " hungry"); });
+			return guest;
 		}
 	}
 }

@@ -13,6 +13,13 @@ namespace Player
 			Host.Scenes[First] = StartScenes.Logo;
 			Host.Scenes["Intro"] = StartScenes.Intro;
 			Host.Scenes["main"] = MainScene.Build;
+			Host.Scenes["loading"] = LoadingScenes.Loading;
+			Host.Scenes["empty"] = LoadingScenes.Empty;
+			Host.Scenes["backbutton"] = LoadingScenes.BackButton;
+			foreach (string game in System.Enum.GetNames(typeof(RestaurantClientBehaviour.GameType)))
+			{
+				Host.Scenes[game] = LoadingScenes.Empty;
+			}
 		}
 	}
 }

@@ -1,0 +1,163 @@
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>The main building: the intro, guests arriving, sitting, moving to chairs, playing, and the save file.</summary>
+	public class MainBuildingTests
+	{
+		/// <summary>The intro from the start screen; the first guest's car has arrived by its end.</summary>
+		private const string Intro = "wait 6; tap PlayButton; wait 10;";
+		private const string SeatTheGuest = "tap CarSet; wait 1;";
+		private const string MoveTheGuestToAChair = "tap *FullPrefab(Clone); wait 2;";
+
+		private static XDocument Save(string folder)
+		{
+			return XDocument.Load(Path.Combine(folder, "gameData.xml"));
+		}
+
+		private static string[] Found(string output, string name)
+		{
+			return Regex.Matches(output, "^" + Regex.Escape(name) + ": (.*)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value.Trim()).ToArray();
+		}
+
+		private static void InOrder(string output, params string[] lines)
+		{
+			int at = 0;
+			foreach (string line in lines)
+			{
+				int next = output.IndexOf(line, at);
+				Assert.True(next >= 0, "missing in order: " + line + "\n" + output);
+				at = next + line.Length;
+			}
+		}
+
+		[Fact]
+		public void TheIntroTakesTheCameraIntoTheBuildingAndHomeAndPlayMoveItBetweenRoadAndBuilding()
+		{
+			string output = PlayerRun.Play("wait 6; find Main Camera; tap PlayButton; wait 6; find Main Camera; look;"
+				+ "tap HomeButton; wait 2; find Main Camera; tap PlayButton; wait 2; find Main Camera");
+
+			Assert.Equal(new[] { "at (-20.0, 0.0, -10.0)", "at (0.0, 0.0, -10.0)", "at (-20.0, 0.0, -10.0)", "at (0.0, 0.0, -10.0)" }, Found(output, "Main Camera"));
+			Assert.Contains("AddBannerButton", Found(output, "on the screen")[0]);
+			InOrder(output, "> tap HomeButton", "sound: M4STARTSCREENMUSIC", "> tap PlayButton", "sound: M2MAINBUILDINGBACKGROUNDMUSIC");
+			Assert.DoesNotContain("error:", output);
+		}
+
+		[Fact]
+		public void AGuestArrivesByCarAndTakesTheFirstFreeSeatWhenTheCarIsTapped()
+		{
+			string folder = PlayerRun.NewDataFolder();
+			string output = PlayerRun.PlayIn(folder, Intro + SeatTheGuest);
+
+			InOrder(output, "sound: S062CARSTOP", "sound: S062DOOROPEN", "> tap CarSet", " hungry", "saved: gameData.xml");
+			XElement guest = Save(folder).Root.Element("onSit").Elements().Single();
+			Assert.Equal("1", guest.Attribute("sitId").Value);
+		}
+
+		[Fact]
+		public void ASeatedGuestTappedGoesToAChairWithTheThinkingCloudOfItsGame()
+		{
+			string folder = PlayerRun.NewDataFolder();
+			string output = PlayerRun.PlayIn(folder, Intro + SeatTheGuest + MoveTheGuestToAChair + "find ThinkingCloudIcon");
+
+			XElement guest = Save(folder).Root.Element("inChair").Elements().Single();
+			Assert.NotEqual("-1", guest.Attribute("chairId").Value);
+			Assert.Empty(Save(folder).Root.Element("onSit").Elements());
+			Assert.Contains("showing " + guest.Attribute("gameType").Value + " frame 0", Found(output, "ThinkingCloudIcon")[0]);
+			InOrder(output, "> tap *FullPrefab(Clone)", " happy", "saved: gameData.xml");
+		}
+
+		[Fact]
+		public void AGuestAtAChairStartsItsMiniGameThroughTheLoadingScreenAndTheBackButtonReturns()
+		{
+			string folder = PlayerRun.NewDataFolder();
+			string output = PlayerRun.PlayIn(folder, Intro + SeatTheGuest + MoveTheGuestToAChair + "tap *Table(Clone); wait 4; tap BackButton; wait 4; look");
+
+			string game = Save(folder).Root.Element("inChair").Elements().Single().Attribute("gameType").Value;
+			InOrder(output, "> tap *Table(Clone)", "scene: loading (additive)", "scene: empty", "scene: " + game, "scene: backbutton (additive)",
+				"> tap BackButton", "scene: loading (additive)", "scene: empty", "scene: main");
+			Assert.Contains("Table(Clone)", Found(output, "on the screen")[0]);
+			Assert.DoesNotContain("mini-game completed", output);
+			Assert.DoesNotContain("error:", output);
+		}
+
+		[Fact]
+		public void TheDebugButtonChoosesTheGuestsGameTheDishBinStartsWashingAndATableTapSaves()
+		{
+			string output = PlayerRun.Play(Intro + SeatTheGuest + MoveTheGuestToAChair
+				+ "tap Debug05Soup; tap *Table(Clone); wait 4; tap BackButton; wait 4; tap Table1; tap DishBin; wait 4");
+
+			InOrder(output, "log: override: 05Soup", "scene: miniGame05Soup", "scene: main", "> tap Table1", "saved: gameData.xml",
+				"> tap DishBin", "scene: miniGame07Washing", "scene: backbutton (additive)");
+		}
+
+		[Fact]
+		public void OnAndroidTheBackKeyLeavesAMiniGameClosesTheLockGoesToTheRoadAndThenQuits()
+		{
+			string output = PlayerRun.Play(Intro + SeatTheGuest + MoveTheGuestToAChair
+				+ "tap *Table(Clone); wait 4; key escape; wait 4; tap AddBannerButton; wait 1; look; key escape; wait 1; look;"
+				+ "key escape; wait 2; find Main Camera; key escape; wait 1", "--platform", "Android");
+
+			InOrder(output, "scene: backbutton (additive)", "> key escape", "scene: loading (additive)", "scene: main");
+			string[] screens = Found(output, "on the screen");
+			Assert.Contains("TapArea", screens[0]);
+			Assert.DoesNotContain("TapArea", screens[1]);
+			Assert.Equal("at (-20.0, 0.0, -10.0)", Found(output, "Main Camera").Single());
+			Assert.EndsWith("quit: the game quits", output.Trim());
+		}
+
+		/// <summary>A save file as the game writes it.</summary>
+		private static string SaveFile(string seats, string chairs, int floor, string plates)
+		{
+			return "<GameData><UserStatistics what_what=\"no_no\" /><onSit>" + seats + "</onSit><inChair>" + chairs
+				+ "</inChair><lastFloorIndex floor=\"" + floor + "\" /><dirtyPlates>" + plates + "</dirtyPlates></GameData>";
+		}
+
+		private static string Guest(int index, string animal, string game, int client, int sit, int chair)
+		{
+			return "<Animal" + index + " type=\"" + animal + "\" gameType=\"" + game + "\" clientId=\"" + client + "\" sitId=\"" + sit + "\" chairId=\"" + chair + "\" />";
+		}
+
+		[Fact]
+		public void TheSaveFileBringsBackTheGuestsOnTheirSeatsAndChairsAndTheDirtyPlatesAndIsWrittenTheSameAgain()
+		{
+			string folder = PlayerRun.NewDataFolder();
+			string seated = Guest(0, "Cat", "miniGame06Yogurt", 0, 2, -1);
+			string atChair = Guest(1, "Cow", "miniGame05Soup", 1, 2, 3);
+			File.WriteAllText(Path.Combine(folder, "gameData.xml"), SaveFile(seated, atChair, 0, "<Plate id=\"3\" />"));
+
+			string output = PlayerRun.PlayIn(folder, "wait 6; find CatFullPrefab(Clone); find CowTable(Clone); find Plate3; find Plate1;"
+				+ "tap PlayButton; wait 6; tap Table1");
+
+			Assert.Equal("at (3.5, -2.8, 0.0)", Found(output, "CatFullPrefab(Clone)").Single());
+			Assert.Equal("at (-3.0, 11.2, 0.0)", Found(output, "CowTable(Clone)").Single());
+			Assert.EndsWith("showing Plate frame 1", Found(output, "Plate3").Single());
+			Assert.EndsWith("showing Plate frame 0", Found(output, "Plate1").Single());
+			XElement root = Save(folder).Root;
+			Assert.Equal(XElement.Parse(seated).Attributes().Select(a => a.ToString()), root.Element("onSit").Elements().Single().Attributes().Select(a => a.ToString()));
+			Assert.Equal(XElement.Parse(atChair).Attributes().Select(a => a.ToString()), root.Element("inChair").Elements().Single().Attributes().Select(a => a.ToString()));
+			Assert.Equal("3", root.Element("dirtyPlates").Elements().Single().Attribute("id").Value);
+		}
+
+		[Fact]
+		public void WhenTheGuestsHoldEveryGameTheNextGuestStillGetsOneAndIsAnotherAnimal()
+		{
+			string folder = PlayerRun.NewDataFolder();
+			string chairs = Guest(0, "Bear", "miniGame05Soup", 0, 1, 1) + Guest(1, "Cat", "miniGame06Yogurt", 1, 2, 2) + Guest(2, "Cow", "miniGame08ScrambleEgg", 2, 3, 3);
+			File.WriteAllText(Path.Combine(folder, "gameData.xml"), SaveFile("", chairs, 0, ""));
+
+			string output = PlayerRun.PlayIn(folder, Intro + SeatTheGuest);
+
+			Assert.DoesNotContain("error:", output);
+			string newcomer = Regex.Match(output, "sound: (\\w+) hungry").Groups[1].Value;
+			Assert.DoesNotContain(newcomer, new[] { "", "Bear", "Cat", "Cow" });
+			XElement guest = Save(folder).Root.Element("onSit").Elements().Single();
+			Assert.Equal(newcomer, guest.Attribute("type").Value);
+			Assert.NotEqual("miniGame07Washing", guest.Attribute("gameType").Value);
+		}
+	}
+}
