@@ -15,9 +15,6 @@ namespace UnityEngine
 		public float time;
 		public string functionName;
 		public string stringParameter;
-		public float floatParameter;
-		public int intParameter;
-		public Object objectReferenceParameter;
 	}
 
 	public struct Keyframe
@@ -110,7 +107,6 @@ namespace UnityEngine
 
 		public string name { get { return m_Name; } }
 		public float length { get { return clip.length; } }
-		public bool enabled { get { return playing; } set { playing = value; } }
 
 		public float normalizedTime
 		{
@@ -171,12 +167,6 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying { get { return States.Exists(s => s.playing); } }
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = this[name];
-			return s != null && s.playing;
-		}
 
 		public bool Play() { return clip != null && Play(clip.name); }
 
@@ -280,16 +270,7 @@ namespace UnityEngine
 				if (methods.Length == 0) continue;
 				received = true;
 				MethodInfo m = methods[0];
-				ParameterInfo[] ps = m.GetParameters();
-				object[] args = null;
-				if (ps.Length == 1)
-				{
-					Type t = ps[0].ParameterType;
-					object arg = t == typeof(string) ? e.stringParameter : t == typeof(float) ? e.floatParameter : t == typeof(int) ? e.intParameter
-						: t == typeof(AnimationEvent) ? (object)e : e.objectReferenceParameter;
-					args = new object[] { arg };
-				}
-				Host.Invoke(mb, m, args);
+				Host.Invoke(mb, m, m.GetParameters().Length == 1 ? new object[] { e.stringParameter } : null);
 			}
 			if (!received) Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + name + "' has no receiver!");
 		}

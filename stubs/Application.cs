@@ -41,14 +41,12 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get { return Host.FrameTime * timeScale; } }
 		public static float time { get { return Host.time; } }
-		public static int frameCount { get { return Host.frameCount; } }
 		public static float timeScale = 1f;
 	}
 
 	public sealed class Debug
 	{
 		public static void Log(object message) { Host.Print("log", message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Host.Print("warning", message == null ? "Null" : message.ToString()); }
 		public static void LogError(object message) { Host.Print("error", message == null ? "Null" : message.ToString()); }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
@@ -57,7 +55,6 @@ namespace UnityEngine
 	{
 		private readonly byte[] m_Bytes;
 
-		public TextAsset() : this(new byte[0]) { }
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
 		public string text { get { return new UTF8Encoding(false).GetString(m_Bytes).TrimStart('\uFEFF'); } }

@@ -9,9 +9,7 @@ namespace UnityEngine
 		/// <summary>Half the height of the view in world units.</summary>
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public int cullingMask = -1;
-		public float depth;
 
 		public static Camera main
 		{

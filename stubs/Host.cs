@@ -89,7 +89,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Builds objects the way a scene file is loaded: Awake runs once all of them exist.</summary>
-		public static void Build(Action setup)
+		internal static void Build(Action setup)
 		{
 			buildDepth++;
 			try { setup(); }

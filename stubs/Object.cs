@@ -2,7 +2,6 @@
 // destroyed-equals-null, Instantiate with cloning and the Find calls.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -14,8 +13,6 @@ namespace UnityEngine
 		private string m_Name = "";
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-
-		public int GetInstanceID() { return id; }
 
 		public static bool operator ==(Object x, Object y)
 		{
@@ -97,11 +94,6 @@ namespace UnityEngine
 			this.name = name;
 			Host.Register(this);
 			m_Transform = (Transform)AddComponent(typeof(Transform));
-		}
-
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
 		}
 
 		public Transform transform { get { return m_Transform; } }

@@ -1,18 +1,16 @@
-// Stand-in for the Unity engine: the legacy particle system. State only: how many particles there are.
+// Stand-in for the Unity engine: the legacy particle system. State only: whether it emits.
 namespace UnityEngine
 {
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-		private int count;
 
-		public int particleCount { get { return count; } }
+		/// <summary>Nothing is drawn, so no particle is made.</summary>
+		public void Emit() { }
 
-		public void Emit() { count++; }
+		public void Emit(int count) { }
 
-		public void Emit(int count) { this.count += count; }
-
-		public void ClearParticles() { count = 0; }
+		public void ClearParticles() { }
 	}
 
 	public sealed class ParticleAnimator : Component

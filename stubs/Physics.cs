@@ -20,21 +20,15 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		internal Collider m_Collider;
-		internal Vector3 m_Point;
 		internal float m_Distance;
 
 		public Collider collider { get { return m_Collider; } }
-		public Transform transform { get { return m_Collider == null ? null : m_Collider.transform; } }
-		public Vector3 point { get { return m_Point; } }
-		public float distance { get { return m_Distance; } }
 	}
 
 	public struct ContactPoint
 	{
-		internal Vector3 m_Point;
 		internal Vector3 m_Normal;
 
-		public Vector3 point { get { return m_Point; } }
 		/// <summary>Points from the other collider towards the one that receives the message.</summary>
 		public Vector3 normal { get { return m_Normal; } }
 	}
@@ -43,14 +37,9 @@ namespace UnityEngine
 	{
 		internal Collider m_Collider;
 		internal ContactPoint[] m_Contacts;
-		internal Vector3 m_RelativeVelocity;
 
-		public Collider collider { get { return m_Collider; } }
 		public GameObject gameObject { get { return m_Collider.gameObject; } }
-		public Transform transform { get { return m_Collider.transform; } }
-		public Rigidbody rigidbody { get { return m_Collider.attachedRigidbody; } }
 		public ContactPoint[] contacts { get { return m_Contacts; } }
-		public Vector3 relativeVelocity { get { return m_RelativeVelocity; } }
 	}
 
 	public class Collider : Component
@@ -89,7 +78,7 @@ namespace UnityEngine
 			if (!m_Enabled || gameObject.isAsset) return false;
 			float d = WorldBounds().IntersectRay(ray);
 			if (d < 0 || d > distance) return false;
-			hitInfo = new RaycastHit { m_Collider = this, m_Point = ray.GetPoint(d), m_Distance = d };
+			hitInfo = new RaycastHit { m_Collider = this, m_Distance = d };
 			return true;
 		}
 	}
@@ -209,7 +198,7 @@ namespace UnityEngine
 			{
 				RaycastHit hit;
 				if (c.gameObject.layer == IgnoreRaycastLayer || !c.Raycast(ray, out hit, float.PositiveInfinity)) continue;
-				if (!any || hit.distance < hitInfo.distance) hitInfo = hit;
+				if (!any || hit.m_Distance < hitInfo.m_Distance) hitInfo = hit;
 				any = true;
 			}
 			return any;
@@ -276,7 +265,7 @@ namespace UnityEngine
 			touching = now;
 		}
 
-		private static long Key(Collider a, Collider b) { return ((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID(); }
+		private static long Key(Collider a, Collider b) { return ((long)a.id << 32) | (uint)b.id; }
 
 		private static bool Overlap(Bounds a, Bounds b, float margin)
 		{
@@ -323,16 +312,14 @@ namespace UnityEngine
 			}
 			Vector3 normal = Separation(p.a.bounds, p.b.bounds).normalized;
 			if (normal == Vector3.zero) normal = (p.a.bounds.center - p.b.bounds.center).normalized;
-			Deliver(p.a, "OnCollision" + phase, Contact(p.b, p.a, normal));
-			Deliver(p.b, "OnCollision" + phase, Contact(p.a, p.b, -normal));
+			Deliver(p.a, "OnCollision" + phase, Contact(p.b, normal));
+			Deliver(p.b, "OnCollision" + phase, Contact(p.a, -normal));
 		}
 
-		private static Collision Contact(Collider other, Collider self, Vector3 normal)
+		private static Collision Contact(Collider other, Vector3 normal)
 		{
-			Rigidbody mine = self.attachedRigidbody, theirs = other.attachedRigidbody;
-			Vector3 relative = (theirs == null ? Vector3.zero : theirs.velocity) - (mine == null ? Vector3.zero : mine.velocity);
-			ContactPoint point = new ContactPoint { m_Point = self.bounds.center, m_Normal = normal };
-			return new Collision { m_Collider = other, m_Contacts = new ContactPoint[] { point }, m_RelativeVelocity = relative };
+			ContactPoint point = new ContactPoint { m_Normal = normal };
+			return new Collision { m_Collider = other, m_Contacts = new ContactPoint[] { point } };
 		}
 
 		/// <summary>To the collider's object, and to its rigidbody's object when that is another one.</summary>

@@ -19,15 +19,10 @@ namespace UnityEngine
 		private readonly Task<byte[]> download;
 		private byte[] m_Bytes;
 		private string m_Error;
-		private readonly string m_Url;
-
 		public WWW(string url)
 		{
-			m_Url = url;
 			download = Task.Run(() => Fetch(url));
 		}
-
-		public string url { get { return m_Url; } }
 
 		private static byte[] Fetch(string url)
 		{

@@ -29,7 +29,7 @@ namespace Player
 		public static void BackButton()
 		{
 			GameObject back = Obj("BackButton", null, 100, 100, -10);
-			Add<Camera>(back, c => c.depth = 1);
+			Add<Camera>(back);
 			Add<BoxCollider>(back, b => { b.center = new Vector3(-5.8f, 4.2f, 10); b.size = new Vector3(1.2f, 1.2f, 1); });
 			Add<AllBackButtonBehaviour>(back);
 		}
