@@ -237,13 +237,14 @@ namespace UnityEngine
 			}
 
 			Dictionary<long, Pair> now = new Dictionary<long, Pair>();
+			Rigidbody[] bodies = all.ConvertAll(c => c.attachedRigidbody).ToArray();
 			for (int i = 0; i < all.Count; i++)
 			{
-				Rigidbody bodyA = all[i].attachedRigidbody;
+				Rigidbody bodyA = bodies[i];
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody bodyB = b.attachedRigidbody;
+					Rigidbody bodyB = bodies[j];
 					if (bodyA == null && bodyB == null || bodyA == bodyB) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && (bodyA == null || bodyA.isKinematic) && (bodyB == null || bodyB.isKinematic)) continue;

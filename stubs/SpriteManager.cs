@@ -4,6 +4,8 @@
 using System;
 using UnityEngine;
 
+/// <summary>Each sprite, and each copy of one, has its own animations.</summary>
+[Serializable]
 public class UVAnimation
 {
 	/// <summary>What a sprite does when the animation has played its last frame.</summary>
