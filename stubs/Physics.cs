@@ -229,15 +229,15 @@ namespace UnityEngine
 		{
 			float dt = Time.deltaTime;
 			List<Collider> all = Colliders();
+			Rigidbody[] bodies = all.ConvertAll(c => c.attachedRigidbody).ToArray();
 			foreach (Object o in Host.FindAll(typeof(Rigidbody)))
 			{
 				Rigidbody body = (Rigidbody)o;
 				body.Integrate(dt);
-				if (!body.isKinematic) Land(body, all);
+				if (!body.isKinematic) Land(body, all, bodies);
 			}
 
 			Dictionary<long, Pair> now = new Dictionary<long, Pair>();
-			Rigidbody[] bodies = all.ConvertAll(c => c.attachedRigidbody).ToArray();
 			for (int i = 0; i < all.Count; i++)
 			{
 				Rigidbody bodyA = bodies[i];
@@ -276,14 +276,16 @@ namespace UnityEngine
 		}
 
 		/// <summary>A body's solid collider that sinks into a solid collider without a rigidbody is pushed out and stopped.</summary>
-		private static void Land(Rigidbody body, List<Collider> all)
+		private static void Land(Rigidbody body, List<Collider> all, Rigidbody[] bodies)
 		{
-			foreach (Collider own in body.GetComponentsInChildren<Collider>())
+			for (int i = 0; i < all.Count; i++)
 			{
-				if (!own.enabled || own.isTrigger || own.attachedRigidbody != body) continue;
-				foreach (Collider other in all)
+				Collider own = all[i];
+				if (own.isTrigger || bodies[i] != body) continue;
+				for (int j = 0; j < all.Count; j++)
 				{
-					if (other.isTrigger || other.attachedRigidbody != null) continue;
+					Collider other = all[j];
+					if (other.isTrigger || bodies[j] != null) continue;
 					Bounds a = own.bounds, b = other.bounds;
 					if (!Overlap(a, b, 0f)) continue;
 					Vector3 push = Separation(a, b);

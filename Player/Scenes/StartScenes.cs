@@ -12,12 +12,13 @@ namespace Player
 			GameObject logo = Obj("ZenleTixLogo");
 			Add<Animation>(logo, a => a.playAutomatically = false);
 			Clip(logo, "LogoAnimation", 2f);
-			Add<Renderer>(Obj("LogoComplete", logo), r => r.enabled = false);
-			Add<tk2dSprite>(logo.transform.Find("LogoComplete").gameObject);
+			GameObject complete = Obj("LogoComplete", logo);
+			Picture(complete, 4f, 2f, false);
+			Add<tk2dSprite>(complete);
 			for (int i = 1; i <= 4; i++)
 			{
 				GameObject piece = Obj("LogoPiece" + i, logo);
-				Add<Renderer>(piece);
+				Picture(piece, 1f, 2f);
 				Add<tk2dSprite>(piece);
 			}
 			Add<ZenleTixLogoScript>(logo);
