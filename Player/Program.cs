@@ -14,7 +14,7 @@ namespace Player
 		private const string Usage =
 			"usage: dotnet run --project Player -- [--scene NAME] [--platform NAME] [--language NAME]\n" +
 			"       [--data FOLDER] [--seed N] [--input FILE] [--server ADDRESS]\n" +
-			"       [--expansion FOLDER|none]";
+			"       [--expansion FOLDER|none] [--build other|android|googleplay]";
 
 		/// <summary>The game server's addresses as the game names them (its live and its test server).</summary>
 		private static readonly string[] GameServer = { "gt.gamehouse.example:8080", "192.168.0.88:8080" };
@@ -25,6 +25,7 @@ namespace Player
 			string input = null;
 			string server = "127.0.0.1:8080";
 			string expansion = null;
+			string build = "other";
 			string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "restaurant-game");
 			for (int i = 0; i < args.Length; i++)
 			{
@@ -39,6 +40,7 @@ namespace Player
 					case "--input": input = value; i++; break;
 					case "--server": server = value; i++; break;
 					case "--expansion": expansion = value; i++; break;
+					case "--build": build = value; i++; break;
 					default:
 						Console.Error.WriteLine(Usage);
 						return 2;
@@ -51,6 +53,17 @@ namespace Player
 			if (expansion != "none") Directory.CreateDirectory(expansion);
 			GooglePlayDownloader.expansionFolder = expansion == "none" ? null : Path.GetFullPath(expansion);
 			Host.resourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
+			// A build ships the version file of its own store only; PlatformChecker finds the build by it.
+			string[] builds = Array.ConvertAll(Enum.GetNames(typeof(DeploymentPlatform)), b => b.ToLowerInvariant());
+			if (Array.IndexOf(builds, build) < 0)
+			{
+				Console.Error.WriteLine(Usage);
+				return 2;
+			}
+			foreach (string other in builds)
+			{
+				if (other != build) Host.leftOutResources.Add(other);
+			}
 			Host.Output = (kind, text) => Console.WriteLine(kind + ": " + text);
 			foreach (string address in GameServer) Host.MapServer(address, server);
 			SceneTable.Register();
@@ -68,6 +81,7 @@ namespace Player
 					if (!session.Run(line)) break;
 				}
 			}
+			Host.Broadcast("OnApplicationQuit", null);
 			return 0;
 		}
 	}
@@ -101,6 +115,8 @@ namespace Player
 					case "key": Key(arg); break;
 					case "repeat": Repeat(arg); break;
 					case "type": TypeText(arg); break;
+					case "pause": Host.Broadcast("OnApplicationPause", true); Frames(1); break;
+					case "resume": Host.Broadcast("OnApplicationPause", false); Frames(1); break;
 					case "quit": return false;
 					default: Console.WriteLine("unknown command: " + words[0]); break;
 				}

@@ -92,6 +92,7 @@ namespace UnityEngine
 
 		private static Object LoadFile(string path)
 		{
+			if (Host.leftOutResources.Contains(path)) return null;
 			string folder = Path.Combine(Host.resourcesFolder, Path.GetDirectoryName(path) ?? "");
 			if (!Directory.Exists(folder)) return null;
 			string name = Path.GetFileName(path);

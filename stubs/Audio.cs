@@ -55,13 +55,19 @@ namespace UnityEngine
 			if (clip == null) return;
 			playing = true;
 			startedAt = Time.time;
-			Host.Print("sound", clip.name + (loop ? " (loop)" : ""));
+			Host.Print("sound", clip.name + (loop ? " (loop)" : "") + Volume());
+		}
+
+		/// <summary>A volume below full is shown on the sound's line.</summary>
+		private string Volume()
+		{
+			return volume < 1f ? string.Format(System.Globalization.CultureInfo.InvariantCulture, " (volume {0:0.00})", volume) : "";
 		}
 
 		/// <summary>Plays over the source's own clip; isPlaying tells only of that clip.</summary>
 		public void PlayOneShot(AudioClip clip)
 		{
-			if (clip != null) Host.Print("sound", clip.name);
+			if (clip != null) Host.Print("sound", clip.name + Volume());
 		}
 
 		public void Stop() { playing = false; }

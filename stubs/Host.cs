@@ -17,6 +17,8 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static string persistentDataPath = ".";
 		public static string resourcesFolder = "Resources";
+		/// <summary>Resource paths that this build does not ship (the version files of the other builds).</summary>
+		public static readonly HashSet<string> leftOutResources = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 		public static bool isEditor;
 		public static string deviceModel = "Desktop";
 		public static string deviceName = "player";
@@ -246,6 +248,16 @@ namespace UnityEngine
 			found = list.ToArray();
 			methodCache[key] = found;
 			return found;
+		}
+
+		/// <summary>A message from the device (the app paused, resumed or quitting) to every behaviour of the scene.</summary>
+		public static void Broadcast(string message, object value)
+		{
+			foreach (Component c in components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb != null && mb.awoken && !mb.destroyed && !mb.gameObject.isAsset) Send(mb, message, value);
+			}
 		}
 
 		/// <summary>Calls a lifecycle message; an exception is logged and the frame goes on.</summary>

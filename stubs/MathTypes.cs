@@ -121,6 +121,13 @@ namespace UnityEngine
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
+		/// <summary>The unit quaternion of the same rotation, as the engine keeps a transform's; all-zero is the identity.</summary>
+		internal Quaternion Unit()
+		{
+			float length = (float)Math.Sqrt(x * x + y * y + z * z + w * w);
+			return length < 1e-6f ? identity : new Quaternion(x / length, y / length, z / length, w / length);
+		}
+
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(

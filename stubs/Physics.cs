@@ -275,7 +275,7 @@ namespace UnityEngine
 				&& amin.z <= bmax.z + margin && amax.z >= bmin.z - margin;
 		}
 
-		/// <summary>A body's solid collider that sinks into a solid collider without a rigidbody is pushed out and stopped.</summary>
+		/// <summary>A body's solid collider that sinks into a solid collider without a rigidbody is pushed out and stopped, along the axes its constraints leave free.</summary>
 		private static void Land(Rigidbody body, List<Collider> all, Rigidbody[] bodies)
 		{
 			for (int i = 0; i < all.Count; i++)
@@ -289,6 +289,8 @@ namespace UnityEngine
 					Bounds a = own.bounds, b = other.bounds;
 					if (!Overlap(a, b, 0f)) continue;
 					Vector3 push = Separation(a, b);
+					if ((body.constraints & RigidbodyConstraints.FreezePositionX) != 0) push.x = 0;
+					if ((body.constraints & RigidbodyConstraints.FreezePositionY) != 0) push.y = 0;
 					body.transform.position += push;
 					if (push.x != 0 && push.x * body.velocity.x < 0) body.velocity.x = 0;
 					if (push.y != 0 && push.y * body.velocity.y < 0) body.velocity.y = 0;

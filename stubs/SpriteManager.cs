@@ -112,9 +112,11 @@ public class SpriteBase : SpriteRoot
 				curAnim.position = 0;
 				continue;
 			}
+			UVAnimation finished = curAnim;
 			animating = false;
 			if (animCompleteDelegate != null) animCompleteDelegate(this);
-			End(curAnim);
+			// The delegate may have started another animation: the end action is then not applied.
+			if (curAnim == finished && !animating) End(finished);
 		}
 	}
 

@@ -14,7 +14,7 @@ namespace UnityEngine
 		[System.NonSerialized] internal readonly List<Transform> children = new List<Transform>();
 
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
+		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value.Unit(); } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
 		internal Vector3 lossyScale
@@ -31,7 +31,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-			set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+			set { m_LocalRotation = m_Parent == null ? value.Unit() : Quaternion.Inverse(m_Parent.rotation) * value.Unit(); }
 		}
 
 		/// <summary>Setting the parent keeps the world position, rotation and scale.</summary>
