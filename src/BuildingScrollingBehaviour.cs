@@ -56,9 +56,9 @@ public class BuildingScrollingBehaviour : MonoBehaviour {
 	}
 
 	void Update () {
-		// Scrolling pauses while a plate is dragged, so one press never moves both a plate and the
-		// camera.
-		if (!lockedNow && !DirtyPlateBehaviour.isPlateBeingDragged()) {
+		// Scrolling pauses while a plate or a trash piece is dragged, so one press never moves both
+		// it and the camera.
+		if (!lockedNow && !DirtyPlateBehaviour.isPlateBeingDragged() && !TrashPieceBehaviour.isPieceIsBeingDragged()) {
 			doScroll();
 		}
 	}

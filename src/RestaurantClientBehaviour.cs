@@ -51,6 +51,7 @@ public class RestaurantClientBehaviour : MonoBehaviour
 
     public void showSatisfiedMood()
     {
+        playHappySound();
     }
 
     private void revertToNormal()

@@ -13,6 +13,8 @@ namespace Tests
 		private const string Intro = "wait 6; tap PlayButton; wait 10;";
 		private const string SeatTheGuest = "tap CarSet; wait 1;";
 		private const string MoveTheGuestToAChair = "tap *FullPrefab(Clone); wait 2;";
+		/// <summary>The seed with which the first guest gets a chair on the first floor.</summary>
+		private static readonly string[] FirstFloorChair = { "--seed", "1" };
 
 		private static XDocument Save(string folder)
 		{
@@ -89,10 +91,10 @@ namespace Tests
 		public void TheDebugButtonChoosesTheGuestsGameTheDishBinStartsWashingAndATableTapSaves()
 		{
 			string output = PlayerRun.Play(Intro + SeatTheGuest + MoveTheGuestToAChair
-				+ "tap Debug05Soup; tap *Table(Clone); wait 4; tap BackButton; wait 4; tap Table1; tap DishBin; wait 4");
+				+ "tap Debug05Soup; tap *Table(Clone); wait 4; tap BackButton; wait 4; tap Table1; tap DishBin1; wait 4", FirstFloorChair);
 
 			InOrder(output, "log: override: 05Soup", "scene: miniGame05Soup", "scene: main", "> tap Table1", "saved: gameData.xml",
-				"> tap DishBin", "scene: miniGame07Washing", "scene: backbutton (additive)");
+				"> tap DishBin1", "scene: miniGame07Washing", "scene: backbutton (additive)");
 		}
 
 		[Fact]
@@ -100,7 +102,7 @@ namespace Tests
 		{
 			string output = PlayerRun.Play(Intro + SeatTheGuest + MoveTheGuestToAChair
 				+ "tap *Table(Clone); wait 4; key escape; wait 4; tap AddBannerButton; wait 1; look; key escape; wait 1; look;"
-				+ "key escape; wait 2; find Main Camera; key escape; wait 1", "--platform", "Android");
+				+ "key escape; wait 2; find Main Camera; key escape; wait 1", "--platform", "Android", FirstFloorChair[0], FirstFloorChair[1]);
 
 			InOrder(output, "scene: backbutton (additive)", "> key escape", "scene: loading (additive)", "scene: main");
 			string[] screens = Found(output, "on the screen");
@@ -127,20 +129,20 @@ namespace Tests
 		{
 			string folder = PlayerRun.NewDataFolder();
 			string seated = Guest(0, "Cat", "miniGame06Yogurt", 0, 2, -1);
-			string atChair = Guest(1, "Cow", "miniGame05Soup", 1, 2, 3);
-			File.WriteAllText(Path.Combine(folder, "gameData.xml"), SaveFile(seated, atChair, 0, "<Plate id=\"3\" />"));
+			string atChair = Guest(1, "Cow", "miniGame05Soup", 1, 2, 2);
+			File.WriteAllText(Path.Combine(folder, "gameData.xml"), SaveFile(seated, atChair, 0, "<Plate id=\"2\" />"));
 
-			string output = PlayerRun.PlayIn(folder, "wait 6; find CatFullPrefab(Clone); find CowTable(Clone); find Plate3; find Plate1;"
+			string output = PlayerRun.PlayIn(folder, "wait 6; find CatFullPrefab(Clone); find CowTable(Clone); find Plate2; find Plate0;"
 				+ "tap PlayButton; wait 6; tap Table1");
 
 			Assert.Equal("at (3.5, -2.8, 0.0)", Found(output, "CatFullPrefab(Clone)").Single());
 			Assert.Equal("at (-3.0, 11.2, 0.0)", Found(output, "CowTable(Clone)").Single());
-			Assert.EndsWith("showing Plate frame 1", Found(output, "Plate3").Single());
-			Assert.EndsWith("showing Plate frame 0", Found(output, "Plate1").Single());
+			Assert.EndsWith("showing Plate frame 1", Found(output, "Plate2").Single());
+			Assert.EndsWith("showing Plate frame 0", Found(output, "Plate0").Single());
 			XElement root = Save(folder).Root;
 			Assert.Equal(XElement.Parse(seated).Attributes().Select(a => a.ToString()), root.Element("onSit").Elements().Single().Attributes().Select(a => a.ToString()));
 			Assert.Equal(XElement.Parse(atChair).Attributes().Select(a => a.ToString()), root.Element("inChair").Elements().Single().Attributes().Select(a => a.ToString()));
-			Assert.Equal("3", root.Element("dirtyPlates").Elements().Single().Attribute("id").Value);
+			Assert.Equal("2", root.Element("dirtyPlates").Elements().Single().Attribute("id").Value);
 		}
 
 		[Fact]
@@ -158,6 +160,59 @@ namespace Tests
 			XElement guest = Save(folder).Root.Element("onSit").Elements().Single();
 			Assert.Equal(newcomer, guest.Attribute("type").Value);
 			Assert.NotEqual("miniGame07Washing", guest.Attribute("gameType").Value);
+		}
+			/// <summary>Guests at chair 0 (floor 0, a cat) and chair 2 (floor 1, a cow), plate 2 dirty, the camera last on that floor.</summary>
+		private static string GuestsOnTwoFloors(int floor)
+		{
+			string folder = PlayerRun.NewDataFolder();
+			string chairs = Guest(0, "Cow", "miniGame05Soup", 0, 1, 2) + Guest(1, "Cat", "miniGame06Yogurt", 1, 2, 0);
+			File.WriteAllText(Path.Combine(folder, "gameData.xml"), SaveFile("", chairs, floor, "<Plate id=\"2\" />"));
+			return folder;
+		}
+
+		private const string UpOneFloor = "drag Floor1 Floor1@0,-3; wait 2;";
+
+		[Fact]
+		public void ADirtyPlateOnTheSecondFloorIsCleanedOnlyWithinTheReachOfItsBinAndTheGuestCheers()
+		{
+			string folder = GuestsOnTwoFloors(1);
+			string output = PlayerRun.PlayIn(folder, Intro + UpOneFloor + "drag Plate2 DishBin2@4,0; find Plate2; drag Plate2 DishBin2@3,0; find Plate2; find DishBin2");
+
+			string[] plate = Found(output, "Plate2");
+			Assert.EndsWith("showing Plate frame 1", plate[0]);
+			Assert.EndsWith("showing Plate frame 0", plate[1]);
+			Assert.EndsWith("showing Fill frame 1", Found(output, "DishBin2").Single());
+			InOrder(output, "> drag Plate2 DishBin2@3,0", "sound: S064PLATEONDIRTYPLATESTAND", "sound: Cow happy", "saved: gameData.xml");
+			Assert.Empty(Save(folder).Root.Element("dirtyPlates").Elements());
+			Assert.DoesNotContain("scene: loading", output);
+		}
+
+		[Fact]
+		public void TrashDroppedInTheBinsMouthIsEatenTheFourthCheersTheFloorAndTheBinFillsAgain()
+		{
+			string output = PlayerRun.PlayIn(GuestsOnTwoFloors(0), Intro + "drag TrashPiece(Clone) TrashArea1@0,-1.5; find Main Camera;"
+				+ "repeat 4 drag TrashPiece(Clone) TrashArea1; wait 1; look; wait 20; look");
+
+			Assert.Equal("at (0.0, 0.0, -10.0)", Found(output, "Main Camera").Single());
+			Assert.Equal(3, Regex.Matches(output, "sound: S022TRASHBINOPENMOUTH").Count);
+			InOrder(output, "> repeat 4", "sound: Cat happy", "sound: S024FROGBURB");
+			Assert.DoesNotContain("Cow happy", output);
+			string[] screens = Found(output, "on the screen");
+			Assert.DoesNotContain("TrashPiece", screens[0]);
+			Assert.Contains("TrashPiece", screens[1]);
+		}
+
+		[Fact]
+		public void TheMouseStealsTheCheeseAndVanishesWhenTappedAndTheCandlesCheerTheSecondFloor()
+		{
+			string output = PlayerRun.PlayIn(GuestsOnTwoFloors(0), Intro + "tap PlateOfCheese; wait 4; tap Mouse; find Mouse;"
+				+ UpOneFloor + "tap Candles; find Flame1");
+
+			InOrder(output, "> tap PlateOfCheese", "sound: S067MOUSERUNOUT", "sound: S068MOUSEEATINGCHEESE", "> tap Mouse", "sound: MouseTouched",
+				"> tap Candles", "sound: S066CANDELON", "sound: Cow happy");
+			Assert.Contains("hidden", Found(output, "Mouse").Single());
+			Assert.DoesNotContain("hidden", Found(output, "Flame1").Single());
+			Assert.DoesNotContain("Cat happy", output);
 		}
 	}
 }

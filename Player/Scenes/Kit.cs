@@ -85,6 +85,31 @@ namespace Player
 			return Add<PackedSprite>(go, p => { p.width = width; p.height = height; p.animations = animations; p.playAnimOnStart = animations.Length > 0; });
 		}
 
+		/// <summary>A sprite hidden until a script shows it, that plays nothing by itself.</summary>
+		public static PackedSprite HiddenSprite(GameObject go, float width, float height, params UVAnimation[] animations)
+		{
+			Picture(go, width, height, false);
+			PackedSprite sprite = Sprite(go, width, height, animations);
+			sprite.playAnimOnStart = false;
+			return sprite;
+		}
+
+		/// <summary>What the sprite does when the animation has played.</summary>
+		public static UVAnimation Then(UVAnimation animation, UVAnimation.ANIM_END_ACTION action)
+		{
+			animation.onAnimEnd = action;
+			return animation;
+		}
+
+		/// <summary>A sprite with a collider that reports taps.</summary>
+		public static PackedSprite TouchSprite(GameObject go, float width, float height, params UVAnimation[] animations)
+		{
+			PackedSprite sprite = Sprite(go, width, height, animations);
+			Box(go, width, height);
+			Add<UnityInputDetectorBehaviour>(go);
+			return sprite;
+		}
+
 		/// <summary>A prefab that Resources.Load finds under the path.</summary>
 		public static GameObject Prefab(string path, Func<GameObject> build)
 		{

@@ -44,7 +44,8 @@ namespace Player
 			GameObject plates = Obj("DirtyPlates", building);
 			Add<DirtyPlatesGameBehaviour>(plates);
 			GameObject sparks = Prefab("Main/Sparks", () => { GameObject s = Obj("Sparks"); Add<ParticleEmitter>(s); return s; });
-			int chairId = 1;
+			// Chairs 2n and 2n + 1 are on floor n: the trash area with id n + 1 cheers them.
+			int chairId = 0;
 			for (int floor = 0; floor < 3; floor++)
 			{
 				foreach (float x in new[] { -3f, 1.5f })
@@ -65,12 +66,16 @@ namespace Player
 					Add<DirtyPlateBehaviour>(plate, p => { p.plateId = id; p.sparks = sparks; p.cleaningPlateSound = Sound("S064PLATEONDIRTYPLATESTAND"); });
 				}
 			}
-			GameObject bin = Obj("DishBin", plates, -5.5f, 3f, 0);
-			Sprite(bin, 1.2f, 1.2f, Anim("Fill", 4));
-			Box(bin, 1.2f, 1.2f);
-			Add<UnityInputDetectorBehaviour>(bin);
-			Add<DishBinBehaviour>(bin);
-			Picture(Obj("Glow", bin), 1.4f, 1.4f, false);
+			// A bin on each floor, behind the plates (z 0.2, dragged at 0.1), so that a plate dropped on it is what the finger touches.
+			for (int floor = 0; floor < 3; floor++)
+			{
+				GameObject bin = Obj("DishBin" + (floor + 1), plates, -5.5f, floor * FloorHeight + 3f, 0.3f);
+				TouchSprite(bin, 1.2f, 1.2f, Anim("Fill", 4));
+				Add<DishBinBehaviour>(bin);
+				Picture(Obj("Glow", bin), 1.4f, 1.4f, false);
+				TrashArea(building, floor);
+			}
+			Decorations(building);
 
 			GameObject trash = Obj("TrashBinSet", building, 5.5f, 3.5f, 0);
 			Button(trash, 1f, 1f);
@@ -78,6 +83,91 @@ namespace Player
 			// Added last, so that it starts after the plates: loading the save marks plates dirty.
 			Add<MainBehaviour>(building, m => m.clickSound = Sound("S063CLICKONANIMALS"));
 			return building;
+		}
+
+		/// <summary>
+		/// A trash area at the top of the floor: its own trigger is the bin's mouth (id floor + 1, so
+		/// it cheers the floor's chairs); the pieces lie in the "spawnArea" trigger beside it.
+		/// </summary>
+		private static void TrashArea(GameObject building, int floor)
+		{
+			GameObject piece = Prefab("Main/TrashPiece", () =>
+			{
+				GameObject p = Obj("TrashPiece");
+				TouchSprite(p, 0.5f, 0.5f, Anim("Trash", 4));
+				Add<Rigidbody>(p, r => { r.useGravity = false; r.constraints = RigidbodyConstraints.FreezeRotation; });
+				Speaker(p);
+				GameObject puff = Prefab("Main/TrashPuff", () => { GameObject f = Obj("TrashPuff"); Add<ParticleEmitter>(f); return f; });
+				Add<TrashPieceBehaviour>(p, t => { t.particlePrefab = puff; t.trashPickClip = Sound("S053PICKUPTEASH"); t.maxPower = 40f; });
+				return p;
+			});
+			GameObject area = Obj("TrashArea" + (floor + 1), building, 1f, floor * FloorHeight + 3.9f, 0.4f);
+			area.layer = 2;
+			Add<BoxCollider>(area, b => { b.size = new Vector3(1.2f, 1.2f, 1); b.isTrigger = true; });
+			Sprite(Obj("trashbin", area), 1.2f, 1.2f, Anim("Frog", 2), Anim("Duck", 2));
+			GameObject spawn = Obj("spawnArea", area, -4f, 0f);
+			spawn.layer = 2;
+			Add<BoxCollider>(spawn, b => { b.size = new Vector3(2.5f, 1f, 1); b.isTrigger = true; });
+			Speaker(area);
+			Add<TrashAreaBehaviour>(area, t =>
+			{
+				t.id = floor + 1;
+				t.binIndex = floor == 0 ? 0 : 1;
+				t.trashPrefab = piece;
+				t.frogClip = Sound("S022TRASHBINOPENMOUTH");
+				t.duckClip = Sound("S022OPENTRASHBINDUCK");
+				t.frogBurgClip = Sound("S024FROGBURB");
+				t.duckBurgClip = Sound("S024DUCKBURB");
+			});
+		}
+
+		/// <summary>
+		/// The mouse and its cheese plate (floor 0), the candles (floor 1), the lantern and the spider
+		/// (floor 2): each reacts to a tap, and the guests of the floor that its script names cheer.
+		/// </summary>
+		private static void Decorations(GameObject building)
+		{
+			GameObject mice = Obj("MouseSet", building, -1.5f, -1.5f, 0.3f);
+			GameObject plate = Obj("PlateOfCheese", mice);
+			TouchSprite(plate, 0.8f, 0.4f, Anim("Empty", 1));
+			Add<CheesePlateBehaviour>(plate);
+			GameObject mouse = Obj("Mouse", mice, 2.5f, 0f, -0.1f);
+			HiddenSprite(mouse, 0.6f, 0.4f, Anim("run", 2, 10, -1), Anim("GrabCheese", 4, 8), Anim("run with cheese", 2, 10, -1));
+			Box(mouse, 0.6f, 0.4f);
+			Add<UnityInputDetectorBehaviour>(mouse);
+			Speaker(mouse);
+			HiddenSprite(Obj("MouseEffects", mouse), 0.8f, 0.8f, Then(Anim("Smoke", 4, 12), UVAnimation.ANIM_END_ACTION.Hide));
+			Add<Animation>(mouse, a => a.playAutomatically = false);
+			Move(Clip(mouse, "RunInMouse", 1.5f, "0:ShowCheese", "0:PlayMouseRunning", "1.5:PlayMouseStealingCheese"), "", 'x', 2.5f, 0.5f);
+			Move(Clip(mouse, "RunAwayWithCheese", 1.5f, "0:HideCheese", "0:PlayMouseRunningWithCheese"), "", 'x', 0.5f, 2.5f);
+			Add<MouseBehaviour>(mouse, m => { m.mouseRunClip = Sound("S067MOUSERUNOUT"); m.mouseEatClip = Sound("S068MOUSEEATINGCHEESE"); m.mouseTouchClip = Sound("MouseTouched"); });
+
+			GameObject candles = Obj("Candles", building, -1f, FloorHeight - 2f, 0.3f);
+			TouchSprite(candles, 1.2f, 1.2f, Anim("Holder", 1));
+			Speaker(candles);
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject flame = Obj("Flame" + (i + 1), candles, -0.4f + 0.4f * i, 0.5f, -0.05f);
+				HiddenSprite(flame, 0.2f, 0.3f, Anim("Burn", 3, 8, -1));
+			}
+			Add<CandlesBehaviour>(candles, c => c.candleOnClip = Sound("S066CANDELON"));
+
+			GameObject lantern = Obj("Lantern", building, -1f, 2 * FloorHeight - 2f, 0.3f);
+			Button(lantern, 0.8f, 1.2f);
+			Picture(Obj("Light", lantern), 1.6f, 1.6f);
+			Speaker(lantern);
+			Add<LanternBehaviour>(lantern, l => l.lanternOnClip = Sound("S065LANTERNON"));
+
+			GameObject spiderSet = Obj("SpiderSet", building, 4f, 2 * FloorHeight + 3f, 0.3f);
+			Sprite(Obj("Web", spiderSet, 0, 1f), 1f, 2f, Anim("Web", 1));
+			GameObject spider = Obj("Spider", spiderSet);
+			TouchSprite(spider, 0.6f, 0.6f, Anim("Look1", 3, 10), Anim("Look2", 3, 10), Anim("Look3", 3, 10));
+			Speaker(spider);
+			HiddenSprite(Obj("SpiderEffects", spiderSet), 0.8f, 0.8f, Then(Anim("Smoke", 4, 12), UVAnimation.ANIM_END_ACTION.Hide));
+			Add<Animation>(spiderSet, a => a.playAutomatically = false);
+			Move(Clip(spiderSet, "SpiderUp", 1f), "Spider", 'y', 0f, 3f);
+			Move(Clip(spiderSet, "SpiderDown", 1f), "Spider", 'y', 3f, 0f);
+			Add<SpiderBehaviour>(spider, b => b.spiderTouchedSound = Sound("SpiderTouched"));
 		}
 
 		/// <summary>
@@ -181,8 +271,11 @@ namespace Player
 		private static void Sounds()
 		{
 			GameObject sounds = Obj("Sounds");
-			Speaker(Obj("Music", sounds));
+			GameObject music = Obj("Music", sounds);
+			Speaker(music);
+			Add<AudioVolumeControl>(music, v => v.isMusic = true);
 			Speaker(sounds);
+			Add<AudioVolumeControl>(sounds);
 			Add<SoundBehavior>(sounds, s =>
 			{
 				s.backgroundMusic = Sound("M4STARTSCREENMUSIC", 60f);
