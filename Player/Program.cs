@@ -64,7 +64,7 @@ namespace Player
 			{
 				if (other != build) Host.leftOutResources.Add(other);
 			}
-			Host.Output = (kind, text) => Console.WriteLine(kind + ": " + text);
+			Host.Output = Printer.Print;
 			foreach (string address in GameServer) Host.MapServer(address, server);
 			SceneTable.Register();
 
@@ -77,12 +77,44 @@ namespace Player
 				{
 					line = line.Trim();
 					if (line.Length == 0 || line.StartsWith("#")) continue;
-					Console.WriteLine("> " + line);
+					Printer.Line("> " + line);
 					if (!session.Run(line)) break;
 				}
 			}
 			Host.Broadcast("OnApplicationQuit", null);
+			Printer.Flush();
 			return 0;
+		}
+	}
+
+	/// <summary>Prints what happened; a log line that repeats the one before is counted, not printed again.</summary>
+	public static class Printer
+	{
+		private static string last;
+		private static int repeats;
+
+		public static void Print(string kind, string text)
+		{
+			string line = kind + ": " + text;
+			if (kind == "log" && line == last) { repeats++; return; }
+			Flush();
+			last = line;
+			Console.WriteLine(line);
+		}
+
+		/// <summary>A line of the Player's own (a command, an answer to it).</summary>
+		public static void Line(string text)
+		{
+			Flush();
+			Console.WriteLine(text);
+		}
+
+		/// <summary>Tells how often the last log line repeated; called before anything else is printed.</summary>
+		public static void Flush()
+		{
+			if (repeats > 0) Console.WriteLine("log: (the line above " + repeats + " times more)");
+			repeats = 0;
+			last = null;
 		}
 	}
 
@@ -118,12 +150,12 @@ namespace Player
 					case "pause": Host.Broadcast("OnApplicationPause", true); Frames(1); break;
 					case "resume": Host.Broadcast("OnApplicationPause", false); Frames(1); break;
 					case "quit": return false;
-					default: Console.WriteLine("unknown command: " + words[0]); break;
+					default: Printer.Line("unknown command: " + words[0]); break;
 				}
 			}
 			catch (FormatException)
 			{
-				Console.WriteLine("bad number in: " + line);
+				Printer.Line("bad number in: " + line);
 			}
 			return !Host.HasQuit;
 		}
@@ -175,7 +207,7 @@ namespace Player
 		private void Drag(string targets)
 		{
 			string[] names = targets.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-			if (names.Length != 2) { Console.WriteLine("drag needs two objects"); return; }
+			if (names.Length != 2) { Printer.Line("drag needs two objects"); return; }
 			if (!Press(names[0])) return;
 			Move(names[1]);
 			Release();
@@ -183,7 +215,7 @@ namespace Player
 
 		private void Key(string name)
 		{
-			if (name.ToLowerInvariant() != "escape") { Console.WriteLine("unknown key: " + name); return; }
+			if (name.ToLowerInvariant() != "escape") { Printer.Line("unknown key: " + name); return; }
 			Host.SetEscapeKey(true);
 			Frames(1);
 			Host.SetEscapeKey(false);
@@ -193,18 +225,21 @@ namespace Player
 		/// <summary>Types into the touch-screen keyboard, then presses its "done" key.</summary>
 		private void TypeText(string text)
 		{
-			if (!Host.Type(text)) { Console.WriteLine("no keyboard is open"); return; }
+			if (!Host.Type(text)) { Printer.Line("no keyboard is open"); return; }
 			Frames(1);
 			Host.CloseKeyboard();
 			Frames(1);
 		}
 
-		/// <summary>"repeat N COMMAND": the command N times, e.g. a stroke.</summary>
+		/// <summary>"repeat N COMMAND | COMMAND...": the commands N times, e.g. a stroke back and forth.</summary>
 		private void Repeat(string arg)
 		{
 			string[] parts = arg.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 			int times = int.Parse(parts[0]);
-			for (int i = 0; i < times && !Host.HasQuit; i++) Run(parts[1]);
+			for (int i = 0; i < times && !Host.HasQuit; i++)
+			{
+				foreach (string command in parts[1].Split('|')) Run(command.Trim());
+			}
 		}
 
 		/// <summary>
@@ -216,7 +251,7 @@ namespace Player
 		{
 			string[] parts = target.Split('@');
 			GameObject go = Named(parts[0]);
-			if (go == null) { Console.WriteLine(parts[0] + ": none"); return null; }
+			if (go == null) { Printer.Line(parts[0] + ": none"); return null; }
 			Vector3 offset = Vector3.zero;
 			if (parts.Length > 1)
 			{
@@ -224,7 +259,7 @@ namespace Player
 				offset = new Vector3(Number(xy[0]), Number(xy[1]), 0);
 			}
 			Vector3? point = ScreenPoint(go, offset);
-			if (point == null) Console.WriteLine(parts[0] + ": not on the screen");
+			if (point == null) Printer.Line(parts[0] + ": not on the screen");
 			return point;
 		}
 
@@ -259,7 +294,7 @@ namespace Player
 			{
 				if (c.enabled && ScreenPoint(c.gameObject, Vector3.zero) != null) names.Add(c.gameObject.name);
 			}
-			Console.WriteLine("on the screen: " + string.Join(", ", names));
+			Printer.Line("on the screen: " + string.Join(", ", names));
 		}
 
 		/// <summary>GameObject.Find, or with a "*" in the name the first object whose name fits the pattern.</summary>
@@ -278,12 +313,12 @@ namespace Player
 		private static void Find(string name)
 		{
 			GameObject go = Named(name);
-			if (go == null) { Console.WriteLine(name + ": none"); return; }
+			if (go == null) { Printer.Line(name + ": none"); return; }
 			string text = go.name + ": at " + go.transform.position;
 			if (go.renderer != null && !go.renderer.enabled) text += ", hidden";
 			PackedSprite sprite = go.GetComponent<PackedSprite>();
 			if (sprite != null && sprite.GetCurAnim() != null) text += ", showing " + sprite.GetCurAnim().name + " frame " + sprite.GetCurAnim().GetCurPosition();
-			Console.WriteLine(text);
+			Printer.Line(text);
 		}
 
 		/// <summary>Prints each file in the data folder that was written since the last look.</summary>
@@ -295,7 +330,7 @@ namespace Player
 				DateTime before;
 				if (saved.TryGetValue(file, out before) && before == written) continue;
 				saved[file] = written;
-				if (print) Console.WriteLine("saved: " + Path.GetFileName(file));
+				if (print) Printer.Line("saved: " + Path.GetFileName(file));
 			}
 		}
 	}

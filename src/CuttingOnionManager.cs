@@ -50,6 +50,8 @@ public class CuttingOnionManager : MonoBehaviour {
 			// The public prefab field is overwritten with the spawned instance, so this case must
 			// run only once; BringOnion is left in the same frame.
 			onion = (GameObject) Instantiate(onion);
+			// A child of this object, as the knife finds the onion among its parent's children.
+			onion.transform.parent = transform;
 			setGameState(ChopMiniGameState.CutOnion);
 			break;
 		case ChopMiniGameState.CutOnion:

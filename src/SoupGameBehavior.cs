@@ -155,7 +155,7 @@ public class SoupGameBehavior : MonoBehaviour
     {
         justChanged = false;
         ShowPeelBg(0);
-        // Nothing in this class leaves cutOnion; the move to peelCorn has to come from outside.
+        // CutOnionUpdate moves on to peelCorn once the onion game (ownCutting) is completed.
         state = SoupGameState.cutOnion;
         pandaHand = transform.root.Find("pandaHandContainer/PandaHand").gameObject;
         
@@ -166,11 +166,14 @@ public class SoupGameBehavior : MonoBehaviour
     }
     
     /// <summary>
-    /// Intentionally empty: this state only waits for an external change to peelCorn.
+    /// Waits for the onion game to be completed, then moves on to peelCorn.
     /// </summary>
     private void CutOnionUpdate() 
     {
-        
+        if(((ownCutting) FindObjectOfType(typeof(ownCutting))).isGameCompleted())
+        {
+            state = SoupGameState.peelCorn;
+        }
     }
     
     private void PeelCornUpdate() 

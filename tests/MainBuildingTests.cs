@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
+using static Tests.PlayerRun;
 
 namespace Tests
 {
@@ -15,27 +16,6 @@ namespace Tests
 		private const string MoveTheGuestToAChair = "tap *FullPrefab(Clone); wait 2;";
 		/// <summary>The seed with which the first guest gets a chair on the first floor.</summary>
 		private static readonly string[] FirstFloorChair = { "--seed", "1" };
-
-		private static XDocument Save(string folder)
-		{
-			return XDocument.Load(Path.Combine(folder, "gameData.xml"));
-		}
-
-		private static string[] Found(string output, string name)
-		{
-			return Regex.Matches(output, "^" + Regex.Escape(name) + ": (.*)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value.Trim()).ToArray();
-		}
-
-		private static void InOrder(string output, params string[] lines)
-		{
-			int at = 0;
-			foreach (string line in lines)
-			{
-				int next = output.IndexOf(line, at);
-				Assert.True(next >= 0, "missing in order: " + line + "\n" + output);
-				at = next + line.Length;
-			}
-		}
 
 		[Fact]
 		public void TheIntroTakesTheCameraIntoTheBuildingAndHomeAndPlayMoveItBetweenRoadAndBuilding()
@@ -110,18 +90,6 @@ namespace Tests
 			Assert.DoesNotContain("TapArea", screens[1]);
 			Assert.Equal("at (-20.0, 0.0, -10.0)", Found(output, "Main Camera").Single());
 			Assert.EndsWith("quit: the game quits", output.Trim());
-		}
-
-		/// <summary>A save file as the game writes it.</summary>
-		private static string SaveFile(string seats, string chairs, int floor, string plates)
-		{
-			return "<GameData><UserStatistics what_what=\"no_no\" /><onSit>" + seats + "</onSit><inChair>" + chairs
-				+ "</inChair><lastFloorIndex floor=\"" + floor + "\" /><dirtyPlates>" + plates + "</dirtyPlates></GameData>";
-		}
-
-		private static string Guest(int index, string animal, string game, int client, int sit, int chair)
-		{
-			return "<Animal" + index + " type=\"" + animal + "\" gameType=\"" + game + "\" clientId=\"" + client + "\" sitId=\"" + sit + "\" chairId=\"" + chair + "\" />";
 		}
 
 		[Fact]

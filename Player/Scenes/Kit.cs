@@ -110,6 +110,72 @@ namespace Player
 			return sprite;
 		}
 
+		/// <summary>The main camera of a scene, orthographic with that half height.</summary>
+		public static Camera MainCamera(float size, float x = 0, float y = 0, string name = "Main Camera")
+		{
+			GameObject go = Obj(name, null, x, y, -10);
+			go.tag = "MainCamera";
+			Add<AudioListener>(go);
+			return Add<Camera>(go, c => c.orthographicSize = size);
+		}
+
+		/// <summary>A mini-game's SoundBehavior: every sound it names, and the mini-game music.</summary>
+		public static SoundBehavior KitchenSounds()
+		{
+			GameObject sounds = Obj("Sounds");
+			Speaker(Obj("Music", sounds));
+			Speaker(sounds);
+			return Add<SoundBehavior>(sounds, s =>
+			{
+				s.backgroundMusic = Sound("M3MINIGAMEBACKGROUNDMUSIC", 60f);
+				s.objectSounds = Array.ConvertAll(Enum.GetNames(typeof(SoundBehavior.SoundEnum)), n => Sound(n));
+			});
+		}
+
+		/// <summary>The stars and sound of a finished step.</summary>
+		public static CompletedEffectBehaviour Effect(GameObject parent = null)
+		{
+			GameObject effect = Obj("CompletedEffect", parent, 0, 0, -5);
+			Add<ParticleEmitter>(effect);
+			return Add<CompletedEffectBehaviour>(effect);
+		}
+
+		/// <summary>A shelf that slides in from below (y from "outY" to "inY") and out again.</summary>
+		public static GameObject Shelf(GameObject parent, string name, float x, float inY, float outY, float z)
+		{
+			GameObject shelf = Obj(name, parent, x, outY, z);
+			Picture(shelf, 16f, 3f);
+			Add<Animation>(shelf, a => a.playAutomatically = false);
+			Move(Clip(shelf, "ShelfAppears", 1f), "", 'y', outY, inY);
+			Move(Clip(shelf, "ShelfDisappears", 1f), "", 'y', inY, outY);
+			Add<ShelfBehaviour>(shelf);
+			return shelf;
+		}
+
+		/// <summary>The panda's hand that holds out a tool ("handItem"), below the screen until it rises to y.</summary>
+		public static PandaHandBehaviour PandaHand(GameObject parent, float x, float y, float z)
+		{
+			GameObject hand = Obj("PandaHand", parent, x, y - 12f, z);
+			Picture(hand, 2f, 3f);
+			Obj("handItem", hand, 0, 1f, -0.2f);
+			Add<Animation>(hand, a => a.playAutomatically = false);
+			Move(Clip(hand, "PandaHandAppears", 0.5f), "", 'y', y - 12f, y);
+			Move(Clip(hand, "PandaHandDisappears", 0.5f), "", 'y', y, y - 12f);
+			Clip(hand, "PandaHandShakes", 0.5f);
+			return Add<PandaHandBehaviour>(hand);
+		}
+
+		/// <summary>A texture of that size filled with one colour.</summary>
+		public static Texture2D Filled(int width, int height, Color color)
+		{
+			Texture2D texture = new Texture2D(width, height);
+			for (int x = 0; x < width; x++)
+			{
+				for (int y = 0; y < height; y++) texture.SetPixel(x, y, color);
+			}
+			return texture;
+		}
+
 		/// <summary>A prefab that Resources.Load finds under the path.</summary>
 		public static GameObject Prefab(string path, Func<GameObject> build)
 		{

@@ -20,6 +20,9 @@ namespace Player
 			{
 				Host.Scenes[game] = LoadingScenes.Empty;
 			}
+			Host.Scenes["miniGame05Soup"] = SoupScenes.Soup;
+			Host.Scenes["miniGameCornSoup"] = SoupScenes.CornSoup;
+			Host.Scenes["miniGame15Eating"] = LoadingScenes.Empty;
 		}
 	}
 }
