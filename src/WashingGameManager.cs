@@ -95,10 +95,9 @@ public class WashingGameManager : MonoBehaviour
 	private void ChangePlate()
 	{
 		this.plateIndex++;
-		// The last plate in the array is never played. With 3 plates, indices 0 and 1 are used,
-		// and the game completes when the index reaches 2. With one or no plates, the game
-		// completes at once.
-		if(this.plateIndex < this.maxNumberOfPlates - 1)
+		// Every plate is played in turn; the game completes once the index passes the last plate,
+		// at once when there is none.
+		if(this.plateIndex < this.maxNumberOfPlates)
 		{
 			this.plates[this.plateIndex].AnimatePandaHand();
 			setGameState(WashingGameState.PlaceInBasin);

@@ -152,16 +152,21 @@ namespace Player
 			return shelf;
 		}
 
-		/// <summary>The panda's hand that holds out a tool ("handItem"), below the screen until it rises to y.</summary>
-		public static PandaHandBehaviour PandaHand(GameObject parent, float x, float y, float z)
+		/// <summary>
+		/// The panda's hand that holds out a tool ("handItem"): it waits off the screen, "dx" and "dy"
+		/// from (x, y) (below it by default), comes to (x, y) when it appears and goes back; its
+		/// shake lowers it by "shakeDip".
+		/// </summary>
+		public static PandaHandBehaviour PandaHand(GameObject parent, float x, float y, float z, float dx = 0, float dy = -12f, string name = "PandaHand", float shakeDip = 0)
 		{
-			GameObject hand = Obj("PandaHand", parent, x, y - 12f, z);
+			GameObject hand = Obj(name, parent, x + dx, y + dy, z);
 			Picture(hand, 2f, 3f);
 			Obj("handItem", hand, 0, 1f, -0.2f);
 			Add<Animation>(hand, a => a.playAutomatically = false);
-			Move(Clip(hand, "PandaHandAppears", 0.5f), "", 'y', y - 12f, y);
-			Move(Clip(hand, "PandaHandDisappears", 0.5f), "", 'y', y, y - 12f);
-			Clip(hand, "PandaHandShakes", 0.5f);
+			Move(Move(Clip(hand, "PandaHandAppears", 0.5f), "", 'y', y + dy, y), "", 'x', x + dx, x);
+			Move(Move(Clip(hand, "PandaHandDisappears", 0.5f), "", 'y', y, y + dy), "", 'x', x, x + dx);
+			AnimationClip shake = Clip(hand, "PandaHandShakes", 0.5f);
+			if (shakeDip != 0) Move(shake, "", 'y', y, y - shakeDip);
 			return Add<PandaHandBehaviour>(hand);
 		}
 

@@ -22,6 +22,9 @@ namespace Player
 			}
 			Host.Scenes["miniGame05Soup"] = SoupScenes.Soup;
 			Host.Scenes["miniGameCornSoup"] = SoupScenes.CornSoup;
+			Host.Scenes["miniGame06Yogurt"] = GuestGameScenes.Yogurt;
+			Host.Scenes["miniGame07Washing"] = GuestGameScenes.Washing;
+			Host.Scenes["miniGame08ScrambleEgg"] = GuestGameScenes.ScrambledEgg;
 			Host.Scenes["miniGame15Eating"] = LoadingScenes.Empty;
 		}
 	}
