@@ -16,6 +16,9 @@ namespace Player
 			"       [--data FOLDER] [--seed N] [--input FILE] [--server ADDRESS]\n" +
 			"       [--expansion FOLDER|none] [--build other|android|googleplay]";
 
+		/// <summary>The package name of the app on the device (the Google Play build's ObbDownloader names it too).</summary>
+		public const string AppPackage = "com.example.restaurant";
+
 		/// <summary>The game server's addresses as the game names them (its live and its test server).</summary>
 		private static readonly string[] GameServer = { "gt.gamehouse.example:8080", "192.168.0.88:8080" };
 
@@ -64,6 +67,11 @@ namespace Player
 			{
 				if (other != build) Host.leftOutResources.Add(other);
 			}
+			// The Android build ships its texture atlases in the expansion file, not in Resources.
+			if (build == "android") Host.leftOutResources.AddRange(new[] { "Binary Atlases/", "binaryatlases/" });
+			// The app's own package name and version code, as the device knows them: they name its expansion file.
+			GooglePlayDownloader.obb_package = AppPackage;
+			GooglePlayDownloader.obb_version = 1;
 			Host.Output = Printer.Print;
 			foreach (string address in GameServer) Host.MapServer(address, server);
 			SceneTable.Register();
@@ -309,13 +317,15 @@ namespace Player
 			return null;
 		}
 
-		/// <summary>Where the object is, whether it is shown, and which sprite animation and frame it shows.</summary>
+		/// <summary>Where the object is, whether it is shown, the size of its texture, and which sprite animation and frame it shows.</summary>
 		private static void Find(string name)
 		{
 			GameObject go = Named(name);
 			if (go == null) { Printer.Line(name + ": none"); return; }
 			string text = go.name + ": at " + go.transform.position;
 			if (go.renderer != null && !go.renderer.enabled) text += ", hidden";
+			Texture texture = go.renderer != null && go.renderer.sharedMaterial != null ? go.renderer.sharedMaterial.mainTexture : null;
+			if (texture != null) text += ", texture " + texture.width + "x" + texture.height;
 			PackedSprite sprite = go.GetComponent<PackedSprite>();
 			if (sprite != null && sprite.GetCurAnim() != null) text += ", showing " + sprite.GetCurAnim().name + " frame " + sprite.GetCurAnim().GetCurPosition();
 			Printer.Line(text);

@@ -92,7 +92,10 @@ namespace UnityEngine
 
 		private static Object LoadFile(string path)
 		{
-			if (Host.leftOutResources.Contains(path)) return null;
+			foreach (string leftOut in Host.leftOutResources)
+			{
+				if (string.Equals(path, leftOut, StringComparison.OrdinalIgnoreCase) || leftOut.EndsWith("/") && path.StartsWith(leftOut, StringComparison.OrdinalIgnoreCase)) return null;
+			}
 			string folder = Path.Combine(Host.resourcesFolder, Path.GetDirectoryName(path) ?? "");
 			if (!Directory.Exists(folder)) return null;
 			string name = Path.GetFileName(path);

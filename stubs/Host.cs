@@ -17,8 +17,8 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static string persistentDataPath = ".";
 		public static string resourcesFolder = "Resources";
-		/// <summary>Resource paths that this build does not ship (the version files of the other builds).</summary>
-		public static readonly HashSet<string> leftOutResources = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+		/// <summary>Resource paths (folders end in "/") that this build does not ship, such as the version files of the other builds.</summary>
+		public static readonly List<string> leftOutResources = new List<string>();
 		public static bool isEditor;
 		public static string deviceModel = "Desktop";
 		public static string deviceName = "player";

@@ -23,6 +23,24 @@ namespace Player
 			Lock();
 			Add<CrossPromotionScript2>(Obj("CrossPromotion"), c => ((CrossPromotionScript)c).gameId = 3);
 			Add<AndroidBackButton>(Obj("AndroidBackButton"));
+			AdPopup();
+		}
+
+		/// <summary>The ad popup: hidden until AddsManager says an ad is due; it comes in front of the camera.</summary>
+		private static void AdPopup()
+		{
+			GameObject popup = Obj("AddPopup", null, 0, 0, -9f);
+			Button(popup, 8f, 5f);
+			GameObject button = Obj("AddPopupButton", popup, 0, -1.5f, -0.1f);
+			Button(button, 3f, 1f);
+			Add<TextMesh>(Obj("Text", button, 0, 0, -0.1f));
+			Add<AddPopupButtonBehaviour>(button);
+			Add<TextMesh>(Obj("AddPopupTextLine1", popup, 0, 1f, -0.1f));
+			Add<TextMesh>(Obj("AddPopupTextLine2", popup, 0, 0.3f, -0.1f));
+			Add<Animation>(popup, a => a.playAutomatically = false);
+			Clip(popup, "AddPopUp", 0.5f, "0.5:finilizeAppearing");
+			Clip(popup, "AddPopDown", 0.5f, "0.5:finilizeDisappering");
+			Add<AddPopupBehaviour>(popup);
 		}
 
 		/// <summary>MainBehaviour and the scrolling on the root; floors, road, seats, chairs, tables, plates and bins below it.</summary>

@@ -25,7 +25,7 @@ namespace Player
 			Host.Scenes["miniGame06Yogurt"] = GuestGameScenes.Yogurt;
 			Host.Scenes["miniGame07Washing"] = GuestGameScenes.Washing;
 			Host.Scenes["miniGame08ScrambleEgg"] = GuestGameScenes.ScrambledEgg;
-			Host.Scenes["miniGame15Eating"] = LoadingScenes.Empty;
+			Host.Scenes["miniGame15Eating"] = EatingScene.Build;
 		}
 	}
 }
