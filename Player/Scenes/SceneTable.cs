@@ -26,6 +26,10 @@ namespace Player
 			Host.Scenes["miniGame07Washing"] = GuestGameScenes.Washing;
 			Host.Scenes["miniGame08ScrambleEgg"] = GuestGameScenes.ScrambledEgg;
 			Host.Scenes["miniGame15Eating"] = EatingScene.Build;
+			Host.Scenes["gameSelect"] = PieScenes.GameSelect;
+			Host.Scenes["miniGameApplePie"] = PieScenes.ApplePie;
+			Host.Scenes["miniGamePizza"] = PieScenes.Pizza;
+			Host.Scenes["oven"] = PieScenes.Oven;
 		}
 	}
 }
