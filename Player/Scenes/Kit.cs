@@ -170,6 +170,19 @@ namespace Player
 			return Add<PandaHandBehaviour>(hand);
 		}
 
+		/// <summary>
+		/// A picture that is wiped away: an opaque 16 x 16 cover under the property "cover", its mask
+		/// ("_MaskTex") and the 8 x 8 brush that clears it ("_MaskPeelingTex"), blank placeholders.
+		/// </summary>
+		public static void WipedPicture(GameObject go, float width, float height, string cover)
+		{
+			Material material = new Material("") { name = go.name };
+			material.SetTexture(cover, Filled(16, 16, Color.white));
+			material.SetTexture("_MaskTex", Filled(16, 16, Color.black));
+			material.SetTexture("_MaskPeelingTex", Filled(8, 8, Color.blue));
+			Picture(go, width, height).sharedMaterial = material;
+		}
+
 		/// <summary>A texture of that size filled with one colour.</summary>
 		public static Texture2D Filled(int width, int height, Color color)
 		{

@@ -60,11 +60,7 @@ namespace Player
 			Add<SphereCollider>(pie, c => { c.radius = 3f; c.isTrigger = true; });
 
 			GameObject apple = Obj("appleFront", root, 0, 0, 0);
-			Picture(apple, 4f, 4f).sharedMaterial = new Material("") { name = "appleFront" };
-			Material skin = apple.GetComponent<Renderer>().sharedMaterial;
-			skin.SetTexture("_MaskTex", Filled(16, 16, Color.black));
-			skin.SetTexture("_CoverTex", Filled(16, 16, Color.white));
-			skin.SetTexture("_MaskPeelingTex", Filled(8, 8, Color.blue));
+			WipedPicture(apple, 4f, 4f, "_CoverTex");
 			Add<PeelingScript>(apple, p => p.NameOfPeelPoint = "peelPoint");
 
 			PandaHand(Obj("pandaHandContainer", root), 8f, -2f, -2f);

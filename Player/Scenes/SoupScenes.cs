@@ -120,11 +120,7 @@ namespace Player
 				Add<BoxCollider>(side, b => b.size = wall.x != 0 ? new Vector3(3f, 18f, 1) : new Vector3(18f, 3f, 1));
 			}
 			GameObject surface = Obj("butterBg", pan, 0, 0, 0.5f);
-			Picture(surface, 12f, 12f).sharedMaterial = new Material("") { name = "butterBg" };
-			Material material = surface.GetComponent<Renderer>().sharedMaterial;
-			material.SetTexture("_MainTex", Filled(16, 16, Color.white));
-			material.SetTexture("_MaskTex", Filled(16, 16, Color.black));
-			material.SetTexture("_MaskPeelingTex", Filled(8, 8, Color.blue));
+			WipedPicture(surface, 12f, 12f, "_MainTex");
 			Sprite(surface, 12f, 12f);
 			GameObject bubble = Prefab("MiniGames/ButterBubble", () => { GameObject b = Obj("ButterBubble"); Picture(b, 0.5f, 0.5f); return b; });
 			Add<ButterSurface>(surface, b => b.butterBubble = bubble);
