@@ -305,16 +305,22 @@ namespace Player
 			Printer.Line("on the screen: " + string.Join(", ", names));
 		}
 
-		/// <summary>GameObject.Find, or with a "*" in the name the first object whose name fits the pattern.</summary>
+		/// <summary>
+		/// GameObject.Find for a path; else the first object of that name, or with a "*" in the name
+		/// the first whose name fits the pattern, preferring one on the screen, as a player would.
+		/// </summary>
 		private static GameObject Named(string name)
 		{
-			if (!name.Contains("*")) return GameObject.Find(name);
+			if (name.Contains("/")) return GameObject.Find(name);
 			Regex pattern = new Regex("^" + Regex.Escape(name).Replace("\\*", ".*") + "$");
+			GameObject first = null;
 			foreach (GameObject go in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
 			{
-				if (pattern.IsMatch(go.name)) return go;
+				if (!pattern.IsMatch(go.name)) continue;
+				if (ScreenPoint(go, Vector3.zero) != null) return go;
+				if (first == null) first = go;
 			}
-			return null;
+			return first;
 		}
 
 		/// <summary>Where the object is, whether it is shown, the size of its texture, and which sprite animation and frame it shows.</summary>

@@ -58,9 +58,7 @@ namespace Player
 			bottom.layer = 2;
 			Box(bottom, 5f, 1f);
 			GameObject lid = Obj("MixerLock", mixer, 0, 4.6f, -0.6f);
-			Picture(lid, 4f, 0.6f);
-			Add<Animation>(lid, a => a.playAutomatically = false);
-			Clip(lid, "CloseLid", 0.5f);
+			PictureWithClip(lid, 4f, 0.6f, "CloseLid", 0.5f);
 			Add<MixerLockBehaviour>(lid);
 
 			GameObject yogurt = Obj("MixerYogurt", mixer, 0, -1f, -0.2f);

@@ -74,6 +74,14 @@ namespace Player
 			return clip;
 		}
 
+		/// <summary>A picture with one clip, which its script starts (Animation.Play()).</summary>
+		public static void PictureWithClip(GameObject go, float width, float height, string clip, float seconds)
+		{
+			Picture(go, width, height);
+			Add<Animation>(go, a => a.playAutomatically = false);
+			Clip(go, clip, seconds);
+		}
+
 		/// <summary>A sprite frame animation; at 0 frames a second it only shows the chosen frame.</summary>
 		public static UVAnimation Anim(string name, int frames, float framerate = 0, int loopCycles = 0)
 		{

@@ -30,6 +30,9 @@ namespace Player
 			Host.Scenes["miniGameApplePie"] = PieScenes.ApplePie;
 			Host.Scenes["miniGamePizza"] = PieScenes.Pizza;
 			Host.Scenes["oven"] = PieScenes.Oven;
+			Host.Scenes["miniGameGingerCookies"] = DessertScenes.GingerCookies;
+			Host.Scenes["miniGame09Toast"] = DessertScenes.Toast;
+			Host.Scenes["miniGameMilkShake"] = DessertScenes.MilkShake;
 		}
 	}
 }
