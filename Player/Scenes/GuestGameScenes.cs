@@ -215,13 +215,8 @@ namespace Player
 			Add<WokSmokePoofBehaviour>(Add<ParticleEmitter>(Obj("WokSmokePoof", pan, 0, 0, -1f), e => e.emit = false).gameObject);
 
 			PandaHandBehaviour oilHand = PandaHand(null, 109f, -4f, -3f, 0, -12f, "PandaHandOil");
-			GameObject bottle = Obj("OilBottle", oilHand.gameObject, 0, 2f, -0.2f);
-			UVAnimation pour = Then(Anim("Pour", 4, 8), UVAnimation.ANIM_END_ACTION.Play_Default_Anim);
-			TouchSprite(bottle, 1f, 3f, pour, Anim("PutAway", 8, 8)).playAnimOnStart = false;
-			bottle.GetComponent<PackedSprite>().defaultAnim = 1;
-			Obj("OilBottleCap", bottle, 0, 1.5f);
-			GameObject drop = Prefab("MiniGames/OilDrop", () => { GameObject d = Obj("OilDrop"); Picture(d, 0.3f, 0.3f); return d; });
-			Add<EggOilBottleBehaviour>(bottle, b => b.oilDropPrefab = drop);
+			GameObject drop;
+			Add<EggOilBottleBehaviour>(OilBottle(oilHand, out drop), b => b.oilDropPrefab = drop);
 
 			PandaHandBehaviour eggHand = PandaHand(null, 109f, -4f, -3f, 0, -12f, "PandaHandEgg");
 			GameObject eggBowl = Obj("EggBowl", eggHand.gameObject, 0, 2f, -0.2f);

@@ -191,6 +191,62 @@ namespace Player
 			Picture(go, width, height).sharedMaterial = material;
 		}
 
+		/// <summary>
+		/// The top of an onion (cut off by a tap) and its three cut lines (lineId 0, 1, 2, set by
+		/// "lineId"), each with its sparkle, for either of the game's two sets of onion scripts.
+		/// </summary>
+		public static void OnionCuts<TUpper, TLine, TShine>(GameObject onion, Action<TLine, int> lineId) where TUpper : Component where TLine : Component where TShine : Component
+		{
+			GameObject upper = Obj("OnionUpper", onion, 0, 2f, -0.2f);
+			Sprite(upper, 2f, 1f, Anim("Cut", 1)).playAnimOnStart = false;
+			Box(upper, 2f, 1f);
+			Add<UnityInputDetectorBehaviour>(upper);
+			Picture(Obj("CutLine", upper, 0, -0.4f, -0.1f), 2f, 0.1f);
+			Shine<TShine>(upper);
+			Add<TUpper>(upper);
+			for (int i = 0; i < 3; i++)
+			{
+				int id = i;
+				GameObject line = Obj("OnionCutLine" + i, onion, -1f + i, 0, -0.3f);
+				TouchSprite(line, 0.4f, 3f, Anim("Blink", 2, 4, -1));
+				Picture(Obj("CutSolidLine", line), 0.1f, 3f);
+				Shine<TShine>(line);
+				Add<TLine>(line, l => lineId(l, id));
+			}
+		}
+
+		/// <summary>The sparkle along a cut, hidden until the cut is made.</summary>
+		private static void Shine<T>(GameObject cut) where T : Component
+		{
+			GameObject shine = Obj("Shine", cut, 0, 0, -0.05f);
+			Sprite(shine, 0.5f, 0.5f, Anim("Shine", 3, 10));
+			Add<T>(shine);
+		}
+
+		/// <summary>A knife that is tapped to cut and plays its clip, under the parent at (x, y).</summary>
+		public static GameObject Knife(GameObject parent, string name, float x, float y)
+		{
+			GameObject knife = Obj(name, parent, x, y, -2f);
+			Button(knife, 1f, 3f);
+			Add<Animation>(knife, a => a.playAutomatically = false);
+			Clip(knife, "Chop", 0.2f);
+			return knife;
+		}
+
+		/// <summary>
+		/// The oil bottle in the panda's hand: its pour (animation 0) goes on to its default
+		/// animation 1, which puts it away; "drop" is the oil drop it lets fall.
+		/// </summary>
+		public static GameObject OilBottle(PandaHandBehaviour hand, out GameObject drop)
+		{
+			GameObject bottle = Obj("OilBottle", hand.gameObject, 0, 2f, -0.2f);
+			TouchSprite(bottle, 1f, 3f, Then(Anim("Pour", 4, 8), UVAnimation.ANIM_END_ACTION.Play_Default_Anim), Anim("PutAway", 8, 8)).playAnimOnStart = false;
+			bottle.GetComponent<PackedSprite>().defaultAnim = 1;
+			Obj("OilBottleCap", bottle, 0, 1.5f);
+			drop = Prefab("MiniGames/OilDrop", () => { GameObject d = Obj("OilDrop"); Picture(d, 0.3f, 0.3f); return d; });
+			return bottle;
+		}
+
 		/// <summary>A texture of that size filled with one colour.</summary>
 		public static Texture2D Filled(int width, int height, Color color)
 		{

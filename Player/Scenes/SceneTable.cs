@@ -33,6 +33,10 @@ namespace Player
 			Host.Scenes["miniGameGingerCookies"] = DessertScenes.GingerCookies;
 			Host.Scenes["miniGame09Toast"] = DessertScenes.Toast;
 			Host.Scenes["miniGameMilkShake"] = DessertScenes.MilkShake;
+			Host.Scenes["miniGameOrangeJuice"] = PrepScenes.OrangeJuice;
+			Host.Scenes["miniGameChopWok"] = PrepScenes.ChopWok;
+			Host.Scenes["miniGameSetTheTable"] = CleanUpScenes.SetTheTable;
+			Host.Scenes["miniGameRecycle"] = CleanUpScenes.Recycle;
 		}
 	}
 }

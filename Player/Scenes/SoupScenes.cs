@@ -29,23 +29,7 @@ namespace Player
 				Add<ownChoppingBehaviour>(main, c => c.enabled = false);
 				Add<ownChopSlicesBehaviour>(Obj("Slices", main, 2.5f, 0, -0.1f), c => { c.slicePrefab = slice; c.enabled = false; });
 
-				GameObject upper = Obj("OnionUpper", onion, 0, 2f, -0.2f);
-				Sprite(upper, 2f, 1f, Anim("Cut", 1)).playAnimOnStart = false;
-				Box(upper, 2f, 1f);
-				Add<UnityInputDetectorBehaviour>(upper);
-				Picture(Obj("CutLine", upper, 0, -0.4f, -0.1f), 2f, 0.1f);
-				Shine(upper);
-				Add<ownOnionUpperCutBehaviour>(upper);
-
-				for (int i = 0; i < 3; i++)
-				{
-					int id = i;
-					GameObject line = Obj("OnionCutLine" + i, onion, -1f + i, 0, -0.3f);
-					TouchSprite(line, 0.4f, 3f, Anim("Blink", 2, 4, -1));
-					Picture(Obj("CutSolidLine", line), 0.1f, 3f);
-					Shine(line);
-					Add<ownOnionCutLineBehaviour>(line, l => l.lineId = id);
-				}
+				OnionCuts<ownOnionUpperCutBehaviour, ownOnionCutLineBehaviour, ownCutLineShiningBehaviour>(onion, (l, id) => l.lineId = id);
 				Obj("HandPoint", onion, -3f, 0, -0.5f);
 				Obj("KnifePoint", onion, 2.5f, 0, -0.5f);
 				Add<ownOnionCutting>(onion);
@@ -53,22 +37,11 @@ namespace Player
 			});
 		}
 
-		/// <summary>The sparkle along a cut, hidden until the cut is made.</summary>
-		private static void Shine(GameObject cut)
-		{
-			GameObject shine = Obj("Shine", cut, 0, 0, -0.05f);
-			Sprite(shine, 0.5f, 0.5f, Anim("Shine", 3, 10));
-			Add<ownCutLineShiningBehaviour>(shine);
-		}
-
 		/// <summary>The knife and the holding hand: children of the cutting object until the onion takes them.</summary>
 		private static void KnifeAndHand(GameObject cutting)
 		{
-			GameObject knife = Obj("Knife", cutting, 11f, -6f, -2f);
-			Button(knife, 1f, 3f);
+			GameObject knife = Knife(cutting, "Knife", 11f, -6f);
 			Speaker(knife);
-			Add<Animation>(knife, a => a.playAutomatically = false);
-			Clip(knife, "Chop", 0.2f);
 			Add<ownChopKnifeBehaviour>(knife, k => k.cutOnionClip = Sound("S011CHOPCARROT"));
 			GameObject hand = Obj("Hand", cutting, -11f, -6f, -2f);
 			Picture(hand, 2f, 2f);
