@@ -323,7 +323,7 @@ namespace Player
 			return first;
 		}
 
-		/// <summary>Where the object is, whether it is shown, the size of its texture, and which sprite animation and frame it shows.</summary>
+		/// <summary>Where the object is, whether it is shown, the size of its texture, which sprite animation and frame it shows, and its text.</summary>
 		private static void Find(string name)
 		{
 			GameObject go = Named(name);
@@ -334,6 +334,9 @@ namespace Player
 			if (texture != null) text += ", texture " + texture.width + "x" + texture.height;
 			PackedSprite sprite = go.GetComponent<PackedSprite>();
 			if (sprite != null && sprite.GetCurAnim() != null) text += ", showing " + sprite.GetCurAnim().name + " frame " + sprite.GetCurAnim().GetCurPosition();
+			string words = go.GetComponent<TextMesh>() != null ? go.GetComponent<TextMesh>().text : go.GetComponent<tk2dTextMesh>() != null ? go.GetComponent<tk2dTextMesh>().text
+				: go.GetComponent<tk2dMultiFontTextMesh>() != null ? go.GetComponent<tk2dMultiFontTextMesh>().text : null;
+			if (words != null) text += ", text \"" + words + "\"";
 			Printer.Line(text);
 		}
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// tile.
 /// </summary>
 public class MainScreenOverlay : DispatchingMonoBehaviour {
-	public static IMainScreenOverlayConnector connector;
+	public static IMainScreenOverlayConnector connector = new TestMainScreenOverlayConnector();
 	
 	private ScreenPromotionScript2 screen;
     private Transform screenButton;	

@@ -68,11 +68,11 @@ public class ParentLock : MonoBehaviour {
     }
 
     private void DoUnlock() {
-        // isLocked stays true until the close animation finishes, so a second unlock call in the
-        // same window sends nothing only after colliders are disabled.
+        // The window closes at once, so the target is told only once; isLocked stays true until
+        // the close animation finishes.
         if (isLocked) {
             Debug.Log("Parent lock is unlocked!");
-            DisableColliders();
+            HideWindow();
             onUnlockTarget.SendMessage("OnParentLockUnlocked", SendMessageOptions.DontRequireReceiver);
         }
     }
@@ -185,13 +185,12 @@ public class ParentLock : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs at the end of the shrink animation; scrolling comes back only if the camera is in the
-    /// main building, since the road view keeps it locked.
+    /// Runs at the end of the shrink animation; the building's colliders come back, and scrolling
+    /// too if the camera is in the main building, since the road view keeps it locked.
     /// </summary>
     void OnLockDown() {
-        if (StartAnimationBehaviour.isCameraInMainBuilding) {
-            TriggerScrollBuilding(true);
-        }
+        TriggerScrollBuilding(true);
+        BuildingScrollingBehaviour.lockedNow = !StartAnimationBehaviour.isCameraInMainBuilding;
         TriggerPlayButton(true);
         isLocked = false;
     }

@@ -26,6 +26,7 @@ public class ParentsPageManager2 : DispatchingMonoBehaviour {
 		showPromotionToggle = prepareToggle("promotiontoggle", connector.GetShowPromotion());
 		soundToggle = prepareToggle("soundtoggle", connector.GetSoundEnabled());
 		musicToggle = prepareToggle("musictoggle", connector.GetMusicEnabled());
+		PrepareCloseButton();
 	}
 
 	private void PrepareCloseButton () {

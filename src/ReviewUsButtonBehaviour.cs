@@ -7,9 +7,8 @@ public class ReviewUsButtonBehaviour : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// PlayerPrefs.GetString returns an empty string when the key is missing, so this check
-		// always passes.
-		if(PlayerPrefs.GetString("reviewUsLink")!=null){
+		// A link from the server, when one was saved, replaces the button's own.
+		if(PlayerPrefs.HasKey("reviewUsLink")){
 			reviewUsLink = PlayerPrefs.GetString("reviewUsLink");
 		}
 	}
@@ -20,7 +19,7 @@ public class ReviewUsButtonBehaviour : MonoBehaviour
 	}
 	
 	private void OnTouch(UnityInputDetectorTouch t){
-		// Nothing opens until a server response has supplied a link.
+		// Nothing opens while the link is empty.
 		if(reviewUsLink != string.Empty){
 			Application.OpenURL(reviewUsLink);
 		}

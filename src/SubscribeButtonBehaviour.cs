@@ -7,9 +7,8 @@ public class SubscribeButtonBehaviour : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// PlayerPrefs.GetString returns an empty string when the key is missing, so this check
-		// always passes.
-		if(PlayerPrefs.GetString("subscribeLink")!=null){
+		// A link from the server, when one was saved, replaces the button's own.
+		if(PlayerPrefs.HasKey("subscribeLink")){
 			subscribeLink = PlayerPrefs.GetString("subscribeLink");
 		}
 	}
@@ -20,7 +19,7 @@ public class SubscribeButtonBehaviour : MonoBehaviour
 	}
 	
 	private void OnTouch(UnityInputDetectorTouch t){
-		// Nothing opens until a server response has supplied a link.
+		// Nothing opens while the link is empty.
 		if(subscribeLink != string.Empty){
 			Application.OpenURL(subscribeLink);
 		}

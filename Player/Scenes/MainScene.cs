@@ -205,6 +205,8 @@ namespace Player
 			Button(Obj("PlayButton", ui, 0, -1.5f), 3f, 1.5f);
 			Add<PlayButtonBehavior>(ui.transform.Find("PlayButton").gameObject);
 			Add<ParticleEmitter>(Obj("PlayButtonSmokePoof", ui, 0, -1.5f), p => p.emit = false);
+			Button(Obj("ParentsButton", ui, 5f, -3.8f), 1.5f, 1f);
+			Add<LoadForParentBehaviour>(ui.transform.Find("ParentsButton").gameObject);
 
 			GameObject home = Obj("HomeButton", camera, -5.8f, 4.2f, 5);
 			Button(home, 1f, 1f);
@@ -238,13 +240,14 @@ namespace Player
 			Add<StartAnimationBehaviour>(intro);
 		}
 
-		/// <summary>The promo tile: a spinner until the cross-promotion image has come.</summary>
-		private static void Promotion(GameObject camera)
+		/// <summary>The promo tile: a spinner until the cross-promotion image has come, then it comes in.</summary>
+		public static void Promotion(GameObject camera)
 		{
 			GameObject tile = Obj("ScreenPromotion", camera, 5.2f, 2.4f, 6);
 			Button(tile, 2f, 1.5f);
 			Add<Animation>(tile, a => a.playAutomatically = false);
-			Clip(tile, "ScreenIn", 0.5f, "0.5:OnScreenAnimation");
+			// The tile comes in from beyond the right edge; its script parks it there until the image has come.
+			Move(Clip(tile, "ScreenIn", 0.5f, "0.5:OnScreenAnimation"), "", 'x', 9f, 5.2f);
 			GameObject image = Obj("PromotionalImage", tile);
 			Picture(image, 2f, 1.5f, false).sharedMaterial = new Material("") { name = "PromotionalImage" };
 			Add<TexturePlane>(image, p => { p.width = 2f; p.height = 1.5f; });

@@ -37,6 +37,9 @@ namespace Player
 			Host.Scenes["miniGameChopWok"] = PrepScenes.ChopWok;
 			Host.Scenes["miniGameSetTheTable"] = CleanUpScenes.SetTheTable;
 			Host.Scenes["miniGameRecycle"] = CleanUpScenes.Recycle;
+			Host.Scenes["parents"] = ParentsScenes.Parents;
+			Host.Scenes["parentsPage2"] = ParentsScenes.ParentsPage2;
+			Host.Scenes["fullVersion"] = ParentsScenes.FullVersion;
 		}
 	}
 }

@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+using static Tests.PlayerRun;
+
+namespace Tests
+{
+	/// <summary>The parent lock, the parents pages, the full-version page and the social links.</summary>
+	public class ParentsTests
+	{
+		private const string Intro = "wait 6; tap PlayButton; wait 6;";
+
+		/// <summary>
+		/// How many taps the lock asks for after these commands: the game is played the same way once
+		/// to read the number word, as a parent reads it, since the runs are alike up to there.
+		/// </summary>
+		private static int TapsAsked(string folder, string commands, params string[] args)
+		{
+			string word = Found(PlayIn(folder, commands + "wait 1; find TextTapNumber", args), "TextTapNumber").Single();
+			string[] words = { "two", "three", "four", "five" };
+			return Array.FindIndex(words, w => word.EndsWith("\"" + w + "\"")) + 2;
+		}
+
+		/// <summary>Opens the lock with the button and taps the number it asks for, in a copy of the data folder so both runs start alike.</summary>
+		private static string Unlock(string folder, string before, string button, string after, params string[] args)
+		{
+			string trial = NewDataFolder();
+			foreach (string file in Directory.GetFiles(folder)) File.Copy(file, Path.Combine(trial, Path.GetFileName(file)));
+			int taps = TapsAsked(trial, before + "tap " + button + ";", args);
+			return PlayIn(folder, before + "tap " + button + "; wait 1; repeat " + taps + " tap TapArea; wait 1.5;" + after, args);
+		}
+
+		[Fact]
+		public void TheLockOpensForTheNumberOfTapsAskedAndTellsItsTargetOnce()
+		{
+			string output = Unlock(NewDataFolder(), Intro, "AddBannerButton", "wait 5; look; tap FullVersionButton; tap BackButton; wait 5");
+
+			Assert.Equal(1, output.Split("Parent lock is unlocked!").Length - 1);
+			Assert.Equal(1, output.Split("scene: loading (additive)").Length - 2);
+			Assert.Equal(1, output.Split("scene: empty").Length - 2);
+			InOrder(output, "scene: fullVersion", "> tap FullVersionButton", "url: http://www.brightgames.example", "> tap BackButton", "scene: main");
+		}
+
+		[Fact]
+		public void ATapTooManyOrALongPauseClosesTheLockAndTheCloseButtonGivesTheBuildingBack()
+		{
+			string folder = NewDataFolder();
+			int taps = TapsAsked(folder, Intro + "tap AddBannerButton;");
+			string output = Play(Intro + "tap AddBannerButton; wait 1; repeat " + (taps + 1) + " tap TapArea; wait 2; look; tap AddBannerButton; wait 1; tap TapArea; wait 3; look;"
+				+ "tap HomeButton; wait 2; tap ParentsButton; wait 1; tap CloseButton; wait 1; tap PlayButton; wait 3; look");
+
+			Assert.DoesNotContain("Parent lock is unlocked!", output);
+			Assert.Contains("Parent lock is locked!", output);
+			string[] screens = Found(output, "on the screen");
+			Assert.DoesNotContain("TapArea", screens[0]);
+			Assert.DoesNotContain("TapArea", screens[1]);
+			Assert.Contains("DishBin1", screens[2]);
+			Assert.Contains("Panda", screens[2]);
+		}
+
+		[Fact]
+		public void TheParentsPageKeepsThePromotionSettingAcrossARestartAndOpensItsLinks()
+		{
+			string folder = NewDataFolder();
+			string first = Unlock(folder, "wait 6;", "ParentsButton", "wait 5; find text; tap promotiontoggle; wait 1; tap ReviewUsButton; tap SubscribeButton; tap HomeButton; wait 5");
+			string again = Unlock(folder, "wait 6;", "ParentsButton", "wait 5; find text");
+
+			InOrder(first, "scene: parents", "> tap promotiontoggle", "saved: PlayerPrefs.txt", "url: http://www.brightgames.example/review?pid=other_Desktop&gid=3",
+				"url: http://www.brightgames.example/subscribe", "scene: main");
+			Assert.EndsWith("text \"On\"", Found(first, "text").Single());
+			Assert.EndsWith("text \"Off\"", Found(again, "text").Single());
+		}
+
+		[Fact]
+		public void ALinkSavedFromTheServerReplacesTheButtonsOwnAndOnAndroidTheLikeButtonOpensItsPage()
+		{
+			string folder = NewDataFolder();
+			File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), "subscribeLink\thttp%3A%2F%2Fserver.example%2Fsubscribe\n");
+			string output = PlayIn(folder, "wait 1; tap ReviewUs; tap Subscribe", "--scene", "parentsPage2");
+			string like = Unlock(NewDataFolder(), "wait 6;", "ParentsButton", "wait 5; tap LikeButton", "--platform", "Android");
+
+			InOrder(output, "url: http://www.brightgames.example/review", "url: http://server.example/subscribe");
+			Assert.Contains("url: http://facebook.gamehouse.example", like);
+		}
+
+		[Fact]
+		public void TheSecondParentsPageSwitchesTheMusicOffForTheMainBuildingAndItsHomeButtonReturns()
+		{
+			string output = Play("wait 1; find HomeButton; tap musictoggle; wait 1; tap musictoggle; wait 1; tap HomeButton; wait 5", "--scene", "parentsPage2");
+
+			Assert.StartsWith("at (5.2,", Found(output, "HomeButton").Single());
+			InOrder(output, "> tap HomeButton", "scene: main", "sound: M4STARTSCREENMUSIC (loop) (volume 0.00)");
+			Assert.DoesNotContain("error:", output);
+		}
+	}
+}
