@@ -336,7 +336,7 @@ namespace Player
 			if (sprite != null && sprite.GetCurAnim() != null) text += ", showing " + sprite.GetCurAnim().name + " frame " + sprite.GetCurAnim().GetCurPosition();
 			string words = go.GetComponent<TextMesh>() != null ? go.GetComponent<TextMesh>().text : go.GetComponent<tk2dTextMesh>() != null ? go.GetComponent<tk2dTextMesh>().text
 				: go.GetComponent<tk2dMultiFontTextMesh>() != null ? go.GetComponent<tk2dMultiFontTextMesh>().text : null;
-			if (words != null) text += ", text \"" + words + "\"";
+			if (words != null) text += ", text \"" + words.Replace("\n", "\\n") + "\"";
 			Printer.Line(text);
 		}
 

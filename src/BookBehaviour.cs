@@ -48,10 +48,9 @@ public class BookBehaviour : MonoBehaviour {
 	UnityInputDetectorBehaviour backButton;
 
 	/// <summary>
-	/// Kept static so placed stickers stay across book openings; it must be created elsewhere
-	/// before use.
+	/// Kept static so placed stickers stay across book openings.
 	/// </summary>
-	public static List<StickerData> stickers;
+	public static List<StickerData> stickers = new List<StickerData>();
 	Transform console;
 
 	private static bool present = false;

@@ -122,7 +122,7 @@ public class CrossPromotionScript : MonoBehaviour
 	
 	/// <summary>
 	/// Builds the request URL. The uuid is appended only once assigned, ack only for
-	/// acknowledgements, and sessiontime only when "PlayTime" is non-zero. For example,
+	/// acknowledgements, and sessiontime only once a session time has been saved. For example,
 	/// "...gamePlay&amp;gid=3&amp;pid=android_Nexus5&amp;lang=English&amp;version=1.0" followed by
 	/// "&amp;uuid=..." when known.
 	/// </summary>
@@ -153,7 +153,7 @@ public class CrossPromotionScript : MonoBehaviour
 			requestString += seventhUrlPart;
 		}
 		
-		if(PlayerPrefs.GetFloat("PlayTime")!=0){
+		if(PlayerPrefs.GetFloat("sessiontime")!=0){
 			requestString += fifthUrlPart;
 		}
 		
@@ -205,7 +205,7 @@ public class CrossPromotionScript : MonoBehaviour
 			requestString += fourthUrlPart;
 		}
 		
-		if(PlayerPrefs.GetFloat("PlayTime")!=0){
+		if(PlayerPrefs.GetFloat("sessiontime")!=0){
 			requestString += fifthUrlPart;
 		}
 		
@@ -385,8 +385,10 @@ public class CrossPromotionScript : MonoBehaviour
 				if(gamesNode.ChildNodes[j].Name == "gameself"){
 					fullVersionNode = gamesNode.ChildNodes[j];
 				}
-				// A uuid assigned by the server is stored so later requests identify this device.
+				// A uuid assigned by the server is stored so later requests identify this device; a
+				// new one is acknowledged.
 				if(gamesNode.ChildNodes[j].Name == "uuid"){
+					sendAckUuid = gamesNode.ChildNodes[j].InnerText != uuid;
 					uuid = gamesNode.ChildNodes[j].InnerText;
 					PlayerPrefs.SetString("uuid",uuid);
 					this.SendUuidAck();
@@ -446,8 +448,8 @@ public class CrossPromotionScript : MonoBehaviour
 	}
 	
 	private void SendUuidAck(){
-		// sendAckUuid is never set true in this class, so the acknowledgement is only sent if
-		// something else sets it.
+		// sendAckUuid is set when the answer brings a new uuid and cleared here, so each new uuid
+		// is acknowledged once.
 		if(sendAckUuid){
 			Debug.Log("Sending ACK for uuid "+uuid);
 			//We now send the ACK

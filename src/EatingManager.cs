@@ -72,14 +72,16 @@ public class EatingManager : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The sticker book opens to add the meal's reward; closing it goes back to main.
+    /// </summary>
     void GoToEndSequence()
     {
         minigamesCompleted++;
         // Gravity is global, so it must be restored or other scenes fall at four times the usual
         // speed.
         Physics.gravity = new Vector3(0.0f, -9.81f, 0.0f);
-        LoadingScreenBehaviour.nextScene = "main";
-        Application.LoadLevelAdditive("loading");
+        BookBehaviour.showBook(true);
     }
 
     void setGameState(EatingState gameState)

@@ -10,9 +10,9 @@ namespace Tests
 	/// <summary>The eating scene, the texture atlases it loads, and the ad popup after the third meal.</summary>
 	public class EatingTests
 	{
-		/// <summary>A guest's yogurt with kiwi, then its drink dragged to the guest's mouth, back in main.</summary>
+		/// <summary>A guest's yogurt with kiwi, then its drink dragged to the guest's mouth, the sticker book closed, back in main.</summary>
 		private const string ServeAKiwiYogurt = "tap *Table(Clone); wait 5; drag YogurtBottle MixerEntrance; wait 2; drag PlateKiwi MixerEntrance; wait 3;"
-			+ "tap MixerButton; wait 12; drag Drinking_Kiwi(Clone) Mouth; wait 10;";
+			+ "tap MixerButton; wait 12; drag Drinking_Kiwi(Clone) Mouth; wait 7; tap backButton; wait 5;";
 
 		private static string GuestsWaitingForYogurt(int count)
 		{
@@ -76,7 +76,7 @@ namespace Tests
 		public void TheAdPopupShowsAfterTheThirdMealOnlyAndItsButtonOpensTheFullVersion()
 		{
 			string folder = GuestsWaitingForYogurt(3);
-			string output = PlayIn(folder, "wait 1; drag Eating_Soup(Clone) Mouth; wait 10; tap PlayButton; wait 6;" + ServeAKiwiYogurt + "look;"
+			string output = PlayIn(folder, "wait 1; drag Eating_Soup(Clone) Mouth; wait 7; tap backButton; wait 5; tap PlayButton; wait 6;" + ServeAKiwiYogurt + "look;"
 				+ ServeAKiwiYogurt + "look; tap AddPopupButton; tap AddPopup; wait 1; look; drag Floor1 Floor1@0,-3; wait 2;" + ServeAKiwiYogurt + "look",
 				"--scene", "miniGame15Eating");
 

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -10,26 +9,6 @@ namespace Tests
 	public class ParentsTests
 	{
 		private const string Intro = "wait 6; tap PlayButton; wait 6;";
-
-		/// <summary>
-		/// How many taps the lock asks for after these commands: the game is played the same way once
-		/// to read the number word, as a parent reads it, since the runs are alike up to there.
-		/// </summary>
-		private static int TapsAsked(string folder, string commands, params string[] args)
-		{
-			string word = Found(PlayIn(folder, commands + "wait 1; find TextTapNumber", args), "TextTapNumber").Single();
-			string[] words = { "two", "three", "four", "five" };
-			return Array.FindIndex(words, w => word.EndsWith("\"" + w + "\"")) + 2;
-		}
-
-		/// <summary>Opens the lock with the button and taps the number it asks for, in a copy of the data folder so both runs start alike.</summary>
-		private static string Unlock(string folder, string before, string button, string after, params string[] args)
-		{
-			string trial = NewDataFolder();
-			foreach (string file in Directory.GetFiles(folder)) File.Copy(file, Path.Combine(trial, Path.GetFileName(file)));
-			int taps = TapsAsked(trial, before + "tap " + button + ";", args);
-			return PlayIn(folder, before + "tap " + button + "; wait 1; repeat " + taps + " tap TapArea; wait 1.5;" + after, args);
-		}
 
 		[Fact]
 		public void TheLockOpensForTheNumberOfTapsAskedAndTellsItsTargetOnce()

@@ -2,6 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xunit;
@@ -25,6 +28,39 @@ namespace Tests
 
 		public static string PlayIn(string dataFolder, string commands, params string[] args)
 		{
+			return PlayInSteps(dataFolder, args, commands, null, "");
+		}
+
+		/// <summary>
+		/// Plays the first commands, then, once the Player has done them, runs "between" (such as a
+		/// file that appears meanwhile on the device), then plays the rest.
+		/// </summary>
+		public static string PlayInSteps(string dataFolder, string[] args, string first, Action between, string then)
+		{
+			using (Process p = Start("Player.dll", new[] { "--data", dataFolder }.Concat(args).ToArray()))
+			{
+				StringBuilder output = new StringBuilder();
+				if (between != null)
+				{
+					p.StandardInput.Write(first.Replace(";", "\n") + "\nfind step-done\n");
+					p.StandardInput.Flush();
+					string line;
+					while ((line = p.StandardOutput.ReadLine()) != null && line != "step-done: none") output.AppendLine(line);
+					between();
+					first = "";
+				}
+				p.StandardInput.Write((first + ";" + then).Replace(";", "\n") + "\n");
+				p.StandardInput.Close();
+				System.Threading.Tasks.Task<string> error = p.StandardError.ReadToEndAsync();
+				output.Append(p.StandardOutput.ReadToEnd());
+				if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(output.ToString()); }
+				return output + error.Result;
+			}
+		}
+
+		/// <summary>Starts a program of the test's output folder with its standard streams redirected.</summary>
+		private static Process Start(string program, params string[] args)
+		{
 			ProcessStartInfo start = new ProcessStartInfo("dotnet")
 			{
 				RedirectStandardInput = true,
@@ -32,21 +68,34 @@ namespace Tests
 				RedirectStandardError = true,
 				UseShellExecute = false,
 			};
-			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
-			start.ArgumentList.Add("--data");
-			start.ArgumentList.Add(dataFolder);
+			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, program));
 			foreach (string a in args) start.ArgumentList.Add(a);
-			using (Process p = Process.Start(start))
+			return Process.Start(start);
+		}
+
+		/// <summary>
+		/// Runs the stand-in game server on a free port of this machine while "play" runs with the
+		/// server's address; "requests" is what the server printed.
+		/// </summary>
+		public static string WithServer(Func<string, string> play, out string requests)
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			string address = "127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			using (Process server = Start("GameServer.dll", "--server", address))
 			{
-				p.StandardInput.Write(commands.Replace(";", "\n") + "\n");
-				p.StandardInput.Close();
-				System.Threading.Tasks.Task<string> error = p.StandardError.ReadToEndAsync();
-				string output = p.StandardOutput.ReadToEnd();
-				if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(output); }
-				return output + error.Result;
+				server.StandardOutput.ReadLine();
+				try { return play(address); }
+				finally
+				{
+					server.Kill();
+					requests = server.StandardOutput.ReadToEnd();
+				}
 			}
 		}
-			/// <summary>The save file in the data folder.</summary>
+
+		/// <summary>The save file in the data folder.</summary>
 		public static XDocument Save(string folder)
 		{
 			return XDocument.Load(Path.Combine(folder, "gameData.xml"));
@@ -91,5 +140,25 @@ namespace Tests
 
 		/// <summary>From the start: the intro, then a tap on the guest at its table, which starts its mini-game.</summary>
 		public const string ToTheGuestsGame = "wait 6; tap PlayButton; wait 6; tap *Table(Clone); wait 4;";
+	
+		/// <summary>
+		/// How many taps the lock asks for after these commands: the game is played the same way once
+		/// to read the number word, as a parent reads it, since the runs are alike up to there.
+		/// </summary>
+		public static int TapsAsked(string folder, string commands, params string[] args)
+		{
+			string word = Found(PlayIn(folder, commands + "wait 1; find TextTapNumber", args), "TextTapNumber").Single();
+			string[] words = { "two", "three", "four", "five" };
+			return Array.FindIndex(words, w => word.EndsWith("\"" + w + "\"")) + 2;
+		}
+
+		/// <summary>Opens the lock with the button and taps the number it asks for, in a copy of the data folder so both runs start alike.</summary>
+		public static string Unlock(string folder, string before, string button, string after, params string[] args)
+		{
+			string trial = NewDataFolder();
+			foreach (string file in Directory.GetFiles(folder)) File.Copy(file, Path.Combine(trial, Path.GetFileName(file)));
+			int taps = TapsAsked(trial, before + "tap " + button + ";", args);
+			return PlayIn(folder, before + "tap " + button + "; wait 1; repeat " + taps + " tap TapArea; wait 1.5;" + after, args);
+		}
 	}
 }

@@ -54,7 +54,7 @@ namespace Tests
 				+ "wait 3; press butterMelt; move butterBg@-3,-3; move butterBg@-3,3; release; wait 1; find OnionDish;"
 				+ "press butterMelt; move butterBg@3,3; move butterBg@3,-8; release; wait 1.5; find OnionDish", "--scene", "miniGameCornSoup");
 
-			Assert.Equal(1, Regex.Matches(output.Substring(0, output.IndexOf("> find Knife")), "sound: S010CUTAPPLE").Count);
+			Assert.Single(Regex.Matches(output.Substring(0, output.IndexOf("> find Knife")), "sound: S010CUTAPPLE"));
 			Assert.Equal("at (11.0, -6.0, -2.0)", Found(output, "Knife")[0]);
 			string[] dish = Found(output, "OnionDish");
 			Assert.StartsWith("at (196.0, -16.0, -3.5)", dish[0]);

@@ -15,6 +15,7 @@ namespace Player
 			MainCamera(10f);
 			KitchenSounds();
 			Prefabs();
+			PromotionScenes.BookPrefabs();
 
 			GameObject table = Obj("Table", null, 0, -7f, 1f);
 			Picture(table, 26.6f, 6f);

@@ -31,6 +31,9 @@ namespace Player
 		{
 			MainCamera(5f);
 			Add<ForParentManager>(Obj("ForParentManager"));
+			GameObject title = Obj("Title", null, 0, 4f, 0);
+			Add<tk2dTextMesh>(title, t => t.text = "parents");
+			Add<tk2dLanguageSnippet>(title);
 			Toggle(null, "promotiontoggle", 0, 2f);
 			Add<ReturnToMainBehaviour>(LinkButton("HomeButton", 5f, 4f));
 			Add<LikeButton>(LinkButton("LikeButton", -4f, -2f));
@@ -58,6 +61,11 @@ namespace Player
 			Toggle(page, "promotiontoggle", 0, 2f);
 			Toggle(page, "soundtoggle", 0, 0.5f);
 			Toggle(page, "musictoggle", 0, -1f);
+			GameObject languages = Obj("languagechoice", page, 0, -2f, 0);
+			Add<tk2dTextMesh>(Obj("text", languages));
+			Button(Obj("leftbutton", languages, -2f, 0), 0.8f, 0.8f);
+			Button(Obj("rightbutton", languages, 2f, 0), 0.8f, 0.8f);
+			Add<ChoiceBox>(languages, c => { c.choices = new System.Collections.Generic.List<string> { "english" }; c.translationFunction = LanguageManager.GetSnippet; });
 			Add<ParentsPageManager2>(page);
 			Add<ParentsPage2>(page);
 			Add<ReviewUsButtonBehaviour>(LinkButton("ReviewUs", -3f, -3f), r => r.reviewUsLink = "http://www.brightgames.example/review");
@@ -70,6 +78,13 @@ namespace Player
 			MainCamera(5f);
 			Add<FullVersionPage>(Obj("FullVersionPage"));
 			Add<FullVersionButton>(LinkButton("FullVersionButton", 0, -1f));
+			GameObject text = Obj("FullVersionText", null, 0, 2f, 0);
+			Add<TextMesh>(text, t => t.text = "full version text");
+			Add<SimpleFormatterUtil>(text);
+			Add<TextElementBehaviour>(text);
+			GameObject label = Obj("FullVersionLabel", null, 0, -2.5f, 0);
+			Add<TextMesh>(label, t => t.text = "Get all the dishes of the full version");
+			Add<SimpleFormatterUtil>(label, f => f.maxLineChars = 12);
 		}
 	}
 }

@@ -40,6 +40,7 @@ namespace Player
 			Host.Scenes["parents"] = ParentsScenes.Parents;
 			Host.Scenes["parentsPage2"] = ParentsScenes.ParentsPage2;
 			Host.Scenes["fullVersion"] = ParentsScenes.FullVersion;
+			Host.Scenes["Crosspromotion"] = PromotionScenes.CrossPromotion;
 		}
 	}
 }

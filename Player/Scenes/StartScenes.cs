@@ -24,12 +24,24 @@ namespace Player
 			Add<ZenleTixLogoScript>(logo);
 		}
 
-		/// <summary>LogoScript loads "main" once the intro clip, which plays by itself, has ended.</summary>
+		/// <summary>
+		/// LogoScript loads "main" once the intro clip, which plays by itself, has ended; the Google
+		/// Play build holds the expansion-file downloader in its place, which loads "main" once the
+		/// app's expansion file is there, and shows its texts meanwhile.
+		/// </summary>
 		public static void Intro()
 		{
 			GameObject intro = Obj("Intro");
 			Clip(intro, "Intro", 3f);
-			Add<LogoScript>(intro);
+			if (PlatformChecker.GetPlatform() != DeploymentPlatform.GooglePlay)
+			{
+				Add<LogoScript>(intro);
+				return;
+			}
+			GameObject text = Obj("DownloaderText", intro, 0, -3f, -1f);
+			Picture(text, 8f, 1f);
+			Add<tk2dTextMesh>(text);
+			Add<ObbDownloader>(intro, o => { o.packageName = Program.AppPackage; o.version = 1; });
 		}
 	}
 }
