@@ -39,11 +39,17 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheParentsPageKeepsThePromotionSettingAcrossARestartAndOpensItsLinks()
+		public void ThePromotionSwitchedOffKeepsThePromoTileOutOfMainAcrossARestartAndTheParentsPageOpensItsLinks()
 		{
 			string folder = NewDataFolder();
 			string first = Unlock(folder, "wait 6;", "ParentsButton", "wait 5; find text; tap promotiontoggle; wait 1; tap ReviewUsButton; tap SubscribeButton; tap HomeButton; wait 5");
+			string requests;
+			string main = WithServer(server => PlayIn(folder, Intro + "look", "--server", server) + PlayIn(NewDataFolder(), Intro + "look", "--server", server), out requests);
 			string again = Unlock(folder, "wait 6;", "ParentsButton", "wait 5; find text");
+
+			string[] screens = Found(main, "on the screen");
+			Assert.DoesNotContain("ScreenPromotion", screens[0]);
+			Assert.Contains("ScreenPromotion", screens[1]);
 
 			InOrder(first, "scene: parents", "> tap promotiontoggle", "saved: PlayerPrefs.txt", "url: http://www.brightgames.example/review?pid=other_Desktop&gid=3",
 				"url: http://www.brightgames.example/subscribe", "scene: main");
