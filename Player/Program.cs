@@ -19,6 +19,9 @@ namespace Player
 		/// <summary>The package name of the app on the device (the Google Play build's ObbDownloader names it too).</summary>
 		public const string AppPackage = "com.example.restaurant";
 
+		/// <summary>The app's version code, which names its expansion file as well.</summary>
+		public const int AppVersion = 1;
+
 		/// <summary>The game server's addresses as the game names them (its live and its test server).</summary>
 		private static readonly string[] GameServer = { "gt.gamehouse.example:8080", "192.168.0.88:8080" };
 
@@ -71,7 +74,7 @@ namespace Player
 			if (build == "android") Host.leftOutResources.AddRange(new[] { "Binary Atlases/", "binaryatlases/" });
 			// The app's own package name and version code, as the device knows them: they name its expansion file.
 			GooglePlayDownloader.obb_package = AppPackage;
-			GooglePlayDownloader.obb_version = 1;
+			GooglePlayDownloader.obb_version = AppVersion;
 			Host.Output = Printer.Print;
 			foreach (string address in GameServer) Host.MapServer(address, server);
 			SceneTable.Register();

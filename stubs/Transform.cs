@@ -31,7 +31,7 @@ namespace UnityEngine
 		public Quaternion rotation
 		{
 			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-			set { m_LocalRotation = m_Parent == null ? value.Unit() : Quaternion.Inverse(m_Parent.rotation) * value.Unit(); }
+			set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
 		/// <summary>Setting the parent keeps the world position, rotation and scale.</summary>

@@ -140,7 +140,7 @@ namespace Tests
 
 		/// <summary>From the start: the intro, then a tap on the guest at its table, which starts its mini-game.</summary>
 		public const string ToTheGuestsGame = "wait 6; tap PlayButton; wait 6; tap *Table(Clone); wait 4;";
-	
+
 		/// <summary>
 		/// How many taps the lock asks for after these commands: the game is played the same way once
 		/// to read the number word, as a parent reads it, since the runs are alike up to there.

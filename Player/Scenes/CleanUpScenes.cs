@@ -52,11 +52,10 @@ namespace Player
 			GameObject sets = Obj("Sets", null, 0, 0, 0.5f);
 			for (int i = 0; i < cutlery.Length; i++)
 			{
-				HiddenSprite(Obj("Shadow" + cutlery[i], sets, -4.5f + 3f * i, 0), 1.5f, 2f, Anim("Chopsticks", 1));
-				Add<ShadowCutleryBehaviour>(sets.transform.Find("Shadow" + cutlery[i]).gameObject);
+				Add<ShadowCutleryBehaviour>(HiddenSprite(Obj("Shadow" + cutlery[i], sets, -4.5f + 3f * i, 0), 1.5f, 2f, Anim("Chopsticks", 1)).gameObject);
 			}
 			Add<SetsManager>(sets);
-			GameObject sparkles = Prefab("MiniGames/Sparkles", () => { GameObject s = Obj("Sparkles"); Add<ParticleEmitter>(s); return s; });
+			GameObject sparkles = ParticlePrefab("MiniGames/Sparkles");
 			foreach (string name in cutlery)
 			{
 				PandaHandBehaviour hand = PandaHand(null, 9f, -4f, -2f, 0, -12f, "PandaHand" + name);
@@ -86,7 +85,7 @@ namespace Player
 			foreach (float x in new[] { -14.3f, 14.3f }) Add<BoxCollider>(Obj("DampBoard", boards, x, 0), b => b.size = new Vector3(2f, 30f, 10f));
 			Obj("BottomPosition", null, 0, -8.5f);
 
-			GameObject spark = Prefab("MiniGames/DropStar", () => { GameObject s = Obj("DropStar"); Add<ParticleEmitter>(s); return s; });
+			GameObject spark = ParticlePrefab("MiniGames/DropStar");
 			for (int i = 1; i <= 4; i++)
 			{
 				int id = i;

@@ -7,11 +7,6 @@ namespace Player
 {
 	public static class DessertScenes
 	{
-		private static GameObject Sparks()
-		{
-			return Prefab("MiniGames/Sparks", () => { GameObject s = Obj("Sparks"); Add<ParticleEmitter>(s); return s; });
-		}
-
 		/// <summary>Four walls on layer 2 just outside the screen of a camera at (x, 0) of half height 10.</summary>
 		private static void Walls(GameObject parent, float x)
 		{
@@ -36,7 +31,7 @@ namespace Player
 			Effect(root);
 			Obj("GingerCookiePosition", root, -4f, 1f, 0);
 			Obj("DetailsSetPosition", root, 7f, 0, 0);
-			GameObject sparks = Sparks();
+			GameObject sparks = ParticlePrefab("MiniGames/Sparks");
 			GameObject box = Obj("Box", root, -9f, -7f, 0);
 			Picture(box, 6f, 2f);
 			for (int i = 1; i <= 3; i++)
@@ -177,8 +172,7 @@ namespace Player
 			Add<buttonBehavior>(button);
 
 			PandaHandBehaviour milkHand = PandaHand(null, 8f, -3f, -2f);
-			Button(Obj("MilkBottle", milkHand.transform.Find("handItem").gameObject, 0, 0.5f), 1.5f, 3f);
-			Add<MilkBottleBehaviour>(milkHand.transform.Find("handItem/MilkBottle").gameObject);
+			Add<MilkBottleBehaviour>(Button(Obj("MilkBottle", milkHand.transform.Find("handItem").gameObject, 0, 0.5f), 1.5f, 3f).gameObject);
 			Obj("BottleHidePosition", null, 15f, 15f);
 
 			GameObject plates = Shelf(Obj("Mixing"), "PlateShelf", 0, -7.5f, -16f, -3f);
@@ -207,7 +201,7 @@ namespace Player
 			GameObject cream = Obj("CreamBottle", creamHand.transform.Find("handItem").gameObject, 0, 0.5f);
 			Button(cream, 1.5f, 3f);
 			Speaker(cream);
-			GameObject blob = Prefab("MiniGames/WhippedCream", () => { GameObject w = Obj("WhippedCream"); Picture(w, 0.8f, 0.8f); return w; });
+			GameObject blob = PicturePrefab("MiniGames/WhippedCream", 0.8f, 0.8f);
 			Add<CreamBottleBehavior>(cream, c => { c.creamClip = Sound("S024ADDFRUITINMILK"); c.WhippedCreamPrefab = blob; });
 			GameObject cherryPlate = Obj("CherryPlate", Shelf(glass, "CherryShelf", 0, -7.5f, -16f, -3f), 0, 0, -0.5f);
 			Picture(cherryPlate, 6f, 1.5f);
@@ -227,7 +221,7 @@ namespace Player
 
 			GameObject manager = Obj("MilkShakeManager");
 			Add<MilkShakeBehavior>(manager, m => { m.MixingCamera = mixing; m.MilkShakeCamera = shake; });
-			Add<MilkShakeProjectBehavior>(manager, m => { m.MixingCamera = mixing; m.MilkShakeCamera = shake; m.spark = Sparks(); });
+			Add<MilkShakeProjectBehavior>(manager, m => { m.MixingCamera = mixing; m.MilkShakeCamera = shake; m.spark = ParticlePrefab("MiniGames/Sparks"); });
 		}
 	}
 }

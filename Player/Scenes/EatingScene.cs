@@ -98,10 +98,8 @@ namespace Player
 				Prefab("Main/Eating/FoodAndDrink/" + food, () =>
 				{
 					GameObject go = Obj(food, null, -5f, -2.5f, 0);
-					Sprite(go, 2f, 1.5f, Anim("Food", 1)).playAnimOnStart = false;
+					TouchSprite(go, 2f, 1.5f, Anim("Food", 1)).playAnimOnStart = false;
 					Sprite(Obj(food.Substring(food.IndexOf('_') + 1), go, 0, 0, -0.1f), 1.5f, 1f, Anim("Sip", 3, 8)).playAnimOnStart = false;
-					Box(go, 2f, 1.5f);
-					Add<UnityInputDetectorBehaviour>(go);
 					Add<Rigidbody>(go, r => r.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ);
 					Add<EatingPlateBehaviour>(go);
 					return go;

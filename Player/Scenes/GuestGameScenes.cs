@@ -204,15 +204,12 @@ namespace Player
 				piece.layer = 2;
 				Sprite(piece, 1f, 1f, Anim("Piece", 1)).playAnimOnStart = false;
 				Add<BoxCollider>(piece, b => { b.size = new Vector3(1f, 1f, 1f); b.isTrigger = true; b.enabled = false; });
-				GameObject bubble = Obj("OilBubble", piece, 0, 0, -0.1f);
-				Sprite(bubble, 0.3f, 0.3f, Anim("Bubble", 3, 8, -1)).playAnimOnStart = false;
-				Add<OilBubbleBehaviour>(bubble);
+				OilBubble(piece, Anim("Bubble", 3, 8, -1));
 				Add<ScrambledEggBehaviour>(piece);
 			}
 			HiddenSprite(Obj("SplashAnimation", pan, 0, 1f, -0.4f), 4f, 3f, Anim("Splash", 4, 8));
 			HiddenSprite(Obj("PouringAnimation", pan, 2f, 3f, -0.4f), 1f, 4f, Anim("Pour", 4, 8));
-			Add<WokSmokeBehaviour>(Add<ParticleEmitter>(Obj("WokSmoke", pan, 0, 0, -1f), e => e.emit = false).gameObject);
-			Add<WokSmokePoofBehaviour>(Add<ParticleEmitter>(Obj("WokSmokePoof", pan, 0, 0, -1f), e => e.emit = false).gameObject);
+			WokSmokes(pan, -1f);
 
 			PandaHandBehaviour oilHand = PandaHand(null, 109f, -4f, -3f, 0, -12f, "PandaHandOil");
 			GameObject drop;

@@ -198,9 +198,7 @@ namespace Player
 		public static void OnionCuts<TUpper, TLine, TShine>(GameObject onion, Action<TLine, int> lineId) where TUpper : Component where TLine : Component where TShine : Component
 		{
 			GameObject upper = Obj("OnionUpper", onion, 0, 2f, -0.2f);
-			Sprite(upper, 2f, 1f, Anim("Cut", 1)).playAnimOnStart = false;
-			Box(upper, 2f, 1f);
-			Add<UnityInputDetectorBehaviour>(upper);
+			TouchSprite(upper, 2f, 1f, Anim("Cut", 1)).playAnimOnStart = false;
 			Picture(Obj("CutLine", upper, 0, -0.4f, -0.1f), 2f, 0.1f);
 			Shine<TShine>(upper);
 			Add<TUpper>(upper);
@@ -243,8 +241,23 @@ namespace Player
 			TouchSprite(bottle, 1f, 3f, Then(Anim("Pour", 4, 8), UVAnimation.ANIM_END_ACTION.Play_Default_Anim), Anim("PutAway", 8, 8)).playAnimOnStart = false;
 			bottle.GetComponent<PackedSprite>().defaultAnim = 1;
 			Obj("OilBottleCap", bottle, 0, 1.5f);
-			drop = Prefab("MiniGames/OilDrop", () => { GameObject d = Obj("OilDrop"); Picture(d, 0.3f, 0.3f); return d; });
+			drop = PicturePrefab("MiniGames/OilDrop", 0.3f, 0.3f);
 			return bottle;
+		}
+
+		/// <summary>The smoke over a wok or pan, and its puff, at depth "z" above it: each emits when its script says.</summary>
+		public static void WokSmokes(GameObject parent, float z)
+		{
+			Add<WokSmokeBehaviour>(Add<ParticleEmitter>(Obj("WokSmoke", parent, 0, 0, z), e => e.emit = false).gameObject);
+			Add<WokSmokePoofBehaviour>(Add<ParticleEmitter>(Obj("WokSmokePoof", parent, 0, 0, z), e => e.emit = false).gameObject);
+		}
+
+		/// <summary>The oil bubble on a piece of frying food, which plays one of its animations at random.</summary>
+		public static void OilBubble(GameObject food, params UVAnimation[] animations)
+		{
+			GameObject bubble = Obj("OilBubble", food, 0, 0, -0.1f);
+			Sprite(bubble, 0.3f, 0.3f, animations).playAnimOnStart = false;
+			Add<OilBubbleBehaviour>(bubble);
 		}
 
 		/// <summary>A texture of that size filled with one colour.</summary>
@@ -262,6 +275,18 @@ namespace Player
 		public static GameObject Prefab(string path, Func<GameObject> build)
 		{
 			return Host.BuildAsset(path, build);
+		}
+
+		/// <summary>A prefab of a particle effect, named as the last part of its path.</summary>
+		public static GameObject ParticlePrefab(string path)
+		{
+			return Prefab(path, () => { GameObject go = Obj(path.Substring(path.LastIndexOf('/') + 1)); Add<ParticleEmitter>(go); return go; });
+		}
+
+		/// <summary>A prefab of a picture of that size, named as the last part of its path.</summary>
+		public static GameObject PicturePrefab(string path, float width, float height)
+		{
+			return Prefab(path, () => { GameObject go = Obj(path.Substring(path.LastIndexOf('/') + 1)); Picture(go, width, height); return go; });
 		}
 	}
 }

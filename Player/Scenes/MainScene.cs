@@ -61,7 +61,7 @@ namespace Player
 
 			GameObject plates = Obj("DirtyPlates", building);
 			Add<DirtyPlatesGameBehaviour>(plates);
-			GameObject sparks = Prefab("Main/Sparks", () => { GameObject s = Obj("Sparks"); Add<ParticleEmitter>(s); return s; });
+			GameObject sparks = ParticlePrefab("Main/Sparks");
 			// Chairs 2n and 2n + 1 are on floor n: the trash area with id n + 1 cheers them.
 			int chairId = 0;
 			for (int floor = 0; floor < 3; floor++)
@@ -77,13 +77,12 @@ namespace Player
 					Button(table, 1.5f, 1f);
 					Add<TableBehaviour>(table);
 					GameObject plate = Obj("Plate" + id, plates, x + 1.5f, y + 0.6f, 0.2f);
-					Sprite(plate, 0.6f, 0.3f, Anim("Plate", 2));
-					Box(plate, 0.6f, 0.3f);
-					Add<UnityInputDetectorBehaviour>(plate);
+					TouchSprite(plate, 0.6f, 0.3f, Anim("Plate", 2));
 					Speaker(plate);
 					Add<DirtyPlateBehaviour>(plate, p => { p.plateId = id; p.sparks = sparks; p.cleaningPlateSound = Sound("S064PLATEONDIRTYPLATESTAND"); });
 				}
 			}
+			GameObject piece = TrashPiece();
 			// A bin on each floor, behind the plates (z 0.2, dragged at 0.1), so that a plate dropped on it is what the finger touches.
 			for (int floor = 0; floor < 3; floor++)
 			{
@@ -91,7 +90,7 @@ namespace Player
 				TouchSprite(bin, 1.2f, 1.2f, Anim("Fill", 4));
 				Add<DishBinBehaviour>(bin);
 				Picture(Obj("Glow", bin), 1.4f, 1.4f, false);
-				TrashArea(building, floor);
+				TrashArea(building, floor, piece);
 			}
 			Decorations(building);
 
@@ -103,22 +102,27 @@ namespace Player
 			return building;
 		}
 
-		/// <summary>
-		/// A trash area at the top of the floor: its own trigger is the bin's mouth (id floor + 1, so
-		/// it cheers the floor's chairs); the pieces lie in the "spawnArea" trigger beside it.
-		/// </summary>
-		private static void TrashArea(GameObject building, int floor)
+		/// <summary>The trash piece that the trash areas lay out.</summary>
+		private static GameObject TrashPiece()
 		{
-			GameObject piece = Prefab("Main/TrashPiece", () =>
+			return Prefab("Main/TrashPiece", () =>
 			{
 				GameObject p = Obj("TrashPiece");
 				TouchSprite(p, 0.5f, 0.5f, Anim("Trash", 4));
 				Add<Rigidbody>(p, r => { r.useGravity = false; r.constraints = RigidbodyConstraints.FreezeRotation; });
 				Speaker(p);
-				GameObject puff = Prefab("Main/TrashPuff", () => { GameObject f = Obj("TrashPuff"); Add<ParticleEmitter>(f); return f; });
+				GameObject puff = ParticlePrefab("Main/TrashPuff");
 				Add<TrashPieceBehaviour>(p, t => { t.particlePrefab = puff; t.trashPickClip = Sound("S053PICKUPTEASH"); t.maxPower = 40f; });
 				return p;
 			});
+		}
+
+		/// <summary>
+		/// A trash area at the top of the floor: its own trigger is the bin's mouth (id floor + 1, so
+		/// it cheers the floor's chairs); the pieces lie in the "spawnArea" trigger beside it.
+		/// </summary>
+		private static void TrashArea(GameObject building, int floor, GameObject piece)
+		{
 			GameObject area = Obj("TrashArea" + (floor + 1), building, 1f, floor * FloorHeight + 3.9f, 0.4f);
 			area.layer = 2;
 			Add<BoxCollider>(area, b => { b.size = new Vector3(1.2f, 1.2f, 1); b.isTrigger = true; });
@@ -202,11 +206,9 @@ namespace Player
 			Add<AudioListener>(camera);
 
 			GameObject ui = Obj("UI", intro, RoadX, 0, -1);
-			Button(Obj("PlayButton", ui, 0, -1.5f), 3f, 1.5f);
-			Add<PlayButtonBehavior>(ui.transform.Find("PlayButton").gameObject);
+			Add<PlayButtonBehavior>(Button(Obj("PlayButton", ui, 0, -1.5f), 3f, 1.5f).gameObject);
 			Add<ParticleEmitter>(Obj("PlayButtonSmokePoof", ui, 0, -1.5f), p => p.emit = false);
-			Button(Obj("ParentsButton", ui, 5f, -3.8f), 1.5f, 1f);
-			Add<LoadForParentBehaviour>(ui.transform.Find("ParentsButton").gameObject);
+			Add<LoadForParentBehaviour>(Button(Obj("ParentsButton", ui, 5f, -3.8f), 1.5f, 1f).gameObject);
 
 			GameObject home = Obj("HomeButton", camera, -5.8f, 4.2f, 5);
 			Button(home, 1f, 1f);
@@ -251,8 +253,7 @@ namespace Player
 			GameObject image = Obj("PromotionalImage", tile);
 			Picture(image, 2f, 1.5f, false).sharedMaterial = new Material("") { name = "PromotionalImage" };
 			Add<TexturePlane>(image, p => { p.width = 2f; p.height = 1.5f; });
-			Picture(Obj("LoadingImage", tile), 0.5f, 0.5f);
-			Add<tk2dAnimatedSprite>(tile.transform.Find("LoadingImage").gameObject);
+			Add<tk2dAnimatedSprite>(Picture(Obj("LoadingImage", tile), 0.5f, 0.5f).gameObject);
 			Add<tk2dTextMesh>(Obj("Text", tile));
 			Speaker(Obj("PopUpSound", tile), Sound("PopUp"));
 			Add<ScreenPromotionScript2>(tile);

@@ -129,7 +129,7 @@ namespace Player
 				Button(ingredient, 1f, 1f);
 				Add<PizzaIngredientBehaviour>(ingredient, p => p.id = id);
 			}
-			GameObject sparks = Prefab("MiniGames/Sparks", () => { GameObject s = Obj("Sparks"); Add<ParticleEmitter>(s); return s; });
+			GameObject sparks = ParticlePrefab("MiniGames/Sparks");
 			Add<PizzaMiniGameBehaviour>(root, p => p.sparksEffect = sparks);
 		}
 

@@ -23,9 +23,8 @@ namespace Player
 			Obj("KnifePoint", board, 1.5f, 1f, -2f);
 			Obj("HandPoint", board, -2f, 0, -2f);
 			Add<OrangeKnifeBehaviour>(Knife(board, "OrangeKnife", 11f, -6f));
-			Picture(Obj("OrangeHand", board, -11f, -6f, -2f), 2f, 2f);
-			Add<OrangeHandBehaviour>(board.transform.Find("OrangeHand").gameObject);
-			GameObject halves = Prefab("MiniGames/ChoppedOrange", () => { GameObject c = Obj("ChoppedOrange"); Picture(c, 4f, 3f); return c; });
+			Add<OrangeHandBehaviour>(Picture(Obj("OrangeHand", board, -11f, -6f, -2f), 2f, 2f).gameObject);
+			GameObject halves = PicturePrefab("MiniGames/ChoppedOrange", 4f, 3f);
 			GameObject orange = Obj("Orange", null, 0, 0, -1f);
 			Sprite(orange, 3f, 3f, Anim("Whole", 1));
 			Effect(orange);
@@ -41,8 +40,7 @@ namespace Player
 			Sprite(Obj("OrangeJuiceLiquid", juicer, 0, -2f, -0.3f), 2f, 1f, Anim("Juice", 1));
 			for (int i = 0; i < 2; i++)
 			{
-				Picture(Obj("JuiceBit" + (i + 1), juicer, -1f + 2f * i, -2f, -0.4f), 0.2f, 0.2f);
-				Add<JuiceBitBehaviour>(juicer.transform.Find("JuiceBit" + (i + 1)).gameObject);
+				Add<JuiceBitBehaviour>(Picture(Obj("JuiceBit" + (i + 1), juicer, -1f + 2f * i, -2f, -0.4f), 0.2f, 0.2f).gameObject);
 				GameObject wave = Obj("JuiceWave", Obj("JuiceWaveHolder" + (i + 1), juicer, -1f + 2f * i, -2f, -0.4f));
 				Sprite(wave, 0.5f, 0.2f, Anim("Wave", 2, 8)).playAnimOnStart = false;
 				Add<JuiceWaveBehaviour>(wave);
@@ -99,14 +97,13 @@ namespace Player
 			GameObject wokCamera = MainCamera(10f, 100f, 0, "WokCamera").gameObject;
 			KitchenSounds();
 
-			GameObject slice = Prefab("MiniGames/VegetableSlice", () => { GameObject s = Obj("VegetableSlice"); Picture(s, 0.4f, 1.5f); return s; });
+			GameObject slice = PicturePrefab("MiniGames/VegetableSlice", 0.4f, 1.5f);
 			GameObject onion = Vegetable("Onion", slice, true);
 
 			GameObject chop = Obj("ChopMiniGame");
 			Effect(chop);
 			Add<ChopKnifeBehaviour>(Knife(chop, "Knife", 11f, -6f));
-			Picture(Obj("Hand", chop, -11f, -6f, -2f), 2f, 2f);
-			Add<ChopHandBehaviour>(chop.transform.Find("Hand").gameObject);
+			Add<ChopHandBehaviour>(Picture(Obj("Hand", chop, -11f, -6f, -2f), 2f, 2f).gameObject);
 			Add<ChopMiniGameBehaviour>(chop, c => { c.carrot = Vegetable("Carrot", slice, false); c.mushroom = Vegetable("Mushroom", slice, false); c.onion = onion; c.enabled = false; });
 
 			GameObject wok = Obj("Wok", null, 100f, 1f, 0);
@@ -121,8 +118,7 @@ namespace Player
 			GameObject oil = Obj("FryingOil", wok, 0, 0, -0.1f);
 			Sprite(oil, 6f, 5f, Anim("Spread", 3, 8), Anim("Frying", 1), Anim("SoySauce", 3, 8)).playAnimOnStart = false;
 			Add<FryingOilBehaviour>(oil);
-			Add<WokSmokeBehaviour>(Add<ParticleEmitter>(Obj("WokSmoke", wok, 0, 0, -1f), e => e.emit = false).gameObject);
-			Add<WokSmokePoofBehaviour>(Add<ParticleEmitter>(Obj("WokSmokePoof", wok, 0, 0, -1f), e => e.emit = false).gameObject);
+			WokSmokes(wok, -1f);
 
 			GameObject wokGame = Obj("WokMiniGame", null, 100f, 0, -5f);
 			Effect(wokGame);
@@ -142,9 +138,7 @@ namespace Player
 					Sprite(food, 0.6f, 0.6f, Anim("SoySauce", 1)).playAnimOnStart = false;
 					food.layer = 2;
 					Box(food, 0.6f, 0.6f);
-					GameObject bubble = Obj("OilBubble", food, 0, 0, -0.1f);
-					Sprite(bubble, 0.3f, 0.3f, Anim("Bubble", 3, 8, -1)).playAnimOnStart = false;
-					Add<OilBubbleBehaviour>(bubble);
+					OilBubble(food, Anim("Bubble", 3, 8, -1));
 					Add<FriedFoodBehaviour>(food, b => b.foodId = id);
 				}
 			}
@@ -162,7 +156,7 @@ namespace Player
 			GameObject sauce = Obj("SoySauce", sauceHand.gameObject, 0, 2f, -0.2f);
 			TouchSprite(sauce, 1f, 3f, Anim("Pour", 4, 8)).playAnimOnStart = false;
 			Obj("SoySauceCap", sauce, 0, 1.5f);
-			GameObject soyDrop = Prefab("MiniGames/SoySauceDrop", () => { GameObject d = Obj("SoySauceDrop"); Picture(d, 0.3f, 0.3f); return d; });
+			GameObject soyDrop = PicturePrefab("MiniGames/SoySauceDrop", 0.3f, 0.3f);
 			Add<SoySauceBehaviour>(sauce, s => s.soySauceDropPrefab = soyDrop);
 
 			foreach (PandaHandBehaviour h in new[] { oilHand, shovelHand, sauceHand }) h.enabled = false;

@@ -14,12 +14,7 @@ namespace Player
 		/// </summary>
 		private static GameObject Onion()
 		{
-			GameObject slice = Prefab("MiniGames/OnionSlice", () =>
-			{
-				GameObject s = Obj("OnionSlice");
-				Picture(s, 0.4f, 1.5f);
-				return s;
-			});
+			GameObject slice = PicturePrefab("MiniGames/OnionSlice", 0.4f, 1.5f);
 			return Prefab("MiniGames/Onion", () =>
 			{
 				GameObject onion = Obj("Onion", null, 0, 0, -1);
@@ -95,7 +90,7 @@ namespace Player
 			GameObject surface = Obj("butterBg", pan, 0, 0, 0.5f);
 			WipedPicture(surface, 12f, 12f, "_MainTex");
 			Sprite(surface, 12f, 12f);
-			GameObject bubble = Prefab("MiniGames/ButterBubble", () => { GameObject b = Obj("ButterBubble"); Picture(b, 0.5f, 0.5f); return b; });
+			GameObject bubble = PicturePrefab("MiniGames/ButterBubble", 0.5f, 0.5f);
 			Add<ButterSurface>(surface, b => b.butterBubble = bubble);
 			GameObject butter = Obj("butterMelt", surface, 0, 0, -0.3f);
 			Picture(butter, 1.5f, 1.5f);
@@ -167,7 +162,8 @@ namespace Player
 			});
 			Add<SoupGameBehavior>(root, g => { g.onionPiece = onionPiece; g.cornOff = Kernel(); });
 		}
-			/// <summary>
+
+		/// <summary>
 		/// "miniGameCornSoup": CornSoupManager and one place and camera for each step, 100 units apart:
 		/// the onion (CuttingOnionManager), the corn (PeelingCornManager), the pan (FryingOnionManager)
 		/// and the pot (SoupPotManager); the last three are off until their step.
@@ -197,8 +193,7 @@ namespace Player
 			pan.GetComponentInChildren<ButterSurface>().enabled = false;
 			Obj("DropPoint", pan, 0, 0, -1f);
 			Add<FryingOnionPan>(pan);
-			Add<WokSmokeBehaviour>(Add<ParticleEmitter>(Obj("WokSmoke", frying, 0, 0, -3f), e => e.emit = false).gameObject);
-			Add<WokSmokePoofBehaviour>(Add<ParticleEmitter>(Obj("WokSmokePoof", frying, 0, 0, -3f), e => e.emit = false).gameObject);
+			WokSmokes(frying, -3f);
 			GameObject dish = Obj("OnionDish", Shelf(frying, "Shelf", 0, -7.5f, -16f, -3f), -4f, 0, -0.5f);
 			TouchSprite(dish, 4f, 2.5f, Anim("Dish", 1));
 			Add<FryingOnionDish>(dish);
@@ -207,9 +202,7 @@ namespace Player
 				GameObject piece = Obj("FryingOnionPiece" + (i + 1), dish, -1.2f + 0.6f * i, 0, -0.1f);
 				Sprite(piece, 0.5f, 0.5f, Anim("Fried", 1)).playAnimOnStart = false;
 				Box(piece, 0.5f, 0.5f).enabled = false;
-				GameObject bubble = Obj("OilBubble", piece, 0, 0, -0.1f);
-				Sprite(bubble, 0.3f, 0.3f, Anim("Bubble1", 3, 8, -1), Anim("Bubble2", 3, 8, -1)).playAnimOnStart = false;
-				Add<OilBubbleBehaviour>(bubble);
+				OilBubble(piece, Anim("Bubble1", 3, 8, -1), Anim("Bubble2", 3, 8, -1));
 				Add<FryingOnionPiece>(piece);
 			}
 			PandaHandBehaviour hand = PandaHand(frying, 11f, -4f, -3f);

@@ -41,7 +41,7 @@ namespace Player
 			GameObject text = Obj("DownloaderText", intro, 0, -3f, -1f);
 			Picture(text, 8f, 1f);
 			Add<tk2dTextMesh>(text);
-			Add<ObbDownloader>(intro, o => { o.packageName = Program.AppPackage; o.version = 1; });
+			Add<ObbDownloader>(intro, o => { o.packageName = Program.AppPackage; o.version = Program.AppVersion; });
 		}
 	}
 }
