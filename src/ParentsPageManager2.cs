@@ -21,11 +21,13 @@ public class ParentsPageManager2 : DispatchingMonoBehaviour {
 	private void Start () {
 		LanguageManager.Load(Application.systemLanguage);
 		
-		// The toggle to its stored value raises OnToggleButton, so the sound and music volumes are
-		// applied here too, not only on a tap.
+		// The toggles are set to their stored values before their fields are, so their messages
+		// change nothing; the stored sound and music volumes are applied here.
 		showPromotionToggle = prepareToggle("promotiontoggle", connector.GetShowPromotion());
 		soundToggle = prepareToggle("soundtoggle", connector.GetSoundEnabled());
 		musicToggle = prepareToggle("musictoggle", connector.GetMusicEnabled());
+		AudioVolumeControl.SetSoundVolume(soundToggle.isOn()?1:0);
+		AudioVolumeControl.SetMusicVolume(musicToggle.isOn()?1:0);
 		PrepareCloseButton();
 	}
 
@@ -66,6 +68,7 @@ public class ParentsPageManager2 : DispatchingMonoBehaviour {
 		if (button == showPromotionToggle) {
 			// Promotion is stored in persistent data, not through connector.SetShowPromotion.
 			PersistentStorageManager.data.showPromotion = button.isOn();
+			PersistentStorageManager.Save();
 		} else if (button == soundToggle) {
 			connector.SetSoundEnabled(button.isOn());
 			// Volume is all or nothing: 1 when on, 0 when off.

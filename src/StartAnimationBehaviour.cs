@@ -123,14 +123,16 @@ public class StartAnimationBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Hands over control after the intro: scrolling is enabled, and the camera and UI are detached
-    /// from this object so they are not moved by its animation.
+    /// Hands over control after the intro: scrolling is enabled and unlocked (a parent lock closed
+    /// on the road leaves it locked), and the camera and UI are detached from this object so they
+    /// are not moved by its animation.
     /// </summary>
     private void startGame()
     {
         animationPlayed = true;
 
         buildingScrolling.enabled = true;
+        BuildingScrollingBehaviour.lockedNow = false;
         Camera.mainCamera.transform.parent = null;
         uiButtons.parent = null;
         enableUI();

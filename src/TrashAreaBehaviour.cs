@@ -14,7 +14,7 @@ public class TrashAreaBehaviour : MonoBehaviour {
     private float spawnZ;
     private List<GameObject> pieces;
     public static List<int> amounts;
-    private static float nextTime = -1f;
+    private static List<float> nextTime;
     private const int MAX_AMOUNT = 4;
     public int binIndex;
     public AudioClip frogClip;
@@ -33,13 +33,11 @@ public class TrashAreaBehaviour : MonoBehaviour {
             return;
         }
 
-        // nextTime is shared by all areas; float.MaxValue means no refill is pending, and -1 marks
-        // the first ever Start.
-        if(nextTime == -1f){
-            nextTime = float.MaxValue;
-        }
+        // nextTime holds each area's refill time under its id; float.MaxValue means no refill is
+        // pending.
         if(amounts == null){
             amounts = new List<int>();
+            nextTime = new List<float>();
         }
         pieces = new List<GameObject>();
         area = transform.FindChild("spawnArea").GetComponent<BoxCollider>();
@@ -49,6 +47,7 @@ public class TrashAreaBehaviour : MonoBehaviour {
         // Grows the shared list so index id exists; new slots start full at MAX_AMOUNT.
         while(amounts.Count <= id){
             amounts.Add(MAX_AMOUNT);
+            nextTime.Add(float.MaxValue);
         }
 
     }
@@ -60,11 +59,10 @@ public class TrashAreaBehaviour : MonoBehaviour {
         while(amounts[id] > pieces.Count){
             spawn();
         }
-        // One shared timer refills only this area's slot when it fires, then clears the timer for
-        // everyone.
-        if(Time.time >= nextTime){
+        // This area's timer refills its slot when it fires, then is cleared.
+        if(Time.time >= nextTime[id]){
             amounts[id] = MAX_AMOUNT;
-            nextTime = float.MaxValue;
+            nextTime[id] = float.MaxValue;
         }
 
     }
@@ -87,7 +85,7 @@ public class TrashAreaBehaviour : MonoBehaviour {
             // When the bin empties, a refill is scheduled 20 seconds later. Area id n above 0 maps
             // to wards 2(n-1) and 2(n-1)+1, e.g. id 2 satisfies wards 2 and 3.
             if(amounts[id] <= 0){
-                nextTime = Time.time + 20f;
+                nextTime[id] = Time.time + 20f;
                 if(id != 0){
                     FindAnimalOnBedScript.showSatisfiedOnWard((id - 1) * 2);
                     FindAnimalOnBedScript.showSatisfiedOnWard((id - 1) * 2 + 1);

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: colliders (box, sphere, capsule, by their world bounds), raycasts,
-// rigidbodies (gravity, velocity, forces, constraints; a falling body stops on a collider that has
-// no rigidbody) and the trigger and collision messages.
+// rigidbodies (gravity, velocity, drag, forces, constraints; a falling body stops on a collider that
+// has no rigidbody) and the trigger and collision messages.
 using System;
 using System.Collections.Generic;
 
@@ -127,6 +127,8 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public float mass = 1f;
+		/// <summary>Slows the body each step by this share of its velocity a second.</summary>
+		public float drag;
 		public bool useGravity = true;
 		public bool isKinematic;
 		public RigidbodyConstraints constraints;
@@ -164,6 +166,7 @@ namespace UnityEngine
 			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
 			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
 			transform.position += velocity * dt;
+			velocity *= Math.Max(0f, 1f - drag * dt);
 			Vector3 spin = angularVelocity;
 			if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0) spin.x = 0;
 			if ((constraints & RigidbodyConstraints.FreezeRotationY) != 0) spin.y = 0;

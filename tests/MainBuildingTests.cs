@@ -156,28 +156,34 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TrashDroppedInTheBinsMouthIsEatenTheFourthCheersTheFloorAndTheBinFillsAgain()
+		public void TrashDroppedInTheBinsMouthIsEatenTheFourthCheersTheFloorAndEachEmptiedBinFillsAgain()
 		{
-			string output = PlayerRun.PlayIn(GuestsOnTwoFloors(0), Intro + "drag TrashPiece(Clone) TrashArea1@0,-1.5; find Main Camera;"
-				+ "repeat 4 drag TrashPiece(Clone) TrashArea1; wait 1; look; wait 20; look");
+			string output = PlayerRun.PlayIn(GuestsOnTwoFloors(0), Intro + "drag TrashPiece(Clone) TrashArea1@-4,-2; find Main Camera; wait 0.5; find TrashPiece(Clone); wait 3; find TrashPiece(Clone);"
+				+ "repeat 4 drag TrashPiece(Clone) TrashArea1; wait 1; look;" + UpOneFloor + "repeat 4 drag TrashPiece(Clone) TrashArea2 | wait 0.5; look; wait 20; look;"
+				+ "drag Floor2 Floor2@0,3; wait 2; look");
 
 			Assert.Equal("at (0.0, 0.0, -10.0)", Found(output, "Main Camera").Single());
+			string[] released = Found(output, "TrashPiece(Clone)");
+			Assert.Equal(released[0], released[1]);
 			Assert.Equal(3, Regex.Matches(output, "sound: S022TRASHBINOPENMOUTH").Count);
-			InOrder(output, "> repeat 4", "sound: Cat happy", "sound: S024FROGBURB");
-			Assert.DoesNotContain("Cow happy", output);
+			InOrder(output, "> repeat 4", "sound: Cat happy", "sound: S024FROGBURB", "> drag Floor1", "sound: Cow happy", "sound: S024DUCKBURB");
+			Assert.DoesNotContain("Cow happy", output.Substring(0, output.IndexOf("> drag Floor1")));
 			string[] screens = Found(output, "on the screen");
 			Assert.DoesNotContain("TrashPiece", screens[0]);
-			Assert.Contains("TrashPiece", screens[1]);
+			Assert.DoesNotContain("TrashPiece", screens[1]);
+			Assert.Contains("TrashPiece", screens[2]);
+			Assert.Contains("TrashPiece", screens[3]);
 		}
 
 		[Fact]
-		public void TheMouseStealsTheCheeseAndVanishesWhenTappedAndTheCandlesCheerTheSecondFloor()
+		public void TheMouseStealsTheCheeseAndVanishesWhenTappedTheCandlesCheerTheSecondFloorAndTheDroppingSpiderCanBeTapped()
 		{
 			string output = PlayerRun.PlayIn(GuestsOnTwoFloors(0), Intro + "tap PlateOfCheese; wait 4; tap Mouse; find Mouse;"
-				+ UpOneFloor + "tap Candles; find Flame1");
+				+ UpOneFloor + "tap Candles; find Flame1; drag Floor2 Floor2@0,-3; wait 7.7; find Spider; tap Spider");
 
 			InOrder(output, "> tap PlateOfCheese", "sound: S067MOUSERUNOUT", "sound: S068MOUSEEATINGCHEESE", "> tap Mouse", "sound: MouseTouched",
-				"> tap Candles", "sound: S066CANDELON", "sound: Cow happy");
+				"> tap Candles", "sound: S066CANDELON", "sound: Cow happy", "> tap Spider", "sound: SpiderTouched");
+			Assert.StartsWith("at (2.4, 24.3,", Found(output, "Spider").Single());
 			Assert.Contains("hidden", Found(output, "Mouse").Single());
 			Assert.DoesNotContain("hidden", Found(output, "Flame1").Single());
 			Assert.DoesNotContain("Cat happy", output);

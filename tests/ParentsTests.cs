@@ -39,6 +39,14 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ALockClosedOnTheRoadBeforeTheFirstIntroLeavesTheBuildingFreeToScroll()
+		{
+			string output = Play("wait 6; tap ParentsButton; wait 1; tap CloseButton; wait 1; tap PlayButton; wait 7; drag Table1 Table1@0,-4; wait 2; find Main Camera");
+
+			Assert.Equal("at (0.0, 10.0, -10.0)", Found(output, "Main Camera").Single());
+		}
+
+		[Fact]
 		public void ThePromotionSwitchedOffKeepsThePromoTileOutOfMainAcrossARestartAndTheParentsPageOpensItsLinks()
 		{
 			string folder = NewDataFolder();
@@ -70,12 +78,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheSecondParentsPageSwitchesTheMusicOffForTheMainBuildingAndItsHomeButtonReturns()
+		public void TheSecondParentsPageAppliesItsStoredMusicAndTheSoundSwitchToMainSavesThePromotionSwitchAndItsHomeButtonReturns()
 		{
-			string output = Play("wait 1; find HomeButton; tap musictoggle; wait 1; tap musictoggle; wait 1; tap HomeButton; wait 5", "--scene", "parentsPage2");
+			string output = Play("wait 1; find HomeButton; tap soundtoggle; tap promotiontoggle; wait 1; tap HomeButton; wait 8; tap PlayButton; wait 8", "--scene", "parentsPage2");
 
 			Assert.StartsWith("at (5.2,", Found(output, "HomeButton").Single());
-			InOrder(output, "> tap HomeButton", "scene: main", "sound: M4STARTSCREENMUSIC (loop) (volume 0.00)");
+			InOrder(output, "> tap promotiontoggle", "saved: PlayerPrefs.txt", "> tap HomeButton", "scene: main", "sound: M4STARTSCREENMUSIC (loop) (volume 0.00)",
+				"> tap PlayButton", "sound: S062CARSTOP (volume 0.00)");
 			Assert.DoesNotContain("error:", output);
 		}
 	}

@@ -49,9 +49,12 @@ namespace Player
 			return Host.Sound(name, seconds);
 		}
 
-		public static AudioSource Speaker(GameObject go, AudioClip clip = null)
+		/// <summary>A sound source whose volume follows the parents page's sound switch, or its music switch for "music".</summary>
+		public static AudioSource Speaker(GameObject go, AudioClip clip = null, bool music = false)
 		{
-			return Add<AudioSource>(go, a => { a.clip = clip; a.playOnAwake = false; });
+			AudioSource source = Add<AudioSource>(go, a => { a.clip = clip; a.playOnAwake = false; });
+			Add<AudioVolumeControl>(go, v => v.isMusic = music);
+			return source;
 		}
 
 		/// <summary>Adds a clip to the object's Animation; each event is "seconds:methodName".</summary>
@@ -131,7 +134,7 @@ namespace Player
 		public static SoundBehavior KitchenSounds()
 		{
 			GameObject sounds = Obj("Sounds");
-			Speaker(Obj("Music", sounds));
+			Speaker(Obj("Music", sounds), null, true);
 			Speaker(sounds);
 			return Add<SoundBehavior>(sounds, s =>
 			{

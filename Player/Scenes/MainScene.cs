@@ -109,7 +109,7 @@ namespace Player
 			{
 				GameObject p = Obj("TrashPiece");
 				TouchSprite(p, 0.5f, 0.5f, Anim("Trash", 4));
-				Add<Rigidbody>(p, r => { r.useGravity = false; r.constraints = RigidbodyConstraints.FreezeRotation; });
+				Add<Rigidbody>(p, r => { r.useGravity = false; r.drag = 20f; r.constraints = RigidbodyConstraints.FreezeRotation; });
 				Speaker(p);
 				GameObject puff = ParticlePrefab("Main/TrashPuff");
 				Add<TrashPieceBehaviour>(p, t => { t.particlePrefab = puff; t.trashPickClip = Sound("S053PICKUPTEASH"); t.maxPower = 40f; });
@@ -180,7 +180,7 @@ namespace Player
 			Speaker(lantern);
 			Add<LanternBehaviour>(lantern, l => l.lanternOnClip = Sound("S065LANTERNON"));
 
-			GameObject spiderSet = Obj("SpiderSet", building, 4f, 2 * FloorHeight + 3f, 0.3f);
+			GameObject spiderSet = Obj("SpiderSet", building, 2.4f, 2 * FloorHeight + 3f, 0.3f);
 			Sprite(Obj("Web", spiderSet, 0, 1f), 1f, 2f, Anim("Web", 1));
 			GameObject spider = Obj("Spider", spiderSet);
 			TouchSprite(spider, 0.6f, 0.6f, Anim("Look1", 3, 10), Anim("Look2", 3, 10), Anim("Look3", 3, 10));
@@ -294,10 +294,8 @@ namespace Player
 		{
 			GameObject sounds = Obj("Sounds");
 			GameObject music = Obj("Music", sounds);
-			Speaker(music);
-			Add<AudioVolumeControl>(music, v => v.isMusic = true);
+			Speaker(music, null, true);
 			Speaker(sounds);
-			Add<AudioVolumeControl>(sounds);
 			Add<SoundBehavior>(sounds, s =>
 			{
 				s.backgroundMusic = Sound("M4STARTSCREENMUSIC", 60f);
