@@ -147,11 +147,11 @@ public class BookBehaviour : MonoBehaviour {
 		}
 		
 		//permanently drop old back button.
-		BackButtonBehaviour bb = FindObjectOfType(typeof(BackButtonBehaviour)) as BackButtonBehaviour;
+		AllBackButtonBehaviour bb = FindObjectOfType(typeof(AllBackButtonBehaviour)) as AllBackButtonBehaviour;
 		if(bb != null)
 		{
-			// Removes the scene's own back button so its polling cannot load a scene under the
-			// book.
+			// Removes the mini-game's back button (the "backbutton" scene's) so its polling cannot
+			// load a scene under the book.
 			Destroy(bb.gameObject);
 		}
 	}

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: colliders (box, sphere, capsule, by their world bounds), raycasts,
 // rigidbodies (gravity, velocity, drag, forces, constraints; a falling body stops on a collider that
-// has no rigidbody) and the trigger and collision messages.
+// has no rigidbody, and friction brings it to rest there) and the trigger and collision messages.
 using System;
 using System.Collections.Generic;
 
@@ -181,6 +181,8 @@ namespace UnityEngine
 
 		private const int IgnoreRaycastLayer = 2;
 		private const float Touching = 1e-3f;
+		/// <summary>The friction of Unity's default physic material.</summary>
+		private const float Friction = 0.6f;
 
 		private static List<Collider> Colliders()
 		{
@@ -278,7 +280,7 @@ namespace UnityEngine
 				&& amin.z <= bmax.z + margin && amax.z >= bmin.z - margin;
 		}
 
-		/// <summary>A body's solid collider that sinks into a solid collider without a rigidbody is pushed out and stopped, along the axes its constraints leave free.</summary>
+		/// <summary>A body's solid collider that sinks into a solid collider without a rigidbody is pushed out and stopped, along the axes its constraints leave free; on top of it, friction slows it along the surface.</summary>
 		private static void Land(Rigidbody body, List<Collider> all, Rigidbody[] bodies)
 		{
 			for (int i = 0; i < all.Count; i++)
@@ -297,8 +299,17 @@ namespace UnityEngine
 					body.transform.position += push;
 					if (push.x != 0 && push.x * body.velocity.x < 0) body.velocity.x = 0;
 					if (push.y != 0 && push.y * body.velocity.y < 0) body.velocity.y = 0;
+					if (push.y > 0 && body.useGravity) Slow(body, Friction * -gravity.y * Time.deltaTime);
 				}
 			}
+		}
+
+		/// <summary>Takes that much off the speed along the surface that the body rests on, down to a stop.</summary>
+		private static void Slow(Rigidbody body, float speed)
+		{
+			Vector3 along = new Vector3(body.velocity.x, 0, body.velocity.z);
+			along = along.magnitude <= speed ? Vector3.zero : along - along.normalized * speed;
+			body.velocity = new Vector3(along.x, body.velocity.y, along.z);
 		}
 
 		/// <summary>The shortest move in x or y that takes a out of b.</summary>

@@ -37,13 +37,13 @@ namespace Tests
 		[Fact]
 		public void TheFoodFollowsTheGameAndFoodDroppedAwayFromTheMouthIsNotEatenWhileTheShakersShake()
 		{
-			string output = Play("wait 1; drag Eating_Soup(Clone) Mouth@6,0; wait 3; press Salt; move Mouth; move Table; release; wait 2; find Eating_Soup(Clone)",
+			string output = Play("wait 1; drag Eating_Soup(Clone) Table@6,3; wait 3; press Salt; move Mouth; move Table; release; wait 2; find Eating_Soup(Clone)",
 				"--scene", "miniGame15Eating");
 
 			Assert.Contains("PATH: Main/Eating/FoodAndDrink/Eating_Soup", output);
 			Assert.Contains("sound: S103BEARHUNGRY", output);
 			Assert.DoesNotContain("EATING", output);
-			Assert.DoesNotContain("hidden", Found(output, "Eating_Soup(Clone)").Single());
+			Assert.Equal("at (9.4, -3.2, 0.0)", Found(output, "Eating_Soup(Clone)").Single());
 			Assert.Contains("sound: S070SALT", output);
 			Assert.DoesNotContain("error:", output);
 		}

@@ -8,13 +8,10 @@ namespace Tests
 	/// <summary>The game-select scene, the apple pie and the pizza, and the oven they both end in.</summary>
 	public class PieTests
 	{
-		/// <summary>
-		/// The knife from the panda's hand moves twice as far as the finger from where it was taken,
-		/// so the finger goes halfway to each quarter of the apple; "quarters" says how many.
-		/// </summary>
+		/// <summary>The knife from the panda's hand stays under the finger, which goes over each quarter of the apple; "quarters" says how many.</summary>
 		private static string PeelTheApple(int quarters)
 		{
-			string[] moves = { "4.6,0.1", "3.4,0.1", "3.4,-1.1", "4.6,-1.1" };
+			string[] moves = { "1.2,1.2", "-1.2,1.2", "-1.2,-1.2", "1.2,-1.2" };
 			return "press peelKnife;" + string.Concat(moves.Take(quarters).Select(m => "move appleFront@" + m + ";")) + "hold 0.2; release; wait 3.5;";
 		}
 

@@ -81,16 +81,20 @@ namespace Tests
 		}
 
 		[Fact]
-		public void AfterAMealARewardStickerIsPlacedInTheBookAndIsThereWhenTheBookOpensAfterTheNextMeal()
+		public void AfterAMealARewardStickerIsPlacedInTheBookAndIsThereWithItsPictureWhenTheBookOpensAfterTheNextMealInPlaceOfTheBackButton()
 		{
-			string output = PlayIn(GuestWaitingFor("miniGame06Yogurt"), "wait 1; drag Eating_Soup(Clone) Mouth; wait 7; drag reward1 reward1@4,0; find reward1;"
+			string output = PlayIn(GuestWaitingFor("miniGame06Yogurt"), "wait 1; drag Eating_Soup(Clone) Mouth; wait 7; drag reward1 reward1@4,0; find reward1; find reward2;"
 				+ "drag reward2 area1; tap backButton; wait 5; tap PlayButton; wait 6; tap *Table(Clone); wait 5; drag YogurtBottle MixerEntrance; wait 2;"
-				+ "drag PlateKiwi MixerEntrance; wait 3; tap MixerButton; wait 12; drag Drinking_Kiwi(Clone) Mouth; wait 9; find BookReward(Clone)", "--scene", "miniGame15Eating");
+				+ "drag PlateKiwi MixerEntrance; wait 3; tap MixerButton; wait 12; drag Drinking_Kiwi(Clone) Mouth; wait 9; find BookReward(Clone); tap BackButton", "--scene", "miniGame15Eating");
 
 			InOrder(output, "log: showBook", "> drag reward1", "sound: StickerDrop", "> drag reward2 area1", "sound: StickerPlaced", "log: save sticker", "> tap backButton",
 				"scene: main", "scene: miniGame15Eating", "log: showBook");
 			Assert.StartsWith("at (497.0, 496.0", Found(output, "reward1").Single());
-			Assert.StartsWith("at (497.5, 500.5", Found(output, "BookReward(Clone)").Single());
+			Assert.Equal("none", Found(output, "BackButton").Single());
+			string placed = Found(output, "BookReward(Clone)").Single();
+			Assert.StartsWith("at (497.5, 500.5", placed);
+			string chosen = Found(output, "reward2").Single();
+			Assert.EndsWith(chosen.Substring(chosen.IndexOf("showing")), placed);
 		}
 	}
 }

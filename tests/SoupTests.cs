@@ -22,13 +22,14 @@ namespace Tests
 		public void TheSoupOfAGuestPlaysThroughToTheEatingSceneAndLeavesItsPlate()
 		{
 			string folder = GuestWaitingFor("miniGame05Soup");
-			string output = PlayIn(folder, ToTheGuestsGame + CutTheOnion + PeelTheCorn + "tap corn; wait 1.5;" + MeltTheButter
+			string output = PlayIn(folder, ToTheGuestsGame + "press bg_first@-8,-6; move bg_first@-8,4; move bg_first@8,4; move bg_first@8,-6; release;" + CutTheOnion + PeelTheCorn + "tap corn; wait 1.5; find dish;" + MeltTheButter
 				+ "drag dish pan; wait 2; press spoon; repeat 8 move pan@-4,0 | move pan@4,0; release; wait 3;"
 				+ "drag dish pot; drag dish1 pot; wait 1.5; press pot; hold 5; release; wait 4");
 
 			InOrder(output, "scene: miniGame05Soup", "> repeat 17 tap Knife", "sound: S011SPARKLESTAR", "> press cornPiece1", "sound: S018PEELCORN",
 				"> drag dish pan", "sound: S015ADDINFRYINGPAN", "sound: S016FRYFOOD", "> drag dish pot", "sound: S021ADDINSOUP", "> drag dish1 pot",
 				"sound: S021ADDINSOUP", "> press pot", "sound: S022STIRSOUP", "mini-game completed: miniGame05Soup", "scene: miniGame15Eating");
+			Assert.StartsWith("at (-4.0, -16.0,", Found(output, "dish").Single());
 			Assert.Empty(Save(folder).Root.Element("inChair").Elements());
 			Assert.Equal("1", Save(folder).Root.Element("dirtyPlates").Elements().Single().Attribute("id").Value);
 			Assert.DoesNotContain("error:", output);

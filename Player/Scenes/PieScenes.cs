@@ -41,7 +41,6 @@ namespace Player
 			KitchenSounds();
 			GameObject root = Obj("ApplePieGame");
 			Add<ParticleEmitter>(Obj("effect", root, 0, 0, -5f), e => e.emit = false);
-			Obj("touchPoint", root);
 
 			GameObject first = Obj("bg_first", root, 0, 0, 10f);
 			Picture(first, 26.6f, 20f);
@@ -67,6 +66,7 @@ namespace Player
 			GameObject knife = Obj("peelKnife", root, 20f, 20f, -2f);
 			Button(knife, 0.6f, 2.5f);
 			Obj("peelPoint", knife);
+			Obj("touchPoint", knife);
 
 			GameObject slice = Prefab("MiniGames/AppleSlice", () =>
 			{

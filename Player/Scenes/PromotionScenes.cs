@@ -39,7 +39,7 @@ namespace Player
 			Prefab("main/BookRewardPrefab", () =>
 			{
 				GameObject reward = Obj("BookReward");
-				TouchSprite(reward, 1f, 1f, Anim("Stickers", 6));
+				TouchSprite(reward, 1f, 1f, Anim("Stickers", 6)).playAnimOnStart = false;
 				return reward;
 			});
 			Prefab("main/BookPrefab", () =>

@@ -110,8 +110,9 @@ namespace Player
 		/// <summary>
 		/// "miniGame05Soup": SoupGameBehavior on the root, whose children are the three backgrounds
 		/// (bg_first: the onion; bg_third: the corn; bg_second: the pan), the pot, the shelf with the
-		/// two dishes, the spoon and the panda's hand. The pan and the pot are drop zones (layer 2),
-		/// so that a dish dropped on them is what the finger touches.
+		/// two dishes, the spoon and the panda's hand. The pan and the pot wait off the screen (y -40)
+		/// until their steps; they are drop zones (layer 2), so that a dish dropped on them is what
+		/// the finger touches.
 		/// </summary>
 		public static void Soup()
 		{
@@ -130,7 +131,7 @@ namespace Player
 
 			GameObject second = Obj("bg_second", root, 0, 0, 10f);
 			Picture(second, 26.6f, 20f, false);
-			GameObject pan = ButterPan(Obj("panPos", second, 0, -1f, -9f), "pan", 0);
+			GameObject pan = ButterPan(Obj("panPos", second, 0, -1f, -9f), "pan", -40f);
 			Smoke(pan, "SmokeEffect");
 			Smoke(pan, "SmokePoofEffect");
 
