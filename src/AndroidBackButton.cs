@@ -24,7 +24,9 @@ public class AndroidBackButton : MonoBehaviour {
     }
 
 	private void OnTouch(UnityInputDetectorTouch touch){
-		this.OnButtonPressed();
+		if(LoadingScreenBehaviour.isInstanceNull()){
+			this.OnButtonPressed();
+		}
 	}
 	
 	private bool AssertNoInstanceInAndroid(){

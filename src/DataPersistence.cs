@@ -39,9 +39,12 @@ public class DataPersistence {
 		if ( assertXmlDocumentExists() ){
 			XmlDocument xmlDocument = loadXmlDocument();
 			// The guest is removed before the plate is added, and both edits go into the same
-			// document before the single save.
+			// document before the single save; an unfinished mini-game keeps the guest and leaves
+			// no plate.
 			cleanupAnimalsInformation(xmlDocument, miniGameIsFinished);
-            updateDirtyPlates(xmlDocument);
+            if(miniGameIsFinished){
+                updateDirtyPlates(xmlDocument);
+            }
 			
 			saveXmlDocument(xmlDocument);
 		}

@@ -29,11 +29,11 @@ public class DishBinBehaviour : MonoBehaviour {
 	}
 	
 	public void increasePlateAmount() {
-		// Each cleaned plate advances the bin sprite one frame; the guard stops advancing once the
-		// last frame index is passed.
+		// Each cleaned plate advances the bin sprite one frame; the guard stops advancing at the
+		// last frame.
 		int oldPosition = dishBinSprite.GetCurAnim().GetCurPosition();
 		int numberOfStages = dishBinSprite.GetCurAnim().GetFrameCount();
-		if (oldPosition < numberOfStages) {
+		if (oldPosition < numberOfStages - 1) {
 			dishBinSprite.PlayAnim(0, oldPosition + 1);
 		}
 	}

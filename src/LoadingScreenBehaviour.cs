@@ -25,8 +25,8 @@ public class LoadingScreenBehaviour : MonoBehaviour
 	
 	void Start()
 	{
-		// Only the first loading screen survives; later copies destroy themselves so one curtain
-		// runs across scene changes.
+		// Only the first loading screen survives; later copies destroy themselves and do nothing
+		// more, so one curtain runs across scene changes.
 		if(instance == null)
 		{
 			instance = this;
@@ -39,6 +39,8 @@ public class LoadingScreenBehaviour : MonoBehaviour
 		else
 		{
 			Destroy(this.gameObject);
+			state = State.DONE;
+			return;
 		}
 
         // Counts a mini-game as completed when the scene being left has "minigame" in its name and

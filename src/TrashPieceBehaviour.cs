@@ -8,6 +8,7 @@ public class TrashPieceBehaviour : MonoBehaviour {
     private static bool draggingPiece = false;
 
     private bool dragging;
+    private bool quitting;
     public GameObject particlePrefab;
     public AudioClip trashPickClip;
     public float maxPower = 1f;
@@ -54,13 +55,20 @@ public class TrashPieceBehaviour : MonoBehaviour {
         dragging = false;
     }
 
+    void OnApplicationQuit(){
+        quitting = true;
+    }
+
     void OnDestroy(){
         // Clears the shared flag if this piece is destroyed mid-drag, e.g. when eaten by a bin.
         if(dragging){
             draggingPiece = false;
         }
-        GameObject p = (GameObject)Instantiate(particlePrefab);
-        p.transform.position = transform.position;
+        // No puff when the scene is unloaded or the game quits.
+        if(!quitting && !Application.isLoadingLevel){
+            GameObject p = (GameObject)Instantiate(particlePrefab);
+            p.transform.position = transform.position;
+        }
     }
 
 }

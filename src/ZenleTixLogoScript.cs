@@ -106,9 +106,9 @@ public class ZenleTixLogoScript : MonoBehaviour {
 
 	private void OnComplete () {
 		if (onCompleteTarget != null) {
-			// The message goes to this object's own components, with onCompleteTarget as the
-			// argument. Nothing is sent when no target was set.
-			SendMessage("OnLogoAnimationComplete", (object)onCompleteTarget, SendMessageOptions.DontRequireReceiver);
+			// The message goes to onCompleteTarget, with onCompleteTarget as the argument. Nothing is
+			// sent when no target was set.
+			onCompleteTarget.SendMessage("OnLogoAnimationComplete", (object)onCompleteTarget, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

@@ -63,6 +63,16 @@ namespace Tests
 		}
 
 		[Fact]
+		public void ABackTapWhileTheWashedGameWaitsForItsEndTakesOneCurtainToMain()
+		{
+			string output = Play("wait 6; tap PlayButton; wait 6; tap DishBin1; wait 5;" + WashPlate(1) + WashPlate(2) + WashPlate(3) + "wait 0.5; tap BackButton; wait 6");
+
+			string back = output.Substring(output.IndexOf("> tap BackButton"));
+			Assert.Single(Found(back, "scene").Where(s => s == "empty"));
+			Assert.Contains("scene: main", back);
+		}
+
+		[Fact]
 		public void APlateWithTooFewBubblesIsNotRinsedUnderTheFaucet()
 		{
 			string output = Play("wait 1;" + WashPlate(1, 3) + "find Plate1", "--scene", "miniGame07Washing");
