@@ -13,13 +13,12 @@ public class BowlBehaviour : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The offset is scaled by the length of the extents vector, so it can reach past the sphere's
-	/// radius and fall outside the collider.
+	/// A random point within the sphere collider, in world space.
 	/// </summary>
 	private Vector3 getRandomPointInBowl(){
 		Bounds bounds = GetComponent<SphereCollider>().bounds;
-		Vector3 diff = Random.insideUnitSphere * bounds.extents.magnitude;
-		return transform.TransformPoint(diff);
+		Vector3 diff = Random.insideUnitSphere * bounds.extents.x;
+		return bounds.center + diff;
 	}
 
 	public void putInBowl(PizzaIngredientBehaviour pizzaIngredient){

@@ -26,17 +26,16 @@ public class CherryPlateBehavior : MonoBehaviour {
 
 
 	 /// <summary>
-	 /// Picks a point within a sphere whose radius is the collider bounds' half-diagonal, in the
-	 /// plate's local space.
+	 /// Picks a point within the plate surface's sphere collider, in world space.
 	 /// </summary>
 	 Vector3 getRandomPointOnPlate(){
 		Bounds surface = plateSurface.GetComponent<SphereCollider>().bounds;
-		Vector3 randomPoint = Random.insideUnitSphere * surface.extents.magnitude;
+		Vector3 randomPoint = Random.insideUnitSphere * surface.extents.x;
 
 
 		 
 		
-		return transform.TransformPoint(randomPoint)  ;
+		return surface.center + randomPoint  ;
 	}
 
 

@@ -66,8 +66,8 @@ public class ChoppingBehaviour : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The order matters: completeChopping can destroy the object, and setRoundChopping still reads
-	/// the slices child during the same call.
+	/// The order matters: completeChopping can destroy the object and move its slices out, so
+	/// setRoundChopping leaves a finished vegetable alone.
 	/// </summary>
 	public void doChop ()
 	{
@@ -145,7 +145,7 @@ public class ChoppingBehaviour : MonoBehaviour
 
 	void setRoundChopping ()
 	{
-		if (currentPercent <= roundChoppingAfterPercent && roundChopping) {
+		if (currentPercent <= roundChoppingAfterPercent && roundChopping && currentPercent > limitPercent) {
 			GetComponentInChildren<ChopSlicesBehaviour> ().setGoBack (true);
 		}
 	}

@@ -59,7 +59,8 @@ public class CreamBottleBehavior : MonoBehaviour {
 					// Stops the looping cream sound started in CoverWithCream.
 					audio.Stop();
 					
-					// hide the ingredient
+					// hide the ingredient; it no longer follows the finger
+					isDragged = false;
 					HideBottle();
 					
 					// show up the cherry and plate
@@ -185,7 +186,7 @@ public class CreamBottleBehavior : MonoBehaviour {
 		// Blobs are placed at a fixed z of -0.1 regardless of the bottle's depth.
 		Vector3 position = new Vector3 ( transform.position.x , transform.position.y , -0.1f  );
 
-		Quaternion quaternion =new Quaternion(0,0,0,0);
+		Quaternion quaternion =Quaternion.identity;
 		
 				
 		GameObject whippedCream = Instantiate (WhippedCreamPrefab, position , quaternion) as GameObject;

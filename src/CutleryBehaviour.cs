@@ -76,8 +76,7 @@ public class CutleryBehaviour : MonoBehaviour {
 			// One unit in front of the shadow; the sparkles sit two units in front so they draw
 			// over it.
 			this.gameObject.transform.position = new Vector3( position.x, position.y, position.z-1);
-			// Quaternion(0,0,0,0) is a zero quaternion, not the identity.
-			this.gameObject.transform.localRotation = new Quaternion(0,0,0,0);
+			this.gameObject.transform.localRotation = Quaternion.identity;
 			isPlaced = true;
 			GameObject temp = (GameObject)Instantiate(sparkles);
 			temp.transform.position = new Vector3(position.x , position.y , position.z -2);

@@ -51,7 +51,7 @@ public class LeftoverBehaviour : MonoBehaviour {
 		beenHit = true;
 
 		Debug.Log("Force X: " + force.x + "  Force Y: "+ force.y);
-		gameObject.rigidbody.AddRelativeForce(force);
+		gameObject.rigidbody.AddForce(force);
 	    
 	}
 }

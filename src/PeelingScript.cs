@@ -147,8 +147,8 @@ public class PeelingScript : MonoBehaviour {
 				}
 			}
 			
-			//if almost all of the peel is gone, peeling is done
-			if(percentage < resetLimit){
+			//if almost all of the peel is gone, peeling is done, once
+			if(percentage < resetLimit && !peelingDone){
 				soundBehavior.playOneShotByType(SoundBehavior.SoundEnum.S011SPARKLESTAR);
 				
 				peelingDone = true;

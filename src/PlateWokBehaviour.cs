@@ -27,8 +27,8 @@ public class PlateWokBehaviour : MonoBehaviour
 	void Update ()
 	{
 		// Reacts to any release while the plate is over the surface, not only to releasing this
-		// plate.
-		if (Input.GetMouseButtonUp (0)) {
+		// plate, until the plate is used (its collider is off).
+		if (Input.GetMouseButtonUp (0) && GetComponent<Collider>().enabled) {
 			bool isOverSurface = wok.assertPointOverSurface (transform.position);
 			if (isOverSurface) {
 				putFoodOnWokSurface ();

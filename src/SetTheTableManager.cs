@@ -37,9 +37,12 @@ public class SetTheTableManager : MonoBehaviour {
 		shelf = (ShelfBehaviour)FindObjectOfType(typeof(ShelfBehaviour));
 		tableCloth = (MainTableClothBehaviour)FindObjectOfType(typeof(MainTableClothBehaviour));
 		knifeAndForks = (SetsManager)FindObjectOfType(typeof(SetsManager));
-		// FindObjectsOfType gives no order the code fixes, yet itemIndex steps through this array
-		// in turn.
+		// FindObjectsOfType gives no fixed order, and itemIndex steps through this array in turn, so
+		// the items are put in the order of their shadows under the sets.
 		cutlery = (CutleryBehaviour[])FindObjectsOfType(typeof(CutleryBehaviour));
+		ShadowCutleryBehaviour[] shadows = knifeAndForks.GetComponentsInChildren<ShadowCutleryBehaviour>();
+		System.Array.Sort(cutlery, (a, b) => System.Array.FindIndex(shadows, s => s.name == "Shadow" + a.name)
+			.CompareTo(System.Array.FindIndex(shadows, s => s.name == "Shadow" + b.name)));
 		effect = (CompletedEffectBehaviour)FindObjectOfType(typeof(CompletedEffectBehaviour));
 
 		if(DataPersistence.getInstance().getLastFloorIndex() == 2) {

@@ -85,11 +85,13 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ACherryDroppedAwayFromTheMilkshakeGoesBackToItsPlate()
+		public void TheCreamBottleHidesOnceTheCreamIsDoneThoughStillHeldAndACherryDroppedAwayFromTheMilkshakeGoesBackToItsPlate()
 		{
 			string output = Play("tap miniGameMilkShake; wait 1; drag MilkBottle EntranceCheck; wait 2; drag Plate1 EntranceCheck; drag Plate2 EntranceCheck; wait 3;"
-				+ "tap MixButton; wait 6; press CreamBottle;" + Sweep("ChocolateCenter", 8, 3f, 3f, 0.7f) + "release; wait 2; drag Cherry1 ChocolateCenter@9,5; find Cherry1",
-				"--scene", "gameSelect");
+				+ "tap MixButton; wait 6; press CreamBottle;" + Sweep("ChocolateCenter", 8, 3f, 3f, 0.7f) + "hold 2; find CreamBottle; release; wait 2;"
+				+ "drag Cherry1 ChocolateCenter@9,5; find Cherry1", "--scene", "gameSelect");
+
+			Assert.StartsWith("at (115.0, 10.0,", Found(output, "CreamBottle").Single());
 
 			float y = float.Parse(Found(output, "Cherry1").Single().Split(',')[1], System.Globalization.CultureInfo.InvariantCulture);
 			Assert.InRange(y, -9f, -6f);

@@ -46,6 +46,7 @@ namespace Tests
 				"> drag 9 pie", "sound: S005PLACEINGREDIENTS", "> tap OvenButton", "sound: S006TURNONOVEN", "sound: S007OVENBAKINGON", "sound: S008OVENDING",
 				"scene: miniGame15Eating");
 			Assert.Equal(4, output.Split("sound: S010CUTAPPLE").Length - 1);
+			Assert.Equal(1, output.Substring(0, output.IndexOf("> drag cuttingAppleLine")).Split("sound: S011SPARKLESTAR").Length - 1);
 			Assert.DoesNotContain("hidden", Found(output, "ApplePie").Single());
 			Assert.Contains("hidden", Found(output, "Pizza").Single());
 			Assert.DoesNotContain("error:", output);
@@ -80,12 +81,15 @@ namespace Tests
 		[Fact]
 		public void AnIngredientDroppedOffThePieGoesBackToItsBowl()
 		{
-			string output = Play("tap miniGamePizza; wait 1;" + MakeThePizza().Replace("drag Salami PizzaPie@-2,0;", "drag Salami PizzaPie@0,-8; find Salami;"),
-				"--scene", "gameSelect");
+			string output = Play("tap miniGamePizza; wait 1; find Salami; find BowlSalami; find Mushroom; find BowlMushroom;"
+				+ MakeThePizza().Replace("drag Salami PizzaPie@-2,0;", "drag Salami PizzaPie@0,-8; find Salami; find BowlSalami;"), "--scene", "gameSelect");
 
 			Assert.Contains("sound: S005PLACEINGREDIENTS", output);
-			float x = float.Parse(Found(output, "Salami").Single().Substring(4).Split(',')[0], System.Globalization.CultureInfo.InvariantCulture);
-			Assert.InRange(x, -6f, -4f);
+			// Each ingredient lies within its bowl's radius of 0.5, at the start and when it goes back.
+			float[][] salami = Found(output, "Salami").Select(At).ToArray(), salamiBowl = Found(output, "BowlSalami").Select(At).ToArray();
+			Assert.InRange(Distance(salami[0], salamiBowl[0]), 0f, 0.55f);
+			Assert.InRange(Distance(salami[1], salamiBowl[1]), 0f, 0.55f);
+			Assert.InRange(Distance(At(Found(output, "Mushroom").Single()), At(Found(output, "BowlMushroom").Single())), 0f, 0.55f);
 			Assert.DoesNotContain("sound: S008OVENDING", output);
 		}
 	}

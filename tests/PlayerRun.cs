@@ -107,6 +107,18 @@ namespace Tests
 			return Regex.Matches(output, "^" + Regex.Escape(name) + ": (.*)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value.Trim()).ToArray();
 		}
 
+		/// <summary>The position that a find answer "at (x, y, z)..." gives.</summary>
+		public static float[] At(string found)
+		{
+			return found.Substring(4, found.IndexOf(')') - 4).Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+		}
+
+		/// <summary>How far apart two positions are on the screen (x and y).</summary>
+		public static float Distance(float[] a, float[] b)
+		{
+			return (float)Math.Sqrt((a[0] - b[0]) * (a[0] - b[0]) + (a[1] - b[1]) * (a[1] - b[1]));
+		}
+
 		public static void InOrder(string output, params string[] lines)
 		{
 			int at = 0;
