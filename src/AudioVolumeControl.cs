@@ -48,7 +48,7 @@ public class AudioVolumeControl : MonoBehaviour {
 			// destroyAfter true destroys the object.
 			if (Mathf.Approximately (fadeVolume, fadeTarget)) {
 				fading = false;
-				if (fadeSpeed < 0 && destroyAfterFade) {
+				if (fadeTarget == 0 && destroyAfterFade) {
 					Destroy (gameObject);
 				}
 			} else {

@@ -461,8 +461,8 @@ public class CrossPromotionScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Each entry must have at least three children: language name, locale and text. An unknown
-	/// language name makes Enum.Parse throw, and a repeated language makes Add throw.
+	/// Each entry must have at least three children: language name, locale and text. An entry with
+	/// an unknown language name is skipped, and a repeated language makes Add throw.
 	/// </summary>
 	private Dictionary<SystemLanguage,string> GetCustomTextDictionary(XmlNode xmlDictionary){
 		Dictionary<SystemLanguage,string> languageDictionary = new Dictionary<SystemLanguage,string>();
@@ -479,6 +479,9 @@ public class CrossPromotionScript : MonoBehaviour
 				string localeString = locale.InnerText;
 				string value = text.InnerText;
 				
+				if(!System.Enum.IsDefined(typeof(SystemLanguage), languageString)) {
+					continue;
+				}
 				SystemLanguage sys = (SystemLanguage) System.Enum.Parse(typeof(SystemLanguage), languageString);
 				
 				languageDictionary.Add(sys,value);

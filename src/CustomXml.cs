@@ -143,19 +143,19 @@ public class XmlReaderHelper
 						}
 						
 						if (reader.Name == "language") {
-							string val = reader.ReadElementContentAsString ();
+							string val = reader.ReadString ();
 							// A language, key or value before any languageEntry would index -1 and
 							// throw.
 							entries [entryCounter].Language = val;
 						}
 						
 						if (reader.Name == "key") {
-							string val = reader.ReadElementContentAsString ();
+							string val = reader.ReadString ();
 							entries [entryCounter].Key = val;
 						}
 						
 						if (reader.Name == "value") {
-							string val = reader.ReadElementContentAsString ();
+							string val = reader.ReadString ();
 							entries [entryCounter].Value = val;
 						}
 					}
@@ -191,25 +191,25 @@ public class XmlReaderHelper
                             entryCounter++;
                         }
                         if (reader.Name == "name") {
-                            string val = reader.ReadElementContentAsString ();
+                            string val = reader.ReadString ();
                             entries [entryCounter].Name = val;
                         }
                         if (reader.Name == "image") {
-                            string val = reader.ReadElementContentAsString ();
+                            string val = reader.ReadString ();
                             entries [entryCounter].Image = val;
                         }
                         if (reader.Name == "tag") {
-                            string val = reader.ReadElementContentAsString ();
+                            string val = reader.ReadString ();
                             entries [entryCounter].Tag = val;
                         }
                         
                         if (reader.Name == "url") {
-                            string val = reader.ReadElementContentAsString ();
+                            string val = reader.ReadString ();
                             entries [entryCounter].Url = val;
                         }
 						
 						if (reader.Name == "release") {
-							string val = reader.ReadElementContentAsString ();
+							string val = reader.ReadString ();
 							entries[entryCounter].Release = val;
 						}
                     }
@@ -247,24 +247,23 @@ public class XmlReaderHelper
 							using (XmlReader subReader = reader.ReadSubtree()) {
 								while (subReader.Read()) {
 					                if (subReader.NodeType == XmlNodeType.Element) {
-                        				if (reader.IsStartElement ()) {
+                        				if (subReader.IsStartElement ()) {
 											if (subReader.Name == "name") {
-					                            // Content is read through the outer reader while the
-					                            // element name is checked on the sub reader; both
-					                            // share one position in the stream.
-					                            string val = reader.ReadElementContentAsString ();
+					                            // Content is read through the sub reader, which stops
+					                            // on the end tag, so the next field is not skipped.
+					                            string val = subReader.ReadString ();
 					                            entries [entryCounter].Name = val;
 					                        } else if(subReader.Name == "image") {
-					                            string val = reader.ReadElementContentAsString ();
+					                            string val = subReader.ReadString ();
 					                            entries [entryCounter].Image = val;
 					                        } else if(subReader.Name == "tag") {
-					                            string val = reader.ReadElementContentAsString ();
+					                            string val = subReader.ReadString ();
 					                            entries [entryCounter].Tag = val;
 					                        } else if(subReader.Name == "headline") {
-					                            string val = reader.ReadElementContentAsString ();
+					                            string val = subReader.ReadString ();
 					                            entries [entryCounter].Headline = val;
 					                        } else if(subReader.Name == "url") {
-					                            string val = reader.ReadElementContentAsString ();
+					                            string val = subReader.ReadString ();
 					                            entries [entryCounter].Url = val;
 					                        } 
 										}

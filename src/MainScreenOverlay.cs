@@ -29,18 +29,18 @@ public class MainScreenOverlay : DispatchingMonoBehaviour {
 	
 	public void Show(bool animate) {
 		// Looked up again because the promo tile may have destroyed itself; if it has, screen is
-		// null.
+		// null and no tile is shown.
 		screen = UnityObjectHelper.FindObjectByType<ScreenPromotionScript2>();
 		if (!animate) {
 			// Without animation the overlay jumps to its end frame, and the tile shows at once if
 			// its image is loaded.
 			AnimationHelper.SetToPercentage (animation, 1);
-			if (connector.GetShowPromotion ()) {
+			if (connector.GetShowPromotion () && screen != null) {
 				screen.ShowScreen ();			
 			}
 		} else {
 			animation.Play();
-			if (connector.GetShowPromotion ()) {
+			if (connector.GetShowPromotion () && screen != null) {
 				screen.PlayScreenAnimation ();
 			}
 		}

@@ -6,6 +6,6 @@ public class Mathf2
 	// NOTE - this function assumes that Random is implemented as uniformly distributed across the range
 	public static int BetterRandomInt(int min, int max)
 	{
-		return min + Mathf.RoundToInt(Random.Range(0.0f, 100.0f)*max/100);
+		return min + Mathf.RoundToInt(Random.Range(0.0f, 100.0f)*(max - min)/100);
 	}
 }

@@ -47,7 +47,12 @@ public class RandomList<T>
 
 	public void RemoveFromRemaining(T option)
 	{
+		// Refilled as GetAny does, so the pool is never left empty.
 		list.Remove(option);
+		if(list.Count == 0)
+		{
+			Reset();
+		}
 	}
 
 	public void AddToRemaining(T option)

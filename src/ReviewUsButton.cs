@@ -7,11 +7,11 @@ public class ReviewUsButton : MonoBehaviour {
 	
     void Start ()
     {
-		// A stored link takes priority. Otherwise the inspector link gets query parameters for
+		// A stored link takes priority. Otherwise a set inspector link gets query parameters for
 		// platform, device model and game id, for example "?pid=android_X&gid=…".
 		if (PlayerPrefs.HasKey("reviewUsLink")) {
 			reviewUsLink = PlayerPrefs.GetString("reviewUsLink");
-		} else {
+		} else if (reviewUsLink != String.Empty) {
 			string platform = PlatformChecker.GetPlatform().ToString().ToLower();
 			string modelId = SystemInfo.deviceModel;
 			reviewUsLink += "?pid="+platform+"_"+modelId+"&gid="+CrossPromotionScript2.gameId;			

@@ -98,7 +98,12 @@ public class TextureLoader : MonoBehaviour{
 			List<Material> tempList = new List<Material>();
 			foreach(KeyValuePair<Material, WWW> tempPair in materialObbAtlasDictionary)
 			{	
-				if(tempPair.Value.isDone)
+				// A failed request leaves the material unloaded, so a later load asks again.
+				if(tempPair.Value.isDone && tempPair.Value.error != null)
+				{
+					tempList.Add(tempPair.Key);
+				}
+				else if(tempPair.Value.isDone)
 				{
 					Debug.Log("Loading binary atlas from obb: " + tempPair.Key.name);
 					byte[] textureBytes = tempPair.Value.bytes;
@@ -162,11 +167,13 @@ public class TextureLoader : MonoBehaviour{
 	
 	void OnApplicationPause(bool pauseStatus)
 	{
-		// Runs on resume only, and reloads every material that received a texture.
+		// Runs on resume only, and reloads every material that received a texture; the old texture
+		// is destroyed.
 		if(pauseStatus == false)
 		{
 			foreach(Material tempMaterial in materialReallyLoaded)
 			{
+				Object.Destroy(tempMaterial.mainTexture);
 				tempMaterial.mainTexture = null;
 				setBinaryAtlasForMaterial(tempMaterial);
 			}

@@ -66,7 +66,7 @@ public class tk2dTextureLoader : MonoBehaviour {
 			return;
 		}
 
-		// On resume, every texture is cleared and reloaded. The permanents are moved back into
+		// On resume, every texture is destroyed and reloaded. The permanents are moved back into
 		// permanentCollections and the static list is emptied, so Start re-adds and reloads them.
 		if (!pause) {
 			// A resume before Start has run is ignored, because Start will do the loading.
@@ -80,9 +80,9 @@ public class tk2dTextureLoader : MonoBehaviour {
 			loadedPermanents.Clear();
 
 			Debug.Log("OnApplicationPause clearing");
-			permanentCollections.ForEach(c => c.materials[0].mainTexture = null);
-			readableCollections.ForEach(c => c.materials[0].mainTexture = null);
-			collectionsToLoad.ForEach(c => c.materials[0].mainTexture = null);
+			permanentCollections.ForEach(c => { UnityEngine.Object.Destroy(c.materials[0].mainTexture); c.materials[0].mainTexture = null; });
+			readableCollections.ForEach(c => { UnityEngine.Object.Destroy(c.materials[0].mainTexture); c.materials[0].mainTexture = null; });
+			collectionsToLoad.ForEach(c => { UnityEngine.Object.Destroy(c.materials[0].mainTexture); c.materials[0].mainTexture = null; });
 			Start();
 		}
 	}
@@ -145,6 +145,8 @@ public class tk2dTextureLoader : MonoBehaviour {
 				string obbFilePath = "jar:file://" + GooglePlayDownloader.GetMainOBBPath(GooglePlayDownloader.GetExpansionFilePath()) + "!/" + collection.spriteCollectionName + ".bytes";
 				Debug.Log("loading obb collection: " + obbFilePath);
 				WWW www = new WWW(obbFilePath);
+				// The bytes are read once the request is done.
+				while (!www.isDone) { }
 				data = www.bytes;
 			} else {
 				data = new byte[0];
