@@ -112,6 +112,9 @@ public class ButterSurface : MonoBehaviour
 			minY = 0;
 		if (maxY > texOfMask.height)
 			maxY = texOfMask.height;
+		// A brush wholly off the mask clears nothing.
+		if (maxX <= minX || maxY <= minY)
+			return;
 		
 		bool winCheck = false;
 		

@@ -3,9 +3,9 @@ using UnityEngine;
 public class CompletedEffectBehaviour : MonoBehaviour {
     private SoundBehavior soundBehavior;
 
-	void Start () {
+	void Awake () {
         soundBehavior = (SoundBehavior) FindObjectOfType(typeof(SoundBehavior));
-        // Emission is off until startEffect is called.
+        // Emission is off until startEffect is called, even right after instantiation.
         particleEmitter.emit = false;
 	}
 	
@@ -14,7 +14,7 @@ public class CompletedEffectBehaviour : MonoBehaviour {
 	}
 
     /// <summary>
-    /// SoundBehavior is looked up again if called before Start has run.
+    /// SoundBehavior is looked up again if it was not found in Awake.
     /// </summary>
     public void startEffect() {
         if (soundBehavior == null) {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 public class CornSoupSpoon : MonoBehaviour
 {
 	List<Rigidbody> touched;
+	bool pushed;
 
 	
 	// Use this for initialization
@@ -18,15 +19,18 @@ public class CornSoupSpoon : MonoBehaviour
 	
 	void FixedUpdate()
 	{
-		
+		pushed = false;
 	}
 	
 	/// <summary>
 	/// While anything stays in the trigger, every rigidbody within 1 unit gets a velocity-change
-	/// push away from the spoon each physics step.
+	/// push away from the spoon once each physics step.
 	/// </summary>
 	void OnTriggerStay(Collider collider)
 	{
+		if (pushed)
+			return;
+		pushed = true;
 		
 		Collider[] allObjectsClose = Physics.OverlapSphere(transform.position, 1.0f);
 		

@@ -80,8 +80,8 @@ public class EatingPlateBehaviour : MonoBehaviour
         // A release outside the mouth closes it again; after eating, nothing happens.
         if (animal.AssertIfInMouth(lastPosition) && !foodEaten)
         {
-            // An all-zero quaternion is used as the reset rotation, as in the shaker.
-            transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+            // The rotation is reset to the identity, as in the shaker.
+            transform.rotation = Quaternion.identity;
             if (!isCookie)
             {
                 if (!isDrink)

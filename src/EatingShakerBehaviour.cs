@@ -32,7 +32,7 @@ public class EatingShakerBehaviour : MonoBehaviour
             else if (Input.GetMouseButtonUp(0))
             {
                 shakerEffect.emit = false;
-                gameObject.transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+                gameObject.transform.rotation = Quaternion.identity;
                 isDragged = false;
             }
         }

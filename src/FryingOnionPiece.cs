@@ -13,9 +13,8 @@ public class FryingOnionPiece : MonoBehaviour {
 	}
 
 	public void RandomizeRotation() {
-		// A random z component with all others zero; Unity normalizes it when assigned, giving a
-		// fixed orientation rather than a spread of angles.
-		transform.localRotation = new Quaternion (0,0,Random.Range (1f, 300f), 0);
+		// A random angle about z.
+		transform.localRotation = Quaternion.Euler (0,0,Random.Range (1f, 300f));
 	}
 
 	public void showOilBubble(){

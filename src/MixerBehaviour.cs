@@ -89,13 +89,14 @@ public class MixerBehaviour : MonoBehaviour {
 				soundBehavior.stopClip();
 				isPlayed = true;
 			}
-			if (assertMixingTime(5.0f)) {
+			// A pause just applied stops the timing, and with it the mixing sound.
+			if (state == MixerState.MixingStage2 && assertMixingTime(5.0f)) {
 				mixerYogurt.showMixingFruitAnimation(2, fruitType);
 				state = MixerState.AlmostDone;
 			}
 		} else if (state == MixerState.AlmostDone) {
 			checkForcePause();
-			if (assertMixingTime(7.0f)) {
+			if (state == MixerState.AlmostDone && assertMixingTime(7.0f)) {
 				mixerSplats.setSplatsEnabled(false, fruitType);
 				mixerYogurt.pauseMixingFruitAnimation(fruitType);
 				state = MixerState.Done;

@@ -33,14 +33,13 @@ public class PlateBehaviour : MonoBehaviour {
     }
     
     /// <summary>
-    /// Random point within a sphere sized by the surface collider's extents, taken in this plate's
-    /// local space and turned into world space.
+    /// Random point within the surface's sphere collider, in world space.
     /// </summary>
     private Vector3 getRandomPointOnPlate() {
         plateSurface = transform.FindChild("PlateSurface");
         Bounds bounds = plateSurface.GetComponent<SphereCollider>().bounds;
-        Vector3 direction = (Vector3) UnityEngine.Random.insideUnitSphere * bounds.extents.magnitude;
-        return transform.TransformPoint(direction);
+        Vector3 direction = (Vector3) UnityEngine.Random.insideUnitSphere * bounds.extents.x;
+        return bounds.center + direction;
     }
 
     /// <summary>

@@ -535,7 +535,8 @@ public class SoupGameBehavior : MonoBehaviour
         }
         else
         {
-            if(Input.GetMouseButton(0))
+            // Only a dish that was grabbed follows the finger.
+            if(Input.GetMouseButton(0) && targetHold)
             {
                 GameObject dish = GameObject.Find("dish");
                 

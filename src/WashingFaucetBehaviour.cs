@@ -74,21 +74,21 @@ public class WashingFaucetBehaviour : MonoBehaviour {
                 this.soundBehavior.playClipByType(SoundBehavior.SoundEnum.S031WATERSPLASH);
                 Debug.Log("water Splash");
             }
-			faucetWater.GetComponent<PackedSprite>().PlayAnim(1);
+			faucetWater.GetComponent<PackedSprite>().DoAnim(1);
 		}
 		else 
 		{
-			// Once the plate leaves the tap, the running loop starts again only if the local
-			// source is silent. This keeps it from restarting every frame.
+			// Once the plate leaves the tap, the running loop and the flowing water start again
+			// only if the local source is silent. This keeps them from restarting every frame.
 			if(!audio.isPlaying)
 			{
 				audio.clip = waterRunningClip;
 				audio.Play();
 				Debug.Log("Water Running");
+				// Faucet water animations: index 0 is flowing, 1 is splashing on the plate, 2 is
+				// turning off.
+				faucetWater.GetComponent<PackedSprite>().PlayAnim(0, 2);
 			}
-			// Faucet water animations: index 0 is flowing, 1 is splashing on the plate, 2 is
-			// turning off.
-			faucetWater.GetComponent<PackedSprite>().PlayAnim(0, 2);
 		}
 	}
 }

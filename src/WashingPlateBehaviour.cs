@@ -61,6 +61,10 @@ public class WashingPlateBehaviour : MonoBehaviour {
 				break;
 			case WashingPlateState.AddingBubbles:
 				addBubbles();
+				if(Input.GetMouseButtonUp(0))
+				{
+					isDragged = false;
+				}
 				break;
 			case WashingPlateState.WashingBubbles:
 				if(Input.GetMouseButton(0))

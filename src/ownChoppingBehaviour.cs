@@ -36,7 +36,8 @@ public class ownChoppingBehaviour : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Order matters: the cut and slice happen before completeChopping may destroy this object.
+	/// Order matters: the cut and slice happen before completeChopping may destroy this object and
+	/// move its slices out, so setRoundChopping leaves a finished onion alone.
 	/// </summary>
 	public void doChop () {
 		showChopping();
@@ -83,7 +84,7 @@ public class ownChoppingBehaviour : MonoBehaviour {
 	
 	private void setRoundChopping() {
 		// Once enabled, every chop from this point on keeps setting slices to shrink.
-		if (currentPercent <= roundChoppingAfterPercent && roundChopping) {
+		if (currentPercent <= roundChoppingAfterPercent && roundChopping && currentPercent > limitPercent) {
 			GetComponentInChildren<ownChopSlicesBehaviour>().setGoBack(true);
 		}
 	}

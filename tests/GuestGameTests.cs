@@ -39,10 +39,16 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TheYogurtBottleAndAPlateDroppedAwayFromTheEntranceAreNotPouredAndTheButtonWaitsForTheLid()
+		public void TheFruitsLieOnTheirPlateAndTheYogurtBottleAndAPlateDroppedAwayFromTheEntranceAreNotPouredAndTheButtonWaitsForTheLid()
 		{
-			string output = Play("wait 1; drag YogurtBottle Mixer@0,-2; wait 2; find YogurtBottle; drag YogurtBottle MixerEntrance; wait 2;"
-				+ "tap MixerButton; drag PlateKiwi Mixer@0,-2; wait 3; find PlateKiwi", "--scene", "miniGame06Yogurt");
+			string output = Play("wait 1; find Kiwi1; find Kiwi2; find Kiwi3; find PlateKiwi/PlateSurface; drag YogurtBottle Mixer@0,-2; wait 2; find YogurtBottle;"
+				+ "drag YogurtBottle MixerEntrance; wait 2; tap MixerButton; drag PlateKiwi Mixer@0,-2; wait 3; find PlateKiwi", "--scene", "miniGame06Yogurt");
+
+			// The fruits lie on their plate's surface, within its radius of 0.6.
+			foreach (string fruit in new[] { "Kiwi1", "Kiwi2", "Kiwi3" })
+			{
+				Assert.InRange(Distance(At(Found(output, fruit).Single()), At(Found(output, "PlateSurface").Single())), 0f, 0.65f);
+			}
 
 			Assert.DoesNotContain("S023POURLIQUID", output.Substring(0, output.IndexOf("> find YogurtBottle")));
 			Assert.StartsWith("at (-3.0, -2.0", Found(output, "YogurtBottle").Single());
