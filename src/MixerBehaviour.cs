@@ -89,7 +89,7 @@ public class MixerBehaviour : MonoBehaviour {
 				soundBehavior.stopClip();
 				isPlayed = true;
 			}
-			// A pause just applied stops the timing, and with it the mixing sound.
+			// A pause just applied skips the timing, so the mixing sound is not started again.
 			if (state == MixerState.MixingStage2 && assertMixingTime(5.0f)) {
 				mixerYogurt.showMixingFruitAnimation(2, fruitType);
 				state = MixerState.AlmostDone;
