@@ -74,7 +74,7 @@ namespace Tests
 			string output = Play("wait 6; tap PlayButton; wait 6; tap DishBin1; wait 5;" + WashPlate(1) + WashPlate(2) + WashPlate(3) + "wait 0.5; tap BackButton; wait 6");
 
 			string back = output.Substring(output.IndexOf("> tap BackButton"));
-			Assert.Single(Found(back, "scene").Where(s => s == "empty"));
+			Assert.Single(Found(back, "scene"), s => s == "empty");
 			Assert.Contains("scene: main", back);
 		}
 
