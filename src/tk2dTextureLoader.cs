@@ -80,9 +80,10 @@ public class tk2dTextureLoader : MonoBehaviour {
 			loadedPermanents.Clear();
 
 			Debug.Log("OnApplicationPause clearing");
-			permanentCollections.ForEach(c => { UnityEngine.Object.Destroy(c.materials[0].mainTexture); c.materials[0].mainTexture = null; });
-			readableCollections.ForEach(c => { UnityEngine.Object.Destroy(c.materials[0].mainTexture); c.materials[0].mainTexture = null; });
-			collectionsToLoad.ForEach(c => { UnityEngine.Object.Destroy(c.materials[0].mainTexture); c.materials[0].mainTexture = null; });
+			Action<tk2dSpriteCollectionData> release = c => { UnityEngine.Object.Destroy(c.materials[0].mainTexture); c.materials[0].mainTexture = null; };
+			permanentCollections.ForEach(release);
+			readableCollections.ForEach(release);
+			collectionsToLoad.ForEach(release);
 			Start();
 		}
 	}

@@ -93,7 +93,7 @@ namespace Tests
 
 			Assert.StartsWith("at (115.0, 10.0,", Found(output, "CreamBottle").Single());
 
-			float y = float.Parse(Found(output, "Cherry1").Single().Split(',')[1], System.Globalization.CultureInfo.InvariantCulture);
+			float y = At(Found(output, "Cherry1").Single())[1];
 			Assert.InRange(y, -9f, -6f);
 			Assert.DoesNotContain("scene: loading", output);
 		}
