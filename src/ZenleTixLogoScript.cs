@@ -37,7 +37,7 @@ public class ZenleTixLogoScript : MonoBehaviour {
 			break;
 		case State.AnimatingIn :
 			if (!animation.isPlaying) {
-				LoadMain();
+				LoadIntro();
 				state = State.LoadingLevel;
 			}
 			break;
@@ -60,7 +60,7 @@ public class ZenleTixLogoScript : MonoBehaviour {
 		}
 	}
 
-	private void LoadMain () {
+	private void LoadIntro () {
 		Application.LoadLevel("Intro");
 	}
 
@@ -108,7 +108,7 @@ public class ZenleTixLogoScript : MonoBehaviour {
 		if (onCompleteTarget != null) {
 			// The message goes to onCompleteTarget, with onCompleteTarget as the argument. Nothing is
 			// sent when no target was set.
-			onCompleteTarget.SendMessage("OnLogoAnimationComplete", (object)onCompleteTarget, SendMessageOptions.DontRequireReceiver);
+			onCompleteTarget.SendMessage("OnLogoAnimationComplete", onCompleteTarget, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
