@@ -60,7 +60,7 @@ public class AndroidBackButton : MonoBehaviour {
 	
 	private void OnButtonPressed()
     {
-        string whichGame = Application.loadedLevelName;
+        string loadedLevel = Application.loadedLevelName;
 		ParentLock parentLock = UnityObjectHelper.FindObjectByType<ParentLock>();
 		StartAnimationBehaviour startAnimation = FindObjectOfType(typeof(StartAnimationBehaviour)) as StartAnimationBehaviour;
 		HomeButtonBehaviour homeButton = FindObjectOfType(typeof(HomeButtonBehaviour)) as HomeButtonBehaviour;
@@ -69,7 +69,7 @@ public class AndroidBackButton : MonoBehaviour {
 		// In "main" the key closes the parent lock window first, then leaves the building, and
 		// quits only when the camera is outside the main building. Nothing happens while scrolling
 		// or above floor 0.
-		if(whichGame == "main"){
+		if(loadedLevel == "main"){
 			// parentLock, scrolling and homeButton are assumed present in "main"; a missing one
 			// throws here.
 			if(parentLock.IsOnScreen()){

@@ -58,7 +58,7 @@ public class BuildingScrollingBehaviour : MonoBehaviour {
 	void Update () {
 		// Scrolling pauses while a plate or a trash piece is dragged, so one press never moves both
 		// it and the camera.
-		if (!lockedNow && !DirtyPlateBehaviour.isPlateBeingDragged() && !TrashPieceBehaviour.isPieceIsBeingDragged()) {
+		if (!lockedNow && !DirtyPlateBehaviour.isPlateBeingDragged() && !TrashPieceBehaviour.isPieceBeingDragged()) {
 			doScroll();
 		}
 	}
@@ -110,8 +110,8 @@ public class BuildingScrollingBehaviour : MonoBehaviour {
 	/// </summary>
 	private void doScrollChecking() {
 		if (Input.GetMouseButton(0)) {
-			float smallCurrentY = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;			
-			float dy = smallCurrentY - startMouseY;
+			float currentMouseY = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;			
+			float dy = currentMouseY - startMouseY;
 			
 			lastMouseY = Camera.main.ScreenToWorldPoint(Input.mousePosition).y;
 			if (Mathf.Abs(dy) > 0.04f) {
@@ -132,10 +132,10 @@ public class BuildingScrollingBehaviour : MonoBehaviour {
 	private void doScrollDragging() {
 		if (Input.GetMouseButton(0)) {
 			Vector3 newCameraPosition = Camera.main.transform.position;
-			Vector3 smallCurrentPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 currentMousePoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			// Moves by the delta since the previous frame, not since the press, and clamps to
 			// floors 0 and 2.
-			newCameraPosition.y -= smallCurrentPoint.y - lastMouseY;
+			newCameraPosition.y -= currentMousePoint.y - lastMouseY;
 
             if (newCameraPosition.y < 0)
             {

@@ -22,7 +22,7 @@ public class CheesePlateBehaviour : MonoBehaviour {
 		// nothing.
 		if(this.mouse.beenCaught == true)
 		{
-            this.mouse.PlayAnimationPeriodically();
+            this.mouse.StartMouseRun();
         }
 	}
 	

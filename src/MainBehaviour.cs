@@ -232,9 +232,7 @@ public class MainBehaviour : MonoBehaviour
             return;
         }
 
-        bool allowAnimalAction = assertAllowAnimalAction();
-
-        if (allowAnimalAction)
+        if (assertAllowAnimalAction())
         {
             RestaurantClientBehaviour touchedRestaurantClient = getTouchedRestaurantClient(touch);
 
@@ -311,7 +309,7 @@ public class MainBehaviour : MonoBehaviour
         {
             result = false;
         }
-        else if (TrashPieceBehaviour.isPieceIsBeingDragged())
+        else if (TrashPieceBehaviour.isPieceBeingDragged())
         {
             result = false;
         }
@@ -339,10 +337,10 @@ public class MainBehaviour : MonoBehaviour
         // replacement table prefab brings its own collider.
         restaurantClient.GetComponent<BoxCollider>().enabled = false;
 
-        Vector3 relativeAnchorPos = targetChair.transform.FindChild("chairMarker").position;
+        Vector3 chairMarkerPos = targetChair.transform.FindChild("chairMarker").position;
         // The guest's z is kept and its feet offset is subtracted, so the feet land on the chair
         // marker.
-        Vector3 targetPos = new Vector3(relativeAnchorPos.x, relativeAnchorPos.y, restaurantClient.transform.position.z)
+        Vector3 targetPos = new Vector3(chairMarkerPos.x, chairMarkerPos.y, restaurantClient.transform.position.z)
                             - restaurantClient.getFeetPosition();
 
         iTween.MoveTo(restaurantClient.gameObject,
@@ -457,10 +455,8 @@ public class MainBehaviour : MonoBehaviour
     /// </summary>
     public static Vector3 getChairPosition(Transform chair, Transform animal)
     {
-        Vector3 result = new Vector3();
-        
         Transform marker = chair.FindChild("chairMarker");
-        result = marker.position;
+        Vector3 result = marker.position;
 
         Vector3 relativeAnchorPos = animal.FindChild("bottomMarker").transform.localPosition;
         result -= relativeAnchorPos;
@@ -562,18 +558,16 @@ public class MainBehaviour : MonoBehaviour
         // Reschedules itself first, so spawning keeps polling every 3 seconds whatever the result.
         Invoke("tryToAddNewAnimal", 3f);
 
-        bool result = assertAnimalCanBeAdded();
-        
-        if (result)
+        if (assertAnimalCanBeAdded())
         {
             // The pool is refilled before choosing; Random.Range would fail on an empty list.
             tryResetAnimalList();
             //chose new animal
-            int choosenIndex = UnityEngine.Random.Range(0, animalList.Count);
-            MiniGameAnimalType choosenAnimal = animalList[choosenIndex];
-            animalList.RemoveAt(choosenIndex);
+            int chosenIndex = UnityEngine.Random.Range(0, animalList.Count);
+            MiniGameAnimalType chosenAnimal = animalList[chosenIndex];
+            animalList.RemoveAt(chosenIndex);
 
-            GameObject animal = loadAnimalToMainBuilding(choosenAnimal);
+            GameObject animal = loadAnimalToMainBuilding(chosenAnimal);
             allAnimals.Add(animal);
 
             bringByCar(animal.GetComponent<RestaurantClientBehaviour>());
@@ -617,13 +611,13 @@ public class MainBehaviour : MonoBehaviour
         }
     }
 
-    private GameObject loadAnimalToMainBuilding(MiniGameAnimalType chosedAnimalType)
+    private GameObject loadAnimalToMainBuilding(MiniGameAnimalType chosenAnimalType)
     {
-        GameObject animal = (GameObject)Resources.Load("Main/Animals/Full/" + Enum.GetName(typeof(MiniGameAnimalType), chosedAnimalType) + "FullPrefab");
+        GameObject animal = (GameObject)Resources.Load("Main/Animals/Full/" + Enum.GetName(typeof(MiniGameAnimalType), chosenAnimalType) + "FullPrefab");
         animal = (GameObject)Instantiate(animal);
         animal.transform.parent = this.transform.root;
   
-        animal.GetComponent<RestaurantClientBehaviour>().animalType = chosedAnimalType;
+        animal.GetComponent<RestaurantClientBehaviour>().animalType = chosenAnimalType;
 
         // Refilled right after emptying, so the next guest always has a game to take.
         int i = Mathf2.BetterRandomInt(0, playList.Count - 1);
@@ -635,8 +629,7 @@ public class MainBehaviour : MonoBehaviour
             resetPlayList();
         }
 
-        int clientId = findClientId();
-        animal.GetComponent<RestaurantClientBehaviour>().clientId = clientId;
+        animal.GetComponent<RestaurantClientBehaviour>().clientId = findClientId();
         animal.GetComponent<UnityInputDetectorBehaviour>().addExternalListener(gameObject);
 
         return animal;

@@ -48,7 +48,7 @@ public class MouseBehaviour : MonoBehaviour {
 		}
 	}
 	
-	public void PlayAnimationPeriodically()
+	public void StartMouseRun()
 	{
 		//Set state to beenCaught = false
 		this.beenCaught = false;

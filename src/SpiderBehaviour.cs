@@ -46,10 +46,10 @@ public class SpiderBehaviour : MonoBehaviour {
 	{
 		// A tap restarts the wait before the spider climbs up.
 		spiderWaitCount = 0;
-		SwitchSpiderOrDestory();
+		SwitchSpiderOrHide();
 	}
 	
-	private void SwitchSpiderOrDestory()
+	private void SwitchSpiderOrHide()
 	{		
 		//prevent to much switches and animational effects
 		spiderIndex = spiderIndex + 1;

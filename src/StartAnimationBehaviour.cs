@@ -169,8 +169,8 @@ public class StartAnimationBehaviour : MonoBehaviour
     private void goToMainPosition()
     {
         soundBehaviour.switchBackgroundAudio(SoundBehavior.SoundEnum.M2MAINBUILDINGBACKGROUNDMUSIC);
-        Vector2 XYPosition = firstFloor.position;
-        Vector3 newPos = new Vector3(XYPosition.x, XYPosition.y, Camera.mainCamera.transform.position.z);
+        Vector2 floorPosition = firstFloor.position;
+        Vector3 newPos = new Vector3(floorPosition.x, floorPosition.y, Camera.mainCamera.transform.position.z);
 
         buildingScrolling.MoveCameraToWithSetLock(newPos, 1, false);
     }

@@ -27,11 +27,11 @@ public class TrashPieceBehaviour : MonoBehaviour {
         if(dragging){
             // Velocity aims to cover the gap to the finger in one frame, capped at maxPower, so
             // the physics body follows the drag without teleporting.
-            Vector3 tp = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
-            tp.z = 0;
-            Vector3 targetPos = transform.position;
-            targetPos.z = 0;
-            Vector3 dragVec = tp - targetPos;
+            Vector3 touchPos = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+            touchPos.z = 0;
+            Vector3 piecePos = transform.position;
+            piecePos.z = 0;
+            Vector3 dragVec = touchPos - piecePos;
             dragVec *= (1f/Time.deltaTime);
             float magnitude = dragVec.magnitude;
             dragVec.Normalize();
@@ -40,7 +40,7 @@ public class TrashPieceBehaviour : MonoBehaviour {
         }
     }
 
-    public static bool isPieceIsBeingDragged() {
+    public static bool isPieceBeingDragged() {
         return draggingPiece;
     }
 
