@@ -1,4 +1,3 @@
-using System.Security.Cryptography;
 using UnityEngine;
 
 /// <summary>
@@ -22,11 +21,11 @@ public class AllBackButtonBehaviour : MonoBehaviour {
 	}
 	
 	private void LoadMain(){
-		Ray pRay = camera.ScreenPointToRay(Input.mousePosition);
-		RaycastHit pInfo = new RaycastHit();
+		Ray ray = camera.ScreenPointToRay(Input.mousePosition);
+		RaycastHit hit = new RaycastHit();
 		// Only clicks that hit this object's own collider count; the ray comes from this object's
 		// camera.
-		if(collider.Raycast(pRay, out pInfo, float.MaxValue)){
+		if(collider.Raycast(ray, out hit, float.MaxValue)){
 			// Skips the load while a loading screen already exists, so a second click cannot stack
 			// another loading scene.
 			if(LoadingScreenBehaviour.isInstanceNull()){

@@ -100,8 +100,7 @@ public class CarSetBehaviour : MonoBehaviour
 	}
 	
 	private bool isPassengerVisible() {
-		bool isVisible = passenger.renderer.enabled;
-		return isVisible;
+		return passenger.renderer.enabled;
 	}
 	
 	private void playDriveIn() {

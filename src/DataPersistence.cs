@@ -75,9 +75,9 @@ public class DataPersistence {
 
         if (!exists) 
         {
-            XmlElement animalElement = xmlDocument.CreateElement("Plate");
-            animalElement.SetAttribute ("id", lastPatientId.ToString ());
-            dirtyPlatesNode.AppendChild (animalElement);
+            XmlElement plateElement = xmlDocument.CreateElement("Plate");
+            plateElement.SetAttribute ("id", lastPatientId.ToString ());
+            dirtyPlatesNode.AppendChild (plateElement);
         }
     }
 
@@ -85,9 +85,9 @@ public class DataPersistence {
         List<DirtyPlateBehaviour> dirtyPlates = dirtyPlatesGame.getDirtyPlates();
 
         foreach(DirtyPlateBehaviour plate in dirtyPlates) {
-            XmlElement animalElement = xmlDocument.CreateElement("Plate");
-            animalElement.SetAttribute ("id", plate.plateId.ToString());
-            elementDirtyPlates.AppendChild (animalElement);
+            XmlElement plateElement = xmlDocument.CreateElement("Plate");
+            plateElement.SetAttribute ("id", plate.plateId.ToString());
+            elementDirtyPlates.AppendChild (plateElement);
         }
     }
 
@@ -129,8 +129,8 @@ public class DataPersistence {
     private void loadDirtyPlatesInformation(XmlDocument xmlDocument) {
         XmlNode dirtyPlatesNode = xmlDocument.FirstChild.ChildNodes[4];
 
-        foreach(XmlElement animalNode in dirtyPlatesNode.ChildNodes) {
-            string index = animalNode.Attributes["id"].Value;
+        foreach(XmlElement plateNode in dirtyPlatesNode.ChildNodes) {
+            string index = plateNode.Attributes["id"].Value;
             dirtyPlatesGame.setPlateDirty(int.Parse (index));
         }
     }
@@ -145,10 +145,6 @@ public class DataPersistence {
 
 		if(assertXmlDocumentExists()){
 			XmlDocument xmlDocument = loadXmlDocument();
-
-            // Parsed but not used further; statistics carry no data to restore.
-            XmlNode userStatisticsNode = xmlDocument.FirstChild.ChildNodes[0];
-			
 
             //Animals   
             loadAnimalsOnSitInformation(xmlDocument); 
@@ -253,7 +249,7 @@ public class DataPersistence {
 
     private XmlElement createElementForAnimal(XmlDocument xmlDocument, int index, RestaurantClientBehaviour restaurantClient){
         //Get all the attributes as strings for storing them inside our xml document
-        string elementIndex = index++.ToString();
+        string elementIndex = index.ToString();
         string animalType = System.Enum.GetName(typeof(MiniGameAnimalType), restaurantClient.animalType);
         string gameType = System.Enum.GetName(typeof(RestaurantClientBehaviour.GameType), restaurantClient.gameType);
         string clientId = restaurantClient.clientId.ToString();
@@ -329,7 +325,7 @@ public class DataPersistence {
         
         foreach(XmlElement animalNode in miniGameAnimalNode.ChildNodes) {
             
-            //Load Full Prefab
+            //Load Table Prefab
             GameObject newChar = (GameObject) Resources.Load("Main/Animals/Table/" + animalNode.Attributes["type"].Value +"Table");
 			newChar = (GameObject) GameObject.Instantiate(newChar);
 			newChar.transform.parent = mainBehaviour.transform.root;

@@ -22,9 +22,8 @@ public class DebugButtonsBehaviour : MonoBehaviour {
     void OnTouchRelease(UnityInputDetectorTouch touch){
  
         TextMesh t = touch.source.GetComponent<TextMesh>();
-        string leName = t.text;
 
-        MainBehaviour.setOverrideMinigame(leName);
+        MainBehaviour.setOverrideMinigame(t.text);
     }
 
 }

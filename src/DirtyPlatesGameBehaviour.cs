@@ -38,12 +38,6 @@ public class DirtyPlatesGameBehaviour : MonoBehaviour {
 	/// Dirtiness is read from each plate's current frame, so the result reflects what is shown now.
 	/// </summary>
 	public List<DirtyPlateBehaviour> getDirtyPlates() {
-		List<DirtyPlateBehaviour> dirtyPlates = plates.FindAll(obj =>
-				{
-					bool isDirty = true;
-					return obj.isDirty() == isDirty;
-				}
-		);
-		return dirtyPlates;
+		return plates.FindAll(obj => obj.isDirty());
 	}
 }

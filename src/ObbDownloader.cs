@@ -30,7 +30,7 @@ public class ObbDownloader : DispatchingMonoBehaviour
 	void Awake ()
 	{
 		// In the editor, OBBPresent counts as already downloaded.
-		fakeDownloaded = (testMode == TestMode.OBBPresent)? true:false;
+		fakeDownloaded = testMode == TestMode.OBBPresent;
 
 		LanguageManager.Load(Application.systemLanguage);
 
@@ -87,12 +87,10 @@ public class ObbDownloader : DispatchingMonoBehaviour
 	{
 		if (PlatformChecker.GetPlatform() == DeploymentPlatform.GooglePlay)
 		{
-			string expPath = null;
 			string cachePath = GooglePlayDownloader.GetExpansionFilePath();
-			expPath = GooglePlayDownloader.GetMainOBBPath(cachePath);
+			string expPath = GooglePlayDownloader.GetMainOBBPath(cachePath);
 			Debug.Log("Main OBB file path: " + expPath);
-			return (expPath != null) ?
-				false : true;
+			return expPath == null;
 		
 		}else if (Application.isEditor && testMode != TestMode.OtherPlatform)
 		{
@@ -152,8 +150,7 @@ public class ObbDownloader : DispatchingMonoBehaviour
 	{
 		string cachePath = GooglePlayDownloader.GetExpansionFilePath();
 		Debug.Log("Expansion file path: " + cachePath);
-		return (cachePath == null) ?
-			true : false;
+		return cachePath == null;
 	}
 	
 	private bool completedBefore;

@@ -64,8 +64,7 @@ public class RestaurantClientBehaviour : MonoBehaviour
     /// </summary>
     public Vector3 getFeetPosition()
     {
-        Transform t = transform.FindChild("FeetMarker");
-        return t.localPosition;
+        return transform.FindChild("FeetMarker").localPosition;
     }
 
     public void setCollider(bool colliderEnabled)

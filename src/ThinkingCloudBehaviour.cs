@@ -53,9 +53,7 @@ public class ThinkingCloudBehaviour : MonoBehaviour {
 	private void selfPosition()
 	{
 		Transform anchor = transform.parent.FindChild("cloudMarker");
-		Vector3 relativeAnchorPos = anchor.localPosition;
-		
-		transform.localPosition = relativeAnchorPos;
+		transform.localPosition = anchor.localPosition;
 	}
 	
 	/// <summary>

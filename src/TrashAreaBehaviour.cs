@@ -6,8 +6,6 @@ using System.Collections.Generic;
 /// index id, so bins in different scenes or reloads keep their counts.
 /// </summary>
 public class TrashAreaBehaviour : MonoBehaviour {
-    private const int maxPieces = 4;
-
     public int id = 2;
     public GameObject trashPrefab;
     private BoxCollider area;
@@ -117,8 +115,7 @@ public class TrashAreaBehaviour : MonoBehaviour {
 
     void spawn(){
         GameObject piece = (GameObject)Instantiate(trashPrefab);
-        Vector3 p;
-        p = new Vector3();
+        Vector3 p = new Vector3();
         // Picks a random point inside the spawn collider's world bounds, placed at this area's z.
         p.x = area.bounds.min.x + UnityEngine.Random.Range(0f, area.bounds.size.x);
         p.y = area.bounds.min.y + UnityEngine.Random.Range(0f, area.bounds.size.y);
