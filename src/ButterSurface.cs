@@ -149,8 +149,7 @@ public class ButterSurface : MonoBehaviour
 
 			butterBubbleObject.transform.parent = this.transform;
 				
-			Vector3 v3 = GameObject.Find("butterMelt").transform.position;
-			butterBubbleObject.transform.position = v3;
+			butterBubbleObject.transform.position = GameObject.Find("butterMelt").transform.position;
 		}
 		
 		if (percentage < resetLimit) {
@@ -186,9 +185,9 @@ public class ButterSurface : MonoBehaviour
 		{
 			alpha = Mathf.Acos(cosAlpha);
 			
-			double ddd = a1.x * a2.y - a2.x * a1.y;
+			double cross = a1.x * a2.y - a2.x * a1.y;
 			
-			if (ddd < 0)
+			if (cross < 0)
 			{
 				alpha = 2 * pi - alpha;
 			}
@@ -226,21 +225,21 @@ public class ButterSurface : MonoBehaviour
 			
             worldPoint.z = 0;
 			
-            Vector3 bottle = butter.transform.position;
+            Vector3 butterPos = butter.transform.position;
 			
-            bottle.z = 0;
+            butterPos.z = 0;
 			
-            Vector3 velocityForPlay = worldPoint - bottle;
+            Vector3 velocityForPlay = worldPoint - butterPos;
 			
             // The drag distance divided by frame time becomes a velocity, capped at maxPower of 20
             // units per second.
             velocityForPlay *= 1.0f / Time.deltaTime;
 			
-            float speedAgreement = velocityForPlay.magnitude;
+            float speed = velocityForPlay.magnitude;
 			
             velocityForPlay.Normalize();
 			
-            velocityForPlay *= Mathf.Min(speedAgreement, maxPower);
+            velocityForPlay *= Mathf.Min(speed, maxPower);
 			
             butter.rigidbody.velocity = velocityForPlay;	
 			
@@ -253,9 +252,9 @@ public class ButterSurface : MonoBehaviour
 			switch(Application.platform){
 			case RuntimePlatform.OSXEditor:
 			case RuntimePlatform.WindowsEditor :
-					Vector3 worldPosition = Camera.mainCamera.ScreenToViewportPoint(Input.mousePosition);	
-						directionForce.x = (float) (worldPosition.x - 0.5);
-						directionForce.y = (float) (worldPosition.y - 0.5);
+					Vector3 viewportPoint = Camera.mainCamera.ScreenToViewportPoint(Input.mousePosition);	
+						directionForce.x = (float) (viewportPoint.x - 0.5);
+						directionForce.y = (float) (viewportPoint.y - 0.5);
 						directionForce.z = 0;
 					break;
 				
@@ -316,7 +315,7 @@ public class ButterSurface : MonoBehaviour
 		
     }
 	
-	public void DestoryButter()
+	public void DestroyButter()
 	{
 		Destroy(butter.gameObject);
 	}

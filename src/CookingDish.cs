@@ -34,9 +34,8 @@ public class CookingDish : MonoBehaviour
 			} else if (Input.GetMouseButtonUp(0)) {
 				isDragged = false;
 				// Checks the dish's own position against the pot on release.
-				bool assert = pot.AssertPointOverSurface(transform.position);
-				if (assert){
-					AddtheSoupLayer();
+				if (pot.AssertPointOverSurface(transform.position)){
+					AddTheSoupLayer();
 				} else {
 					transform.localPosition = startPosition;
 				}
@@ -58,7 +57,7 @@ public class CookingDish : MonoBehaviour
 			transform.position = new Vector3(mousePoint.x, mousePoint.y, transform.position.z);
 	}
 	
-	void AddtheSoupLayer(){
+	void AddTheSoupLayer(){
 		gameObject.GetComponent<PackedSprite>().Hide(true);
 		collider.enabled = false;
 		

@@ -77,12 +77,12 @@ public class CuttingOnionManager : MonoBehaviour {
 	}
 
 	public bool isGameCompleted() {
-		bool IsGameCompleted = false;
+		bool isGameCompleted = false;
 		
 		if(state == ChopMiniGameState.CompletedState){
-			IsGameCompleted = true;
+			isGameCompleted = true;
 		} 
-		return IsGameCompleted;		
+		return isGameCompleted;		
 	}
 
 	private void showHandAndKnife(GameObject currentFood) {
@@ -109,10 +109,10 @@ public class CuttingOnionManager : MonoBehaviour {
 	}
 
 	private bool assertObjectIsNull(Object nullObject) {
-		bool NullObjectIsNull = false;
+		bool isObjectNull = false;
 		if(nullObject == null) {
-			NullObjectIsNull = true;
+			isObjectNull = true;
 		}
-		return NullObjectIsNull;
+		return isObjectNull;
 	}
 }

@@ -123,7 +123,7 @@ public class FryingOnionManager : MonoBehaviour {
 	}
 
 	void MoveInShelfWithOnions() {
-		butterSurface.DestoryButter ();
+		butterSurface.DestroyButter ();
 		SetGameState(FryingOnionState.GiveOnions);
 		butterSurface.enabled = false;
 		shelf.moveIn ();
@@ -135,12 +135,12 @@ public class FryingOnionManager : MonoBehaviour {
 	}
 
 	public bool IsGameCompleted() {
-		bool IsGameCompleted = false;
+		bool isGameCompleted = false;
 		
 		if(state == FryingOnionState.Completed){
-			IsGameCompleted = true;
+			isGameCompleted = true;
 		} 
-		return IsGameCompleted;		
+		return isGameCompleted;		
 	}
 
 

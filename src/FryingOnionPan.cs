@@ -24,8 +24,7 @@ public class FryingOnionPan : MonoBehaviour {
 		SphereCollider collider = GetComponent<SphereCollider>();
 		Vector3 surfacePosition = new Vector3 (point.x,point.y, collider.bounds.center.z);
 		Debug.Log ("Surface Position: " + surfacePosition);
-		bool contains = collider.bounds.Contains (surfacePosition);
-		return contains;
+		return collider.bounds.Contains (surfacePosition);
 	}
 
 	public void putOnPanSurface (GameObject gameObject){

@@ -91,11 +91,11 @@ public class FryingOnionWoodenSpoon : MonoBehaviour {
 	}
 	
 	private bool assertMovingTimeReached() {
-		bool MovingTimeReached = false;
+		bool movingTimeReached = false;
 		if(movingTime >= movingTimeLimit){
-			MovingTimeReached = true;
+			movingTimeReached = true;
 		}
-		return MovingTimeReached;
+		return movingTimeReached;
 	}
 	
 }

@@ -56,8 +56,8 @@ public class PeelingCornManager : MonoBehaviour {
 	void Setup() {
 		// Ten times real gravity so kernels fall quickly; the frying game sets it back to normal.
 		Physics.gravity = new Vector3 (0, -98.1f, 0);
-		OnCornPieceIdentifier[] allcornPieces = (OnCornPieceIdentifier[]) FindObjectsOfType(typeof(OnCornPieceIdentifier));
-		foreach(OnCornPieceIdentifier onCornPiece in allcornPieces){
+		OnCornPieceIdentifier[] cornIdentifiers = (OnCornPieceIdentifier[]) FindObjectsOfType(typeof(OnCornPieceIdentifier));
+		foreach(OnCornPieceIdentifier onCornPiece in cornIdentifiers){
 			allCornPieces.Add(onCornPiece.gameObject);
 		}
 	}

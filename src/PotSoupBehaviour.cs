@@ -26,8 +26,7 @@ public class PotSoupBehaviour : MonoBehaviour {
 	
 	public bool AssertPointOverSurface(  Vector3 point){
 		Vector3 surfacePosition = new Vector3 (point.x,point.y, potCollider.bounds.center.z);
-		bool contains = potCollider.bounds.Contains (surfacePosition);
-		return contains;
+		return potCollider.bounds.Contains (surfacePosition);
 	}
 	
 	public void SetCornLayerOn() {

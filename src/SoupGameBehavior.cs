@@ -192,9 +192,9 @@ public class SoupGameBehavior : MonoBehaviour
             justChanged         = false;
             Destroy(transform.root.Find("bg_first/onionCutGame").gameObject);
             
-            OnCornPieceIdentifier[] cornIdentifies = (OnCornPieceIdentifier[]) FindObjectsOfType(typeof(OnCornPieceIdentifier));
+            OnCornPieceIdentifier[] cornIdentifiers = (OnCornPieceIdentifier[]) FindObjectsOfType(typeof(OnCornPieceIdentifier));
             
-            foreach(OnCornPieceIdentifier corn in cornIdentifies)
+            foreach(OnCornPieceIdentifier corn in cornIdentifiers)
             {
                 allCornPieces.Add(corn.gameObject);
             }
@@ -217,21 +217,20 @@ public class SoupGameBehavior : MonoBehaviour
                     foreach(GameObject go in allCornPieces)
                     {
                         RaycastHit hit;
-                        hit = new RaycastHit();
                         if(go.GetComponent<CapsuleCollider>().Raycast(ray,out hit,100))
                         {
                             
-                            GameObject cornJ = (GameObject) Instantiate(cornOff);
+                            GameObject peeledCorn = (GameObject) Instantiate(cornOff);
                             Vector3 pos = go.transform.position;
                             // Moves the peeled copy 5 units toward the camera so it renders in
                             // front of the unpeeled pieces.
                             pos.z -= 5;
-                            allCornPiecesOut.Add(cornJ);
-                            cornJ.transform.position = pos;
-                            cornJ.transform.localScale = new Vector3(cornScale,cornScale,1.0f);
+                            allCornPiecesOut.Add(peeledCorn);
+                            peeledCorn.transform.position = pos;
+                            peeledCorn.transform.localScale = new Vector3(cornScale,cornScale,1.0f);
                             // Radius is scaled by hand to match the 0.9 scale set on the transform
                             // just above.
-                            cornJ.GetComponent<CapsuleCollider>().radius *= cornScale;
+                            peeledCorn.GetComponent<CapsuleCollider>().radius *= cornScale;
                             // Removing from the list during foreach is only valid because the
                             // break right after stops the iteration; at most one piece peels per
                             // frame.
@@ -342,7 +341,7 @@ public class SoupGameBehavior : MonoBehaviour
                 // at the wok's depth; later grabs skip this since the parent has changed.
                 if(t.source.transform.parent.name == "handItem")
                 {
-                    t.source.transform.parent = (Transform) transform;
+                    t.source.transform.parent = transform;
                     t.source.transform.position = new Vector3(t.source.transform.position.x,t.source.transform.position.y,GameObject.Find("wokBorder").transform.position.z);
                     pandaHand.GetComponent<PandaHandBehaviour>().hideHand();
                 }
@@ -369,7 +368,6 @@ public class SoupGameBehavior : MonoBehaviour
                 
                 GameObject pan = GameObject.Find("pan");
                 RaycastHit hit;
-                hit = new RaycastHit();
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 // Dropping outside the pan leaves the dish where released and stays in getOnion so
                 // the player can try again.
@@ -436,7 +434,6 @@ public class SoupGameBehavior : MonoBehaviour
                 
                 GameObject pot = GameObject.Find("pot");
                 RaycastHit hit;
-                hit = new RaycastHit();
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 if(pot.GetComponent<SphereCollider>().Raycast(ray, out hit, 100))
                 {
@@ -562,7 +559,7 @@ public class SoupGameBehavior : MonoBehaviour
             spoon = GameObject.Find("spoon");
             spoon.GetComponent<UnityInputDetectorBehaviour>().addExternalListener(gameObject);
             
-            ///get out the hand first
+            //get out the hand first
             spoon.transform.parent = pandaHand.transform.FindChild("handItem");
             spoon.transform.localPosition = Vector3.zero;
             
@@ -613,12 +610,12 @@ public class SoupGameBehavior : MonoBehaviour
                     }
                     
                     Destroy(spoon);
-                    // waitForNext has no Update case; startSoupScence moves on after 2 seconds.
+                    // waitForNext has no Update case; startSoupScene moves on after 2 seconds.
                     state = SoupGameState.waitForNext;
                     
                     effect.startEffect();
                     
-                    Invoke("startSoupScence",2.0f);
+                    Invoke("startSoupScene",2.0f);
                     
                     if(!soundBehavior.isAudioPlaying())
                     {
@@ -629,7 +626,7 @@ public class SoupGameBehavior : MonoBehaviour
         }
     }
     
-    void startSoupScence()
+    void startSoupScene()
     {
         effect.stopEffect();
         state = SoupGameState.putIngredient;
@@ -689,7 +686,7 @@ public class SoupGameBehavior : MonoBehaviour
         float radian;
         // Near-parallel and opposite vectors are handled separately because Acos is unreliable
         // when its argument rounds just past ±1.
-        if (Mathf.Abs(cos_a - 1.0f) <= 0.000001f)//向量夹角为0  
+        if (Mathf.Abs(cos_a - 1.0f) <= 0.000001f)//for 0.  
         {  
             radian = 0.0f;  
         }   
@@ -703,7 +700,7 @@ public class SoupGameBehavior : MonoBehaviour
             double cross = a1.x * a2.y - a2.x * a1.y;  
             if (cross < 0)  
             {  
-                radian = 2 * pi - radian; //当两个向量夹角大于180时  的情况
+                radian = 2 * pi - radian; //for an angle over 180.
             }  
         }  
         float angle = radian * 180 / pi;    
@@ -724,9 +721,6 @@ public class SoupGameBehavior : MonoBehaviour
                 {
                     soundBehavior.playClipByType(SoundBehavior.SoundEnum.S022STIRSOUP);
                 }
-                RaycastHit hit;
-                hit = new RaycastHit();
-                
                 GameObject handle = GameObject.Find("handle");
                 Vector3 dest = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 GameObject soup = GameObject.Find("soup");

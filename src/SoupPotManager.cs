@@ -47,7 +47,7 @@ public class SoupPotManager : MonoBehaviour
                 CheckIfOnionAndCornHasBeenAdded();
                 break;
             case SoupPotState.Stir:
-                CheckIfStiringCompleted();
+                CheckIfStirringCompleted();
                 break;
             case SoupPotState.Completed:
                 break;
@@ -84,7 +84,7 @@ public class SoupPotManager : MonoBehaviour
         
     }
 
-    void CheckIfStiringCompleted()
+    void CheckIfStirringCompleted()
     {
         if (soupSpoon.IsCompleted)
         {

@@ -93,7 +93,7 @@ public class SoupPotSpoon : MonoBehaviour
         a2.Normalize();
         float cos_a = Vector2.Dot(a1, a2);
         float radian;
-        if (Mathf.Abs(cos_a - 1.0f) <= 0.000001f)//向量夹角为0  
+        if (Mathf.Abs(cos_a - 1.0f) <= 0.000001f)//for 0.  
         {
             radian = 0.0f;
         }
@@ -107,7 +107,7 @@ public class SoupPotSpoon : MonoBehaviour
             double cross = a1.x * a2.y - a2.x * a1.y;
             if (cross < 0)
             {
-                radian = 2 * pi - radian; //当两个向量夹角大于180时  的情况
+                radian = 2 * pi - radian; //for an angle over 180.
             }
         }
         float angle = radian * 180 / pi;

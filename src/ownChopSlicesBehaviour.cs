@@ -6,7 +6,7 @@ public class ownChopSlicesBehaviour : MonoBehaviour {
 	private float positionNoise = 0.35f;
 	public float baseScaleMultipier = 0.05f;
 	public float minScaleMultipier = 0.35f;
-	private float maxScaleMultipier = 1.0f;
+	private float maxScaleMultiplier = 1.0f;
 	private GameObject lastSlice;
 	private int slicesGrowthNumber;
 	private bool verticalCut;
@@ -79,12 +79,12 @@ public class ownChopSlicesBehaviour : MonoBehaviour {
 	}
 
 	private float getSliceScaleMultiplier() {
-		float scaleMultipier = minScaleMultipier + slicesGrowthNumber * baseScaleMultipier;
+		float scaleMultiplier = minScaleMultipier + slicesGrowthNumber * baseScaleMultipier;
 		// Growth is capped at 1.0; after 13 growth steps with the defaults the size stops
 		// changing. There is no lower clamp, so shrinking can go below the minimum and past zero.
-		if (scaleMultipier > maxScaleMultipier) {
-			scaleMultipier = maxScaleMultipier;
+		if (scaleMultiplier > maxScaleMultiplier) {
+			scaleMultiplier = maxScaleMultiplier;
 		}
-		return scaleMultipier;
+		return scaleMultiplier;
 	}
 }
