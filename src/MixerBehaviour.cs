@@ -64,7 +64,7 @@ public class MixerBehaviour : MonoBehaviour {
 			// TurnedOn lasts one frame, only to start animations and record the start time.
 			state = MixerState.MixingStage0;
 			mixerYogurt.showMixingAnimation();
-			mixerFruits.showFrutsFullShaking();
+			mixerFruits.showFruitsFullShaking();
 			fruitType = mixerFruits.getFruitsType();
 			mixingStartedTime = Time.time;
 		// fruits and yogurt is mixed
@@ -146,8 +146,7 @@ public class MixerBehaviour : MonoBehaviour {
 		SphereCollider entranceCollider = mixerEntrance.GetComponentInChildren<SphereCollider>();
 		// The point is moved to the entrance's depth so only x and y decide containment.
 		Vector3 pointForCheck = new Vector3(point.x, point.y, mixerEntrance.position.z);
-		bool checkCollider = entranceCollider.bounds.Contains(pointForCheck);
-		return checkCollider;
+		return entranceCollider.bounds.Contains(pointForCheck);
 	}
 
 	public void putAtMixerEntrance(GameObject gameObject) {
@@ -178,8 +177,7 @@ public class MixerBehaviour : MonoBehaviour {
 	}
 
 	public bool isMixerClosed () {
-		bool assertLock = mixerLock.isLockClosed();
-		return assertLock;
+		return mixerLock.isLockClosed();
 	}
 
 	public void closeMixer () {

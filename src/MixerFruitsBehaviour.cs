@@ -28,7 +28,7 @@ public class MixerFruitsBehaviour : MonoBehaviour {
 		return fruitType;
 	}
 
-	public void showFrutsFullShaking() {
+	public void showFruitsFullShaking() {
 		YogurtFruitBehaviour[] fruits = getFruitsAndStoreTheirType();
 		foreach (YogurtFruitBehaviour fruit in fruits) {
 			fruit.showShakingAnimation();

@@ -24,7 +24,7 @@ public class MixerSplatsBehaviour : MonoBehaviour {
     {
 	}
 
-    // Runs at the end of every Update() and exectured in order
+    // Runs at the end of every Update() and executed in order
     void LateUpdate()
     {
         // LateUpdate runs after every Update in the frame, so an enable made during Update takes

@@ -38,7 +38,7 @@ public class PlateBehaviour : MonoBehaviour {
     private Vector3 getRandomPointOnPlate() {
         plateSurface = transform.FindChild("PlateSurface");
         Bounds bounds = plateSurface.GetComponent<SphereCollider>().bounds;
-        Vector3 direction = (Vector3) UnityEngine.Random.insideUnitSphere * bounds.extents.x;
+        Vector3 direction = UnityEngine.Random.insideUnitSphere * bounds.extents.x;
         return bounds.center + direction;
     }
 

@@ -47,7 +47,7 @@ public class PlateYogurtBehaviour : MonoBehaviour {
         // The mixer is marked full before the fruits arrive, which lets the game state machine
         // close the lid.
         this.mixer.setIsFull(true);
-        YogurtFruitBehaviour[] yogurtFruits = (YogurtFruitBehaviour[])this.GetComponentsInChildren<YogurtFruitBehaviour>();
+        YogurtFruitBehaviour[] yogurtFruits = this.GetComponentsInChildren<YogurtFruitBehaviour>();
         foreach(YogurtFruitBehaviour yogurtFruit in yogurtFruits)
         {
 		    // Physics is turned back on so the fruit falls into the mixer.

@@ -83,8 +83,8 @@ public class YogurtBottleBehaviour : MonoBehaviour {
     {
         Vector3 clickPosition = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
         // The bottle's own z is used so the offset stays in the bottle's plane.
-        Vector3 objectPosition = new Vector3(clickPosition.x, clickPosition.y, this.transform.position.z);
-        this.touchDistance = this.transform.position - objectPosition;
+        Vector3 touchPosition = new Vector3(clickPosition.x, clickPosition.y, this.transform.position.z);
+        this.touchDistance = this.transform.position - touchPosition;
     }
 
     private void detachFromPandaHand()

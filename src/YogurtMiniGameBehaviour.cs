@@ -34,7 +34,7 @@ public class YogurtMiniGameBehaviour : MonoBehaviour {
 
         // Fruits start without physics and sit on the plate whose plateId equals their fruitId. A
         // fruit with no matching plate stays where it is.
-        YogurtFruitBehaviour[] yogurtFruits = (YogurtFruitBehaviour[])this.GetComponentsInChildren<YogurtFruitBehaviour>();
+        YogurtFruitBehaviour[] yogurtFruits = this.GetComponentsInChildren<YogurtFruitBehaviour>();
         foreach(YogurtFruitBehaviour yogurtFruit in yogurtFruits)
         {
             yogurtFruit.setPhysicsEnabled(false);
