@@ -38,7 +38,7 @@ public class TakingHandBehaviour : MonoBehaviour
         this.animation.Play("TakingHandDisappear");
         // The one-second delay lets the disappear animation play before the first child, which is
         // the handed-over plate, is destroyed. The hand must have a child by then.
-        this.Invoke("DestoryChild", 1f);
+        this.Invoke("DestroyChild", 1f);
     }
 
     private void shakeHand()
@@ -51,7 +51,7 @@ public class TakingHandBehaviour : MonoBehaviour
         }
     }
 
-    private void DestoryChild()
+    private void DestroyChild()
     {
         Destroy(this.gameObject.transform.GetChild(0).gameObject);
     }

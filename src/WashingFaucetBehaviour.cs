@@ -9,7 +9,7 @@ public class WashingFaucetBehaviour : MonoBehaviour {
 	public AudioClip waterTapOnClip;
 	public AudioClip waterRunningClip;
 
-	private GameObject bubblestream;
+	private GameObject bubbleStream;
 	private GameObject faucetWater;
 	private GameObject tap;
 
@@ -21,7 +21,7 @@ public class WashingFaucetBehaviour : MonoBehaviour {
 
 		// FindChild returns null for a missing name, so these three child names must exist or
 		// Start throws.
-		bubblestream = transform.FindChild ("BubbleStream").gameObject;
+		bubbleStream = transform.FindChild ("BubbleStream").gameObject;
 		faucetWater = transform.FindChild ("FaucetWater").gameObject;
 		tap = transform.FindChild ("Tap").gameObject;
 
@@ -44,7 +44,7 @@ public class WashingFaucetBehaviour : MonoBehaviour {
 		faucetWater.GetComponent<PackedSprite> ().Hide (false);
 		faucetWater.GetComponent<PackedSprite> ().PlayAnim (0);
 
-		bubblestream.GetComponent<ParticleEmitter> ().emit = true;
+		bubbleStream.GetComponent<ParticleEmitter> ().emit = true;
 		IsFaucetOn = true;
 	}
 
@@ -54,7 +54,7 @@ public class WashingFaucetBehaviour : MonoBehaviour {
 
 		tap.GetComponent<PackedSprite>().RevertToStatic();
 
-		bubblestream.GetComponent<ParticleEmitter>().emit = false;
+		bubbleStream.GetComponent<ParticleEmitter>().emit = false;
 
 		faucetWater.GetComponent<PackedSprite>().PlayAnim(2);
 

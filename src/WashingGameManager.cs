@@ -60,7 +60,7 @@ public class WashingGameManager : MonoBehaviour
 		case WashingGameState.MoveUnderTap: // Open and close tap, animate soapy water and check if the plate is clean
 			this.UsingTheFaucet();
 			break;
-		case WashingGameState.GiveToPanda: // Check if the plate is in da haaaaaand of the pandaaaaaaaa
+		case WashingGameState.GiveToPanda: // Check if the plate is in the hand of the panda
             this.CheckIfPlateHasBeenGiven();
 			break;
 		case WashingGameState.Completed:

@@ -151,15 +151,15 @@ public class WashingPlateBehaviour : MonoBehaviour {
 	
 	void doMove()
 	{
-		Vector3 uMouse = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 mousePoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
 		// Vertical movement is allowed only while the plate top would stay below the bubble
 		// stream, so the plate cannot be lifted above the tap; horizontal movement is always free.
-		if(bubbleStream.transform.position.y > transform.FindChild("PlateTop").transform.position.y + (uMouse.y - transform.position.y))
+		if(bubbleStream.transform.position.y > transform.FindChild("PlateTop").transform.position.y + (mousePoint.y - transform.position.y))
 		{
-			transform.position = new Vector3(uMouse.x, uMouse.y, transform.position.z);
+			transform.position = new Vector3(mousePoint.x, mousePoint.y, transform.position.z);
 		}
 		else{
-			transform.position = new Vector3(uMouse.x, transform.position.y, transform.position.z);
+			transform.position = new Vector3(mousePoint.x, transform.position.y, transform.position.z);
 		}
 	
 		
@@ -217,14 +217,14 @@ public class WashingPlateBehaviour : MonoBehaviour {
 			lastPosition = transform.position;
 		}
 			
-		Vector3 uMouse = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 mousePoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
 		// A new bubble is tried only after the pointer moves more than 0.1 units, so holding still
 		// does not pile bubbles up.
-		if(Vector3.Distance(lastPosition, uMouse) > 0.1f)
+		if(Vector3.Distance(lastPosition, mousePoint) > 0.1f)
 		{
-			lastPosition = uMouse;
+			lastPosition = mousePoint;
 			
-			Vector3 position = new Vector3(uMouse.x, uMouse.y, bubblesPrefab.transform.position.z);
+			Vector3 position = new Vector3(mousePoint.x, mousePoint.y, bubblesPrefab.transform.position.z);
 			
 			if(isPositionValid(position))
 			{
@@ -297,26 +297,26 @@ public class WashingPlateBehaviour : MonoBehaviour {
 		
 		// A bubble must land inside the plate's sphere collider and at least 0.9 units from every
 		// existing bubble.
-		if(GetComponent<SphereCollider>().bounds.Contains(position) && !isOverLapping(position)){
+		if(GetComponent<SphereCollider>().bounds.Contains(position) && !isOverlapping(position)){
 			isValid = true;
 		}		
 		
 		return isValid;
 	}
 	
-	bool isOverLapping(Vector3 position)
+	bool isOverlapping(Vector3 position)
 	{
-		bool isOverLapping = false;
+		bool overlapping = false;
 		
 		foreach(GameObject bubble in bubbles)
 		{
 			if(Vector3.Distance(bubble.transform.position, position) < 0.9f)
 			{
-				isOverLapping = true;
+				overlapping = true;
 				break;
 			}
 		}
 		
-		return isOverLapping;
+		return overlapping;
 	}
 }
