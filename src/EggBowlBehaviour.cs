@@ -72,8 +72,8 @@ public class EggBowlBehaviour : MonoBehaviour {
 	
 	void doMove()
 	{
-		Vector3 uMouse = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
-		transform.position = new Vector3(uMouse.x, uMouse.y, transform.position.z);
+		Vector3 mousePoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+		transform.position = new Vector3(mousePoint.x, mousePoint.y, transform.position.z);
 	}
 	
 	void OnTouchRelease( UnityInputDetectorTouch t ){
@@ -93,15 +93,15 @@ public class EggBowlBehaviour : MonoBehaviour {
 		// The collider is disabled so the bowl cannot be picked up again mid-pour.
 		collider.enabled = false;
 		GetComponent<PackedSprite>().PlayAnim(0,0);
-		GameObject oilanim = GameObject.Find("PouringAnimation");
+		GameObject pouringAnimation = GameObject.Find("PouringAnimation");
 			// When the splash finishes, the bowl is destroyed; FryingEggBehaviour detects that
 			// destruction as the egg being poured.
 			splashAnimation.GetComponent<PackedSprite>().SetAnimCompleteDelegate(DeleteGameObject);
 			splashAnimation.GetComponent<PackedSprite>().Hide(false);
 			splashAnimation.GetComponent<PackedSprite>().PlayAnim(0);
 		
-		oilanim.GetComponent<PackedSprite>().Hide(false);
-		oilanim.GetComponent<PackedSprite>().PlayAnim(0);
+		pouringAnimation.GetComponent<PackedSprite>().Hide(false);
+		pouringAnimation.GetComponent<PackedSprite>().PlayAnim(0);
 	}
 	
 	private void DeleteGameObject(SpriteRoot spriteRoot)

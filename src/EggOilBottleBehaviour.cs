@@ -62,8 +62,8 @@ public class EggOilBottleBehaviour : MonoBehaviour {
 	
 	void doMove()
 	{
-		Vector3 uMouse = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
-		transform.position = new Vector3(uMouse.x, uMouse.y, transform.position.z);
+		Vector3 mousePoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+		transform.position = new Vector3(mousePoint.x, mousePoint.y, transform.position.z);
 	}
 	
 	void OnTouchReleaseAnywhere( UnityInputDetectorTouch t ){
@@ -71,8 +71,7 @@ public class EggOilBottleBehaviour : MonoBehaviour {
 		bool hasPointOverPan = pan.assertPointOverSurface(oilBottleCap.position);
         if(hasPointOverPan){
 			Vector3 bottlePanPosition = pan.getBottlePosition();
-			Vector3 temp = transform.position;
-			transform.position = new Vector3(bottlePanPosition.x, bottlePanPosition.y, temp.z) - oilBottleCap.localPosition;
+			transform.position = new Vector3(bottlePanPosition.x, bottlePanPosition.y, transform.position.z) - oilBottleCap.localPosition;
 			animateOilBottle();
 		}
     }

@@ -22,7 +22,6 @@ public class EggPanBehaviour : MonoBehaviour {
     public bool assertPointOverSurface( Vector3 point ){
 		// The z is flattened to the collider's depth so that only x and y decide the test.
 		Vector3 newPos = new Vector3(point.x, point.y,panCollider.gameObject.transform.position.z);
-        bool hasPoint = panCollider.bounds.Contains(newPos);
-        return hasPoint;
+        return panCollider.bounds.Contains(newPos);
     }
 }

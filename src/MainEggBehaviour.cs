@@ -3,7 +3,7 @@ using UnityEngine;
 public class MainEggBehaviour : MonoBehaviour {
 	
 	public bool IsFillingPan { get; private set; }
-	private bool IsCooking;
+	private bool isCooking;
 	public bool IsEggCooked { get; private set; }
 	private int count;
 	private int eggCount;
@@ -49,9 +49,9 @@ public class MainEggBehaviour : MonoBehaviour {
 	
 	public void CookEggAnimation()
 	{
-		if(!IsCooking)
+		if(!isCooking)
 		{
-			IsCooking = true;
+			isCooking = true;
 		}
 		
 		// The cooking frames stop at index 5; the next call instead switches to animation 1 as the
@@ -79,7 +79,7 @@ public class MainEggBehaviour : MonoBehaviour {
 	public void FinishCookingAnimation()
 	{
 		IsEggCooked = true;
-		IsCooking = false;
+		isCooking = false;
 		GetComponent<PackedSprite>().PlayAnim(1,0);
 	}
 	

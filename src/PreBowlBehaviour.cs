@@ -18,7 +18,6 @@ public class PreBowlBehaviour : MonoBehaviour {
     public bool assertPointOverSurface( Vector3 point ){
 		CapsuleCollider panCollider = gameObject.GetComponentInChildren<CapsuleCollider>();
 		Vector3 newPos = new Vector3(point.x, point.y,panCollider.gameObject.transform.position.z);
-        bool hasPoint = panCollider.bounds.Contains(newPos);
-        return hasPoint;
+        return panCollider.bounds.Contains(newPos);
     }
 }

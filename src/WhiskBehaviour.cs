@@ -26,7 +26,7 @@ public class WhiskBehaviour : MonoBehaviour
     private PreBowlBehaviour bowl;
     private GameObject eggs;
    
-    private Transform midWiskPoint;
+    private Transform midWhiskPoint;
     private int whiskIndex;
     private float whiskOffset;
     
@@ -44,7 +44,7 @@ public class WhiskBehaviour : MonoBehaviour
     {
         bowl = (PreBowlBehaviour)GameObject.FindObjectOfType(typeof(PreBowlBehaviour));
         soundBehaviour = (SoundBehavior)GameObject.FindObjectOfType(typeof(SoundBehavior));
-        midWiskPoint = transform.FindChild("WhiskPoint");
+        midWhiskPoint = transform.FindChild("WhiskPoint");
         eggs = GameObject.Find("Bowl/Eggs");
         // Half the sprite width minus one, added to x so the whisk's tip rather than its centre
         // sits on the stirring circle.
@@ -122,11 +122,11 @@ public class WhiskBehaviour : MonoBehaviour
     {        
         // Sampled before the move, so the bowl test uses last frame's position and the switch to
         // InBowl lags the pointer by one frame.
-        bool isOverBowl = bowl.assertPointOverSurface(midWiskPoint.position);
+        bool isOverBowl = bowl.assertPointOverSurface(midWhiskPoint.position);
         
-        Vector3 screenPoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 worldPoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
         
-        transform.position = new Vector3(screenPoint.x, screenPoint.y, transform.position.z);
+        transform.position = new Vector3(worldPoint.x, worldPoint.y, transform.position.z);
         
         if (isOverBowl)
         {
@@ -167,7 +167,7 @@ public class WhiskBehaviour : MonoBehaviour
             GameObject whisk = GameObject.Find("Whisk"); //Getting whisk object
             //Start calculate degree
             Vector2 arrow1 = new Vector2(mousePos.x - eggs.transform.position.x, mousePos.y - eggs.transform.position.y); //x and y directions, reverse arrow
-            Vector2 arrow2 = new Vector2(0, 1);  //(just like math, when calculating relative angel between two vectors, we must connect to points to the origin to form the arrows)
+            Vector2 arrow2 = new Vector2(0, 1);  //(just like math, when calculating relative angle between two vectors, we must connect to points to the origin to form the arrows)
 			degree = GetRotateAngle(arrow2, arrow1); //using my function to calculate degree
 
 			// GetRotateAngle measures from the up axis; adding 90 moves it onto the cos/sin
@@ -182,7 +182,7 @@ public class WhiskBehaviour : MonoBehaviour
                                                             eggs.transform.position.z - 0.1f);
         }
         
-		//rotaing the eggs
+		//rotating the eggs
 		Debug.Log("Degree: " + degree);
 		eggs.transform.localRotation = Quaternion.Euler(0, 0, degree);
 		
@@ -216,9 +216,9 @@ public class WhiskBehaviour : MonoBehaviour
      //Get angle of a2 relate to a1  
 	private float GetRotateAngle(Vector2 a1, Vector2 a2)
 	{  
-		float Cos;  
-		float s;   
-		float PI = Mathf.Acos(-1f); 
+		float angle;  
+		float radian;   
+		float pi = Mathf.Acos(-1f); 
 		a1.Normalize();
 		a2.Normalize();
 		float dot = Vector2.Dot(a1, a2);   	//Dot two vectors
@@ -226,22 +226,22 @@ public class WhiskBehaviour : MonoBehaviour
 		// Acos is only defined on [-1, 1]; the near-parallel cases are settled directly so
 		// rounding past 1 cannot produce NaN.
 		if (Mathf.Abs(dot - 1.0f) <= 0.000001f) 	//if dot == 1
-			s = 0.0f; 
+			radian = 0.0f; 
 
 		else if (Mathf.Abs(dot + 1.0f) <= 0.000001f)  //if dot == -1
-			s = PI; 
+			radian = pi; 
 
 		else
 		{  
-			s = Mathf.Acos(dot);  						//s = F(dot)
+			radian = Mathf.Acos(dot);
 			// The 2D cross product sign tells which side a2 lies on; Acos alone only gives 0 to
 			// 180, so negatives are mirrored to 180 to 360.
-			double ss = ((a1.x * a2.y) - (a2.x * a1.y)); 	//judgement for different side, a2 could be on both sides of a1     
-			if (ss < 0)
-				s = 2 * PI - s;
+			double cross = ((a1.x * a2.y) - (a2.x * a1.y)); 	//judgement for different side, a2 could be on both sides of a1     
+			if (cross < 0)
+				radian = 2 * pi - radian;
 		}  
-		Cos = s * 180 / PI;
+		angle = radian * 180 / pi;
 
-		return Cos;   
+		return angle;   
 	}
 }
