@@ -54,7 +54,7 @@ public class DataPersistence {
 
         // Plates are keyed by chair id, not client id, so the plate left behind matches the chair
         // the guest used.
-        int lastPatientId = DataStore.GetInstance ().lastPatientChairId;
+        int lastChairId = DataStore.GetInstance ().lastClientChairId;
 
         // The save file's root children are read by position: 0 UserStatistics, 1 onSit, 2
         // inChair, 3 lastFloorIndex, 4 dirtyPlates, so this order must match the append order in
@@ -66,7 +66,7 @@ public class DataPersistence {
         bool exists = false;
         foreach(XmlElement dirtyPlateNode in dirtyPlatesNode.ChildNodes) {
             string index = dirtyPlateNode.Attributes["id"].Value;
-            if(int.Parse (index) == lastPatientId)
+            if(int.Parse (index) == lastChairId)
             {
                 exists = true;
                 break;
@@ -76,7 +76,7 @@ public class DataPersistence {
         if (!exists) 
         {
             XmlElement plateElement = xmlDocument.CreateElement("Plate");
-            plateElement.SetAttribute ("id", lastPatientId.ToString ());
+            plateElement.SetAttribute ("id", lastChairId.ToString ());
             dirtyPlatesNode.AppendChild (plateElement);
         }
     }
@@ -182,13 +182,13 @@ public class DataPersistence {
     private void cleanupAnimalsInformation(XmlDocument xmlDocument, bool miniGameIsFinished){
 
         // Matches on client id, unlike updateDirtyPlates which uses the chair id.
-        int lastPatientId = DataStore.GetInstance ().lastPatientId;
+        int lastClientId = DataStore.GetInstance ().lastClientId;
 
         XmlNode miniGameAnimalNode = xmlDocument.FirstChild.ChildNodes[2];
         
         foreach(XmlElement animalNode in miniGameAnimalNode.ChildNodes) {
             string clientId = animalNode.Attributes["clientId"].Value;
-            if(int.Parse (clientId) == lastPatientId)
+            if(int.Parse (clientId) == lastClientId)
             {
                 // An unfinished mini-game keeps the guest at its chair; only a finished one
                 // removes it.

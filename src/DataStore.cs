@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 
 public class DataStore
 {
@@ -41,13 +40,13 @@ public class DataStore
         set;
     }
 
-    public int lastPatientId
+    public int lastClientId
     {
         get;
         set;
     }
 
-    public int lastPatientChairId
+    public int lastClientChairId
     {
         get;
         set;
@@ -72,7 +71,7 @@ public class DataStore
     {
         AnimalType = restaurantClient.animalType;
         GameType = restaurantClient.gameType;
-        lastPatientId = restaurantClient.clientId;
-        lastPatientChairId = restaurantClient.chairId;
+        lastClientId = restaurantClient.clientId;
+        lastClientChairId = restaurantClient.chairId;
     }
 }

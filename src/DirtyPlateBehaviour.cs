@@ -102,8 +102,8 @@ public class DirtyPlateBehaviour : MonoBehaviour {
 	}
 	
 	private void init() {
-		int lastPatientChairId = DataStore.GetInstance().lastPatientChairId;
-		if (lastPatientChairId == plateId) {
+		int lastClientChairId = DataStore.GetInstance().lastClientChairId;
+		if (lastClientChairId == plateId) {
 			setDirty(true);
 		}
 	}

@@ -165,13 +165,13 @@ public class EatingManager : MonoBehaviour
         // Soup counts as food for its path but sits in the glass, like drinks.
         if (isFood && foodPath != "Soup")
         {
-            GameObject pObject = (GameObject)Instantiate(plate);
-            foodAndDrink.transform.parent = pObject.transform;
+            GameObject plateObject = (GameObject)Instantiate(plate);
+            foodAndDrink.transform.parent = plateObject.transform;
         }
         else
         {
-            GameObject gObj = (GameObject)Instantiate(glass);
-            foodAndDrink.transform.parent = gObj.transform;
+            GameObject glassObject = (GameObject)Instantiate(glass);
+            foodAndDrink.transform.parent = glassObject.transform;
         }
         // chewingAnim comes from Start, so this needs the effect to be in the scene before
         // loading.
