@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 /// <summary>
 /// Drives the apple pie scene as a state machine: start, take knife, peel, cut along five lines,
@@ -19,14 +18,14 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 
 	private GameObject peelKnife;
 	private GameObject pandaHand;
-	private GameObject frontApp;
+	private GameObject frontApple;
 	private PeelingScript front;
 	
 	public GameObject applePiece;
 
 	private int currentCutIndex;
 	private bool cutMouseDown;
-	private Vector3 mouseDnPos;
+	private Vector3 mouseDownPos;
 	private Vector3 mouseUpPos;
 
 	private GameObject cutLine;
@@ -53,7 +52,7 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 	}
 
 	private void OnTouch(UnityInputDetectorTouch t){
-		Vector3 MousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		if(t.source.name == "peelKnife" && state == AppleGameState.readyToGetKnife){
 			//change parent from panda hand to root
 			t.source.transform.parent = transform;
@@ -68,14 +67,14 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 			pandaHand.GetComponent<PandaHandBehaviour>().hideHand();
 			
 			//move the touch point the the position of knife (so they would have the same z value)
-			MousePos.z = t.source.transform.position.z;
-			GameObject.Find("touchPoint").transform.position = MousePos; 
+			mousePos.z = t.source.transform.position.z;
+			GameObject.Find("touchPoint").transform.position = mousePos; 
 			
 		}else if(t.source.name == "peelKnife" && state == AppleGameState.peelApple){
 			knifeHold = true;
 			//move the touch point the the position of knife (so they would have the same z value)
-			MousePos.z = t.source.transform.position.z;
-			GameObject.Find("touchPoint").transform.position = MousePos; 
+			mousePos.z = t.source.transform.position.z;
+			GameObject.Find("touchPoint").transform.position = mousePos; 
 			
 		}else if(state == AppleGameState.putApplePieceOnCake && currentPiece == -1){
 			soundBehavior.playClipByType(SoundBehavior.SoundEnum.S004PICKUPINGREDIENTS);
@@ -164,8 +163,8 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 		}
 	}
 	
-	void ShowPeelBg(bool bShow){
-		if(bShow){
+	void ShowPeelBg(bool show){
+		if(show){
 			transform.root.Find("bg_second").renderer.enabled=false;
 			transform.root.Find("bg_first").renderer.enabled = true;
 		}else{
@@ -179,7 +178,7 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 		ShowPeelBg(true);
 		
 		//get the peel apple game object, will be used later
-		frontApp = transform.root.Find("appleFront").gameObject;
+		frontApple = transform.root.Find("appleFront").gameObject;
 
 		pandaHand = transform.root.Find("pandaHandContainer/PandaHand").gameObject;
 		
@@ -208,7 +207,7 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 	////returns the rotation angle from a1 to a2
 	float GetRotateAngle(Vector2 a1, Vector2 a2){
 		float angle;
-		const double pi = 3.14159265358979;
+		const double pi = System.Math.PI;
 
 		a1.Normalize();
 		a2.Normalize();
@@ -227,8 +226,8 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 		 
 			// The sign of the 2D cross product tells a clockwise turn from a counter-clockwise
 			// one, which Acos alone cannot.
-			double n = a1.x*a2.y - a2.x*a1.y;
-			if (n < 0) 
+			double cross = a1.x*a2.y - a2.x*a1.y;
+			if (cross < 0) 
 				theta = 2*(float)pi-theta;
 		}
 		angle = theta*180/(float)pi;
@@ -238,8 +237,8 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 	void PeelingUpdate(){
 	
 		if(knifeHold && peelKnife != null){
-			Vector3 offset = peelKnife.transform.position;
-			Vector3 Mousepos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 knifePos = peelKnife.transform.position;
+			Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 	
 			//only if we are not in turnning animation, we need to do turning
 			if(peelState != PeelState.TurningAnimation){
@@ -248,7 +247,7 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 				Vector3 peelPoint = Vector3.zero;
 				
 				if(peelState == PeelState.FrontPeeling){
-					peelPoint = frontApp.transform.position;
+					peelPoint = frontApple.transform.position;
 					
 					//dir from pellPoint to current mouse Pos
 				} else if (peelState == PeelState.BackPeeling){
@@ -258,15 +257,15 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 				// states.
 				dir =new Vector2(0,1);
 				//current rotation diff
-				float angleDelta = GetRotateAngle(dir, new Vector2(Mousepos.x - peelPoint.x,Mousepos.y - peelPoint.y));
+				float angleDelta = GetRotateAngle(dir, new Vector2(mousePos.x - peelPoint.x,mousePos.y - peelPoint.y));
 				
 				peelKnife.transform.rotation = Quaternion.AngleAxis(angleDelta+180.0f,new Vector3(0,0,1) );
 				
 			
 			}
 	
-			Mousepos.z = offset.z;
-			peelKnife.transform.position = Mousepos;
+			mousePos.z = knifePos.z;
+			peelKnife.transform.position = mousePos;
 			// Shifts the knife by the offset between the touch point and the knife, so the knife
 			// keeps the grip offset it had when grabbed instead of snapping its pivot under the
 			// finger.
@@ -287,7 +286,7 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 	}
 	
 	void GotoCuttingState(){
-		Destroy(frontApp);
+		Destroy(frontApple);
 		transform.root.Find("effect").GetComponent<ParticleEmitter>().emit = false;
 		
 		state = AppleGameState.cutApple;
@@ -336,7 +335,7 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 		}else if(Input.GetMouseButton(0) && !cutMouseDown){
 			//mouse down
 			cutMouseDown = true;
-			mouseDnPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			mouseDownPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			
 		}else if(!Input.GetMouseButton(0) && cutMouseDown){
 			
@@ -351,12 +350,12 @@ public class ApplePieGameBehaviour : MonoBehaviour {
 			Vector2 pnt2;
 			// The two stroke ends are ordered by x, so a swipe in either direction is matched
 			// against the left and right ends of the line.
-			if(mouseDnPos.x < mouseUpPos.x){
-				pnt1 = new Vector2(mouseDnPos.x, mouseDnPos.y);
+			if(mouseDownPos.x < mouseUpPos.x){
+				pnt1 = new Vector2(mouseDownPos.x, mouseDownPos.y);
 				pnt2 = new Vector2(mouseUpPos.x, mouseUpPos.y);
 			}else{
 				pnt1 = new Vector2(mouseUpPos.x, mouseUpPos.y);
-				pnt2 = new Vector2(mouseDnPos.x, mouseDnPos.y);
+				pnt2 = new Vector2(mouseDownPos.x, mouseDownPos.y);
 			}
 			
 			// A cut counts only when each end of the swipe lies within cuttingPointRange world

@@ -117,12 +117,12 @@ public class OvenBehaviour : MonoBehaviour {
 	/// Returns true once the counter has reached the given value or dropped below it.
 	/// </summary>
 	private bool assertOvenCounterSeconds(int secondsEqualOrLess){
-		bool counterToInt = false;
+		bool counterReached = false;
 		int counterVal = ovenCounter.getCounterState();
 		if (counterVal <= secondsEqualOrLess){
-			counterToInt = true;
+			counterReached = true;
 		}
-		return counterToInt;
+		return counterReached;
 	}
 
 	private void setHeatVisible(bool visible){

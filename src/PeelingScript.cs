@@ -75,12 +75,12 @@ public class PeelingScript : MonoBehaviour {
 				if(Mathf.Abs(bound.center.y - point.y) < bound.size.y/2){
 
 					//punch hole
-					Vector2 lftTop = new Vector2(bound.center.x - bound.size.x/2, bound.center.y + bound.size.y/2);
+					Vector2 leftTop = new Vector2(bound.center.x - bound.size.x/2, bound.center.y + bound.size.y/2);
 					// Converts the knife point into a 0..1 position across the sprite bounds, then
 					// into texture pixels; for example, halfway across a 256 wide texture gives
 					// pixel 128.
-					float xPercent = Mathf.Abs(lftTop.x - point.x) / bound.size.x;
-					float yPercent = Mathf.Abs(lftTop.y - point.y) / bound.size.y;
+					float xPercent = Mathf.Abs(leftTop.x - point.x) / bound.size.x;
+					float yPercent = Mathf.Abs(leftTop.y - point.y) / bound.size.y;
 					//because the top box is 0, bottome box is 1, so need to reverse it
 					yPercent = 1.0f - yPercent;
 					
@@ -120,7 +120,7 @@ public class PeelingScript : MonoBehaviour {
 						yEnd = tex.height;
 					}
 					
-					bool setted = false;
+					bool changed = false;
 					allPossiblePixels = tex.GetPixels(xBeg,yBeg,xEnd-xBeg,yEnd-yBeg);
 					peelingMaskPixels = peelingMask.GetPixels(peelingMask.width - (xEnd-xBeg), peelingMask.height - (yEnd-yBeg), xEnd-xBeg, yEnd-yBeg);
 					
@@ -130,11 +130,11 @@ public class PeelingScript : MonoBehaviour {
 						if(peelingMaskPixels[i].b > 0f && allPossiblePixels[i] == maskCol){
 							allPossiblePixels[i] = maskColTrans;
 							currentLeft--;
-							setted = true;
+							changed = true;
 						}
 					} 
 					
-					if(setted){
+					if(changed){
 					
 						if(!soundBehavior.isAudioPlaying()){
 							soundBehavior.playClipByType(SoundBehavior.SoundEnum.S009PEELAPPLE);

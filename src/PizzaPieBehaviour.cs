@@ -21,14 +21,12 @@ public class PizzaPieBehaviour : MonoBehaviour {
 	/// </summary>
 	public bool assertPointOnPizza(Vector3 point){
 		Bounds colliderBounds = GetComponent<SphereCollider>().bounds;
-		bool isInPizzaPie = colliderBounds.Contains(point);
-		return isInPizzaPie;
+		return colliderBounds.Contains(point);
 	}
 
 	public bool assertPointOnKetchupSurface(Vector3 point){
 		Bounds colliderBounds = ketchupSurface.GetComponent<SphereCollider>().bounds;
-		bool isInPizzaPie = colliderBounds.Contains(point);
-		return isInPizzaPie;
+		return colliderBounds.Contains(point);
 	}
 
 	/// <summary>

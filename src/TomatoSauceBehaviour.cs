@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class TomatoSauceBehaviour : MonoBehaviour {
 
 
-	private Transform tomatoSaceCap;
+	private Transform tomatoSauceCap;
 	private bool isDragged;
 	public GameObject tomatoSauceDropPrefab;
 	private PizzaPieBehaviour pizzaPie;
@@ -18,7 +18,7 @@ public class TomatoSauceBehaviour : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		pizzaPie = (PizzaPieBehaviour) FindObjectOfType(typeof(PizzaPieBehaviour));
-		tomatoSaceCap = transform.FindChild("TomatoSauceCap");
+		tomatoSauceCap = transform.FindChild("TomatoSauceCap");
 		soundBehavior = (SoundBehavior) FindObjectOfType(typeof(SoundBehavior));
 	}
 	
@@ -89,9 +89,9 @@ public class TomatoSauceBehaviour : MonoBehaviour {
 		// Vector3.zero means "no stroke yet"; it is reset when the button is released, so the next
 		// stroke does not join a line from the old point.
 		if(lastPosition == Vector3.zero){
-			lastPosition = tomatoSaceCap.position;
+			lastPosition = tomatoSauceCap.position;
 		}
-		Vector3 capPosition = tomatoSaceCap.position;
+		Vector3 capPosition = tomatoSauceCap.position;
 		// A drop is tried only after the cap moves more than 0.1 units, which keeps a still bottle
 		// from piling up drops.
 		if(Vector3.Distance(lastPosition,capPosition) > 0.1f){
@@ -114,20 +114,20 @@ public class TomatoSauceBehaviour : MonoBehaviour {
 		bool isValid = false;
 		bool isOnPizza = pizzaPie.assertPointOnKetchupSurface(new Vector3(position.x,position.y,pizzaPie.transform.position.z));
 		// A drop must lie on the sauce area and at least 0.2 away from every drop already made.
-		if(isOnPizza && !isOverLapping(position)){
+		if(isOnPizza && !isOverlapping(position)){
 			isValid = true;
 		}
 		return isValid;
 	}
 
-	private bool isOverLapping(Vector3 position){
-		bool isOverLapping = false;
+	private bool isOverlapping(Vector3 position){
+		bool overlapping = false;
 		foreach(GameObject drop in sauceDrops){
 			if(Vector3.Distance(drop.transform.position,position) < 0.2f){
-				isOverLapping = true;
+				overlapping = true;
 				break;
 			}
 		}
-		return isOverLapping;
+		return overlapping;
 	}
 }

@@ -21,7 +21,7 @@ public class TomatoSauceDropBehaviour : MonoBehaviour {
 		// from 0 to spriteCount - 1.
 		int randomFrameNumber = Random.Range(0, spriteCount);
 
-		// play the anim of TomatoSouceDrop, starting at a random frame number
+		// play the anim of TomatoSauceDrop, starting at a random frame number
 		packedSprite.PlayAnim(0,randomFrameNumber);
 	}
 }
