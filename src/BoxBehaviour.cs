@@ -37,7 +37,7 @@ public class BoxBehaviour : MonoBehaviour {
 		boxCookie.setVisibility(true);
 	}
 
-	private void showCookieSParks(int cookieId) {
+	private void showCookieSparks(int cookieId) {
 		Vector3 cookiePosition = getCookiePosition(cookieId);
 		Instantiate(cookieSparks, cookiePosition, cookieSparks.transform.rotation);
 	}
@@ -56,13 +56,13 @@ public class BoxBehaviour : MonoBehaviour {
 
 	public void showCookieById(int cookieId) {
 		showCookie(cookieId);
-		showCookieSParks(cookieId);
+		showCookieSparks(cookieId);
 	}
 
 	public List<BoxCookieBehaviour> getVisibleCookies() {
 		List<BoxCookieBehaviour> cookieList = new List<BoxCookieBehaviour>(boxCookies);
 		// Keeps only the cookies whose own renderer is enabled.
-		List<BoxCookieBehaviour> visibleCookies = cookieList.FindAll(cookie=> { bool isVisible = true; return cookie.isVisible() == isVisible; });
+		List<BoxCookieBehaviour> visibleCookies = cookieList.FindAll(cookie => cookie.isVisible());
 		return visibleCookies;
 	}
 }

@@ -23,7 +23,6 @@ public class BoxCookieBehaviour : MonoBehaviour {
 
 	public bool isVisible() {
 		// Reads only this object's renderer, which must exist, not its children's.
-		bool isVisible = renderer.enabled;
-		return isVisible;
+		return renderer.enabled;
 	}
 }

@@ -69,9 +69,9 @@ public class BreadBehaviour : MonoBehaviour
     
     private void doMove()
     {
-        Vector3 screenPoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 worldPoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
         
-        transform.position = new Vector3(screenPoint.x, screenPoint.y, transform.position.z);
+        transform.position = new Vector3(worldPoint.x, worldPoint.y, transform.position.z);
     } 
 
     private void OnTouchRelease (UnityInputDetectorTouch t) 

@@ -76,15 +76,15 @@ public class CherryBehavior : MonoBehaviour {
 
 
 	private bool isCherryOnSpot(){
-		bool isOnMouth = false ;
-		Vector3 mouthPosition = GameObject.Find("ChocolateCenter").transform.position;
-		Vector3 currentPosition = new Vector3(transform.position.x , transform.position.y ,mouthPosition.z );
+		bool isOnSpot = false ;
+		Vector3 centerPosition = GameObject.Find("ChocolateCenter").transform.position;
+		Vector3 currentPosition = new Vector3(transform.position.x , transform.position.y ,centerPosition.z );
 
 		// The distance is measured in x and y only, because z was copied from the centre.
-		if(Vector3.Distance(mouthPosition,currentPosition) < 5){
-			isOnMouth = true ;
+		if(Vector3.Distance(centerPosition,currentPosition) < 5){
+			isOnSpot = true ;
 		}
-		return isOnMouth;
+		return isOnSpot;
 	}
 
 	public Vector3 GetDropPosition(){

@@ -101,9 +101,9 @@ public class ChocolateSauceBehaviour : MonoBehaviour
     
     private void moveChocoSauce()
     {
-        Vector3 screenPoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 worldPoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
         
-        transform.position = new Vector3(screenPoint.x, screenPoint.y, transform.position.z);
+        transform.position = new Vector3(worldPoint.x, worldPoint.y, transform.position.z);
     }
     
     private void spillSauce()
@@ -140,7 +140,7 @@ public class ChocolateSauceBehaviour : MonoBehaviour
         // The point is moved to the toast's z so the depth check of Bounds.Contains does not
         // reject it.
         bool isOverToast = toast.assertPointOnToast( new Vector3(position.x, position.y, toast.transform.position.z) );
-        if (isOverToast && isOverLapping(position) == false)
+        if (isOverToast && isOverlapping(position) == false)
         {
             status = true;
         }
@@ -148,7 +148,7 @@ public class ChocolateSauceBehaviour : MonoBehaviour
         return status;
     }
     
-    private bool isOverLapping(Vector3 position)
+    private bool isOverlapping(Vector3 position)
     {
         bool status = false;
         foreach (GameObject chocoDrop in chocoSauceDrops)

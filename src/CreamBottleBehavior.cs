@@ -49,7 +49,7 @@ public class CreamBottleBehavior : MonoBehaviour {
 
 			// A new blob is added only when the bottle is 0.5 or more away from every blob already
 			// laid, so holding still adds nothing.
-			if (isAtEntrance(gameObject) && !isCreamCountEnough && !isOverLapped()) {
+			if (isAtEntrance(gameObject) && !isCreamCountEnough && !isOverlapped()) {
 				
 				CoverWithCream();
 
@@ -108,8 +108,8 @@ public class CreamBottleBehavior : MonoBehaviour {
 	void detachFromPandaHand(){
 		
 		if(!isDetached){
-			PandaHandBehaviour[] pandahandBehaviours = (PandaHandBehaviour[])FindObjectsOfType(typeof(PandaHandBehaviour));
-			foreach(PandaHandBehaviour pandaHandBehaviour in pandahandBehaviours ){
+			PandaHandBehaviour[] pandaHandBehaviours = (PandaHandBehaviour[])FindObjectsOfType(typeof(PandaHandBehaviour));
+			foreach(PandaHandBehaviour pandaHandBehaviour in pandaHandBehaviours ){
 				// The bottle is taken as held when its grandparent is a hand; it is reparented to
 				// that hand's parent.
 				if(transform.parent.parent == pandaHandBehaviour.transform){
@@ -144,33 +144,33 @@ public class CreamBottleBehavior : MonoBehaviour {
 	
 	public bool isAtEntrance(GameObject gameObject){
 		float  distance=4f;
-		bool isMouth = false;
-		Vector3 ChocolateMouthPosition = GameObject.Find("ChocolateCenter").transform.position;
+		bool isAtCenter = false;
+		Vector3 centerPosition = GameObject.Find("ChocolateCenter").transform.position;
 		
-		ChocolateMouthPosition.z = gameObject.transform.position.z;
-		if( Vector3.Distance(gameObject.transform.position,ChocolateMouthPosition ) < distance  ){
-			isMouth = true;
+		centerPosition.z = gameObject.transform.position.z;
+		if( Vector3.Distance(gameObject.transform.position,centerPosition ) < distance  ){
+			isAtCenter = true;
 		}
-		return isMouth;
+		return isAtCenter;
 		
 	}
 	
 
-	private	bool isOverLapped(){
-		bool isOverLap = false;
+	private	bool isOverlapped(){
+		bool overlapped = false;
 
-		foreach(GameObject whippedcream in	creamList){
+		foreach(GameObject whippedCream in	creamList){
 						
-			Vector3 creampositon = transform.position;
-			Vector3 cheeseposition = new Vector3(whippedcream.transform.position.x , whippedcream.transform.position.y, creampositon.z );
-			if(Vector3.Distance(cheeseposition,creampositon) < 0.5f ){
+			Vector3 bottlePosition = transform.position;
+			Vector3 creamPosition = new Vector3(whippedCream.transform.position.x , whippedCream.transform.position.y, bottlePosition.z );
+			if(Vector3.Distance(creamPosition,bottlePosition) < 0.5f ){
 				
-				isOverLap = true;
+				overlapped = true;
 			}
 			
 		}
 		
-		return isOverLap;
+		return overlapped;
 	}
 	
 	
@@ -186,10 +186,7 @@ public class CreamBottleBehavior : MonoBehaviour {
 		// Blobs are placed at a fixed z of -0.1 regardless of the bottle's depth.
 		Vector3 position = new Vector3 ( transform.position.x , transform.position.y , -0.1f  );
 
-		Quaternion quaternion =Quaternion.identity;
-		
-				
-		GameObject whippedCream = Instantiate (WhippedCreamPrefab, position , quaternion) as GameObject;
+		GameObject whippedCream = Instantiate (WhippedCreamPrefab, position , Quaternion.identity) as GameObject;
 
 
 		creamList.Add(whippedCream);
@@ -198,14 +195,14 @@ public class CreamBottleBehavior : MonoBehaviour {
 	
 	bool isCreamEnough(){
 		
-		bool isCreamtoMuch = false;
+		bool enoughCream = false;
 		
 		// Strictly more than 50, so the 51st blob ends the step.
 		if(creamList.Count > 50){
-			isCreamtoMuch = true;
+			enoughCream = true;
 		}
 		
-		return isCreamtoMuch;
+		return enoughCream;
 		
 		
 	}

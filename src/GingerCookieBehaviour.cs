@@ -82,7 +82,7 @@ public class GingerCookieBehaviour : MonoBehaviour {
 	}
 
 	public void putInBox() {
-		Vector3 box_position = box.getCookiePositionById(id);
+		Vector3 boxPosition = box.getCookiePositionById(id);
 
 		// Scale and move both take 1.0 s, so the cookie reaches box size just as it lands in its
 		// slot.
@@ -92,7 +92,7 @@ public class GingerCookieBehaviour : MonoBehaviour {
 			"easetype",iTween.EaseType.easeInSine));
 
 		iTween.MoveTo(gameObject,iTween.Hash(
-			"position",box_position,
+			"position",boxPosition,
 			"time",1.0f,
 			"oncomplete","showInBox",
 			"oncompletetarget",gameObject,

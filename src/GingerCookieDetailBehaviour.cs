@@ -8,10 +8,10 @@ public class GingerCookieDetailBehaviour : MonoBehaviour {
 	//--
 	//Attributes
 	//--
-	//configurable atttributes
+	//configurable attributes
 	public int detailId;
 
-	//cached attribues
+	//cached attributes
 	SoundBehavior soundBehavior;
 
 	//--
@@ -47,18 +47,17 @@ public class GingerCookieDetailBehaviour : MonoBehaviour {
 	//Call this to check if this detailSprite is visible.
 	//
 	public bool isVisible() {
-		bool visibile = renderer.enabled;
-		return visibile;
+		return renderer.enabled;
 	}
 
 	//shows sparks when the cookie detail has been replaced
 	private void showSparks() {
 		// Relies on the detail being a direct child of a GingerCookieBehaviour, whose cookieSparks
 		// prefab is used.
-		GingerCookieBehaviour ginger_cookie = transform.parent.GetComponent<GingerCookieBehaviour>();
+		GingerCookieBehaviour gingerCookie = transform.parent.GetComponent<GingerCookieBehaviour>();
 		// The z offset of -2 puts the sparks in front of the cookie.
 		Vector3 position = transform.position + new Vector3(0.0f,0.0f,-2.0f );
-		Instantiate(ginger_cookie.cookieSparks,position,transform.rotation);
+		Instantiate(gingerCookie.cookieSparks,position,transform.rotation);
 	}
 
 }

@@ -155,8 +155,8 @@ public class GingerCookieMiniGameBehaviour : MonoBehaviour {
 
 	private bool assertDetailSetIsEmpty(int detailsSetIndex) {
 		bool isEmpty = false;
-		DetailsSetBehaviour details_set = detailsSets[detailsSetIndex].GetComponent<DetailsSetBehaviour>();
-		if(details_set.isDetailsSetEmpty() ) {
+		DetailsSetBehaviour detailsSet = detailsSets[detailsSetIndex].GetComponent<DetailsSetBehaviour>();
+		if(detailsSet.isDetailsSetEmpty() ) {
 			isEmpty = true;
 		}
 		return isEmpty;
@@ -201,8 +201,8 @@ public class GingerCookieMiniGameBehaviour : MonoBehaviour {
 	}
 
 	private void removeGingerCookie(int gingerCookieIndex) {
-		GingerCookieBehaviour ginger_cookie = gingerCookies[gingerCookieIndex].GetComponent<GingerCookieBehaviour>();
-		ginger_cookie.putInBox();
+		GingerCookieBehaviour gingerCookie = gingerCookies[gingerCookieIndex].GetComponent<GingerCookieBehaviour>();
+		gingerCookie.putInBox();
 	}
 	
 	

@@ -17,7 +17,7 @@ public class IngredientBehavior : MonoBehaviour {
 	/// <summary>
 	/// Every ingredient gets the call; only those whose Type equals the poured type react.
 	/// </summary>
-	public void setPhysicEnabled(int type){
+	public void setPhysicsEnabled(int type){
 		
 		if(type ==Type ){
 			

@@ -3,11 +3,11 @@ using UnityEngine;
 public class LidBehavior : MonoBehaviour {
 
 	// obtain the button behaviour
-	private buttonBehavior ButtonBehavior;
+	private buttonBehavior mixButton;
 
 	// Use this for initialization
 	void Start () {
-		ButtonBehavior = (buttonBehavior)FindObjectOfType(typeof(buttonBehavior));
+		mixButton = (buttonBehavior)FindObjectOfType(typeof(buttonBehavior));
 	}
 	
 	// Update is called once per frame
@@ -21,7 +21,7 @@ public class LidBehavior : MonoBehaviour {
 	public void CloseLid(){
 
 		// make the shaker available
-		ButtonBehavior.isButtonEnabled = true;
+		mixButton.isButtonEnabled = true;
 
 		// play the animation of closing the shaker lid 
 		animation.Play();

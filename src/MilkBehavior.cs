@@ -5,20 +5,20 @@ public class MilkBehavior : MonoBehaviour {
 	public	PackedSprite milkAnim;
 
 	// button behaviour
-	private buttonBehavior ButtonBehavior;
+	private buttonBehavior mixButton;
 
 	//completed effect behaviour
 	private CompletedEffectBehaviour completedEffectBehaviour;
 
 	//milkshake project behaviour
-	private MilkShakeProjectBehavior milkShakeBehavior;
+	private MilkShakeProjectBehavior milkShakeProjectBehavior;
 	
 	// Use this for initialization
 	void Start () {
 		milkAnim = gameObject.GetComponentInChildren<PackedSprite>();
 		completedEffectBehaviour = (CompletedEffectBehaviour)FindObjectOfType(typeof(CompletedEffectBehaviour));
-		ButtonBehavior = (buttonBehavior)FindObjectOfType(typeof(buttonBehavior));
-		milkShakeBehavior = (MilkShakeProjectBehavior)FindObjectOfType(typeof(MilkShakeProjectBehavior));
+		mixButton = (buttonBehavior)FindObjectOfType(typeof(buttonBehavior));
+		milkShakeProjectBehavior = (MilkShakeProjectBehavior)FindObjectOfType(typeof(MilkShakeProjectBehavior));
 	}
 	
 	// Update is called once per frame
@@ -30,10 +30,10 @@ public class MilkBehavior : MonoBehaviour {
 	/// <summary>
 	/// Only index 2 registers the callback, so finishing the mix follows only that animation.
 	/// </summary>
-	public void PlayMilkAnim(int AnimIndex){
+	public void PlayMilkAnim(int animIndex){
 		
-		milkAnim.PlayAnim(AnimIndex);
-		if(AnimIndex == 2) {
+		milkAnim.PlayAnim(animIndex);
+		if(animIndex == 2) {
 			milkAnim.SetAnimCompleteDelegate( this.CallFinishMixing);
 		}
 	}
@@ -42,15 +42,13 @@ public class MilkBehavior : MonoBehaviour {
 	void CallFinishMixing( SpriteRoot sprite ){
 
 		// stop mixing process
-		ButtonBehavior.disableButton();
+		mixButton.disableButton();
 
-		milkShakeBehavior.FinishMixing();
+		milkShakeProjectBehavior.FinishMixing();
 	}
 
 	// record the time
 	float GetCurrentTime(){
-		float CurrentTime = Time.time;
-
-		return CurrentTime;
+		return Time.time;
 	}
 }

@@ -8,7 +8,7 @@ public class MilkBottleBehaviour : MonoBehaviour {
 
 	private bool isDragged ;
 	private bool isBottleTouch;
-	private bool canbottleMove = true;
+	private bool canBottleMove = true;
 	private MilkBehavior milkBehavior;
 	private MilkStreamBehavior milkStreamBehavior;
 	private MilkPlateBehavior milkPlateBehavior;
@@ -38,7 +38,7 @@ public class MilkBottleBehaviour : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (isDragged && canbottleMove) { 
+		if (isDragged && canBottleMove) { 
 						doMove ();
 				}
 		release ();
@@ -58,10 +58,10 @@ public class MilkBottleBehaviour : MonoBehaviour {
 	
 		if(Input.GetMouseButtonUp(0)){
 			isDragged = false;
-			// canbottleMove allows the pour once; it is cleared right after.
-			if(isAtEntrance(gameObject) && isBottleTouch && canbottleMove){
+			// canBottleMove allows the pour once; it is cleared right after.
+			if(isAtEntrance(gameObject) && isBottleTouch && canBottleMove){
 				soundBehavior.playClipByType(SoundBehavior.SoundEnum.S023POURLIQUID);
-				canbottleMove = false;
+				canBottleMove = false;
 				//rotate the milk stream
 				milkStreamBehavior.PlayMilkStreamAnim();
 

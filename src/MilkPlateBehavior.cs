@@ -64,7 +64,7 @@ public class MilkPlateBehavior : MonoBehaviour {
 				
 				foreach(IngredientBehavior ingredientBehavior in ingredientBehaviors ){
 					ingredientBehavior.setIngredientInBottle(ingredientType);
-					ingredientBehavior.setPhysicEnabled(ingredientType);
+					ingredientBehavior.setPhysicsEnabled(ingredientType);
 					// Ingredients are moved under the plate's grandparent so they stay after the
 					// plate is destroyed.
 					ingredientBehavior.setParent(transform.parent.parent,ingredientType);

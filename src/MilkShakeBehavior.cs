@@ -3,7 +3,7 @@ using UnityEngine;
 public class MilkShakeBehavior : MonoBehaviour {
 	MilkPlateBehavior[] milkPlateBehaviors;
 	LidBehavior lidBehavior;
-	buttonBehavior ButtonBehavior;
+	buttonBehavior mixButton;
 	PandaHandBehaviour[] pandaHandBehaviours;
 	
 	SoundBehavior soundBehavior;
@@ -23,7 +23,7 @@ public class MilkShakeBehavior : MonoBehaviour {
 		soundBehavior = (SoundBehavior) FindObjectOfType(typeof(SoundBehavior));
 		milkPlateBehaviors = (MilkPlateBehavior[]) FindObjectsOfType(typeof(MilkPlateBehavior));
 		lidBehavior = (LidBehavior) FindObjectOfType(typeof(LidBehavior));
-		ButtonBehavior = (buttonBehavior) FindObjectOfType(typeof(buttonBehavior));
+		mixButton = (buttonBehavior) FindObjectOfType(typeof(buttonBehavior));
 		showPandaHand();
 	}
 
@@ -32,8 +32,8 @@ public class MilkShakeBehavior : MonoBehaviour {
 	}
 	public void ShowShelf(){
 		soundBehavior.playClipByType(SoundBehavior.SoundEnum.S003WOODSLIDEIN);
-		ShelfBehaviour[] shelfs = (ShelfBehaviour[]) FindObjectsOfType(typeof(ShelfBehaviour));
-		foreach(ShelfBehaviour shelf in shelfs){
+		ShelfBehaviour[] shelves = (ShelfBehaviour[]) FindObjectsOfType(typeof(ShelfBehaviour));
+		foreach(ShelfBehaviour shelf in shelves){
 			shelf.moveIn();
 		}
 	}
@@ -52,7 +52,7 @@ public class MilkShakeBehavior : MonoBehaviour {
 	}
 	
 	void StartButtonBlink(){
-		ButtonBehavior.StartButtonBlink();
+		mixButton.StartButtonBlink();
 	}
 	
 	

@@ -39,7 +39,7 @@ public class MilkShakeProjectBehavior : MonoBehaviour {
 			} 
 		}
 		Instantiate(spark,spotPosition, transform.rotation);
-		GetCherryCount();
+		IncreaseCherryCount();
 		
 		// Exact match, so the finish runs once on the sixth drop; further drops pass over it.
 		if(onSpotCherryCount == 6){
@@ -47,7 +47,7 @@ public class MilkShakeProjectBehavior : MonoBehaviour {
 		}
 	}
 
-	void GetCherryCount() {
+	void IncreaseCherryCount() {
 		onSpotCherryCount = onSpotCherryCount+1;
 	}
 
@@ -57,7 +57,6 @@ public class MilkShakeProjectBehavior : MonoBehaviour {
 	/// </summary>
 	void FinishMilkShake() {
 		GameObject.Find("CompletedEffect").transform.position = GameObject.Find("CompleteEffectPoint").transform.position;
-		CherryPlateBehavior cherryPlateBehavior = (CherryPlateBehavior) FindObjectOfType(typeof(CherryPlateBehavior));
 		HideShelf();
 		completedEffectBehaviour.startEffect();
 		// Stops any looping clip first so the sparkle sound is not drowned out.
@@ -88,15 +87,15 @@ public class MilkShakeProjectBehavior : MonoBehaviour {
 	}
 
 	void HideShelf() {
-		ShelfBehaviour[] shelfs = (ShelfBehaviour[]) FindObjectsOfType(typeof(ShelfBehaviour));
-		foreach(ShelfBehaviour shelf in shelfs){
+		ShelfBehaviour[] shelves = (ShelfBehaviour[]) FindObjectsOfType(typeof(ShelfBehaviour));
+		foreach(ShelfBehaviour shelf in shelves){
 			shelf.moveOut();
 		}
 	}
 
 	public void ShowShelf(){
-		ShelfBehaviour[] shelfs = (ShelfBehaviour[]) FindObjectsOfType(typeof(ShelfBehaviour));
-		foreach(ShelfBehaviour shelf in shelfs){
+		ShelfBehaviour[] shelves = (ShelfBehaviour[]) FindObjectsOfType(typeof(ShelfBehaviour));
+		foreach(ShelfBehaviour shelf in shelves){
 			shelf.moveIn();
 		}
 	}

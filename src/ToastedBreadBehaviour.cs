@@ -20,8 +20,7 @@ public class ToastedBreadBehaviour : MonoBehaviour
     public bool assertPointOnToast(Vector3 point)
     {
         Bounds bounds = GetComponent<BoxCollider>().bounds;
-        bool isWithinArea = bounds.Contains(point);
-        return isWithinArea;
+        return bounds.Contains(point);
     }
     
 }

@@ -16,15 +16,15 @@ public class ToasterLeverBehaviour : MonoBehaviour
     
     public AudioClip toastingClip;
     
-    private float MaxYPos;
-    private float MinYPos;
+    private float maxYPos;
+    private float minYPos;
     
     private bool isDragged;
     private BreadBehaviour bread;
     private bool isToasted;
     private int toastingCount;
     private ToasterState state;
-    private GameObject animation;
+    private GameObject toastingAnimation;
     private int animationIndex = 1;
     private CompletedEffectBehaviour completedEffect;
     private GameObject smokeEffect;
@@ -32,12 +32,12 @@ public class ToasterLeverBehaviour : MonoBehaviour
     
     void Start()
     {
-        MaxYPos = gameObject.transform.position.y;
-        // MaxYPos is the lever's resting height; the drag keeps it strictly between that and -6.8.
-        MinYPos = -6.8f;
+        maxYPos = gameObject.transform.position.y;
+        // maxYPos is the lever's resting height; the drag keeps it strictly between that and -6.8.
+        minYPos = -6.8f;
         
         bread = GameObject.Find("Bread").GetComponent<BreadBehaviour>();
-        animation = GameObject.Find("ToastingAnimation");
+        toastingAnimation = GameObject.Find("ToastingAnimation");
         completedEffect = GameObject.Find("ToastGame/CompletedEffect").GetComponent<CompletedEffectBehaviour>();
         smokeEffect = GameObject.Find("Smoke");
         soundBehavior = (SoundBehavior)GameObject.FindObjectOfType(typeof(SoundBehavior));
@@ -99,25 +99,25 @@ public class ToasterLeverBehaviour : MonoBehaviour
     
     private void doMove()
     {
-        Vector3 screenPoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 worldPoint = Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition);
         
         if( !soundBehavior.isAudioPlaying() )
             soundBehavior.playClipByType(SoundBehavior.SoundEnum.S037PUSHBUTTON);
         
-        if (screenPoint.y < MaxYPos && screenPoint.y > MinYPos)
+        if (worldPoint.y < maxYPos && worldPoint.y > minYPos)
         {
-            transform.position = new Vector3 (transform.position.x, screenPoint.y, transform.position.z);
+            transform.position = new Vector3 (transform.position.x, worldPoint.y, transform.position.z);
         }
         
         // Within 2 units of the bottom counts as fully pressed; the tween finishes the last
         // stretch.
-        if (transform.position.y <= MinYPos+2.0f)
+        if (transform.position.y <= minYPos+2.0f)
         {
             soundBehavior.playOneShotByType(SoundBehavior.SoundEnum.S039BUTTONON);
-            iTween.MoveTo( gameObject, new Vector3( gameObject.transform.position.x, MinYPos, gameObject.transform.position.z), 0.2f);
+            iTween.MoveTo( gameObject, new Vector3( gameObject.transform.position.x, minYPos, gameObject.transform.position.z), 0.2f);
 			// Leaving LeverActive here keeps OnTouchRelease from springing the lever back up.
 			state = ToasterState.Toasting;
-            animation.GetComponent<PackedSprite>().PlayAnim( 0, 1 );
+            toastingAnimation.GetComponent<PackedSprite>().PlayAnim( 0, 1 );
         }
         
     }
@@ -127,7 +127,7 @@ public class ToasterLeverBehaviour : MonoBehaviour
         if (state == ToasterState.LeverActive)
         {
             soundBehavior.playOneShotByType( SoundBehavior.SoundEnum.S038BUTTONJUMPBACK );            
-            iTween.MoveTo( gameObject, new Vector3( transform.position.x, MaxYPos, transform.position.z), 0.2f);
+            iTween.MoveTo( gameObject, new Vector3( transform.position.x, maxYPos, transform.position.z), 0.2f);
         }
     }
     
@@ -153,7 +153,7 @@ public class ToasterLeverBehaviour : MonoBehaviour
             }
             else
             {
-                animation.GetComponent<PackedSprite>().PlayAnim( 0, animationIndex );
+                toastingAnimation.GetComponent<PackedSprite>().PlayAnim( 0, animationIndex );
                 toastingCount = 0;
                 animationIndex++;
             }
@@ -167,10 +167,10 @@ public class ToasterLeverBehaviour : MonoBehaviour
         audio.Stop();
         soundBehavior.playOneShotByType(SoundBehavior.SoundEnum.S041FINISHJUMP);
         bread.SetBreadToToasted();
-        animation.GetComponent<PackedSprite>().PlayAnim( 0, 1 );                
+        toastingAnimation.GetComponent<PackedSprite>().PlayAnim( 0, 1 );                
         // isToasted, and so IsCompleted, turns true only when this tween ends, so the manager
         // waits for the lever to return.
-        iTween.MoveTo( gameObject, iTween.Hash("position", new Vector3( transform.position.x, MaxYPos, transform.position.z), 
+        iTween.MoveTo( gameObject, iTween.Hash("position", new Vector3( transform.position.x, maxYPos, transform.position.z), 
                                       "time", 0.2f,
                                        "onComplete", "SetIsToasted") );
         completedEffect.startEffect();
@@ -178,7 +178,7 @@ public class ToasterLeverBehaviour : MonoBehaviour
     
     private void SetIsToasted()
     {
-        animation.GetComponent<PackedSprite>().RevertToStatic();
+        toastingAnimation.GetComponent<PackedSprite>().RevertToStatic();
         isToasted = true;
     }
     
