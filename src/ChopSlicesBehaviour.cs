@@ -7,7 +7,7 @@ public class ChopSlicesBehaviour : MonoBehaviour {
 	public float baseScaleMultipier = 0.05f;
 	public float minScaleMultipier = 0.35f;
 	private float positionNoise = 0.35f;
-	private float maxScaleMultipier = 1f;
+	private float maxScaleMultiplier = 1f;
 	private bool verticalCut;
 	private int slicesGrowthNumber;
 	private GameObject lastSlice;
@@ -78,8 +78,8 @@ public class ChopSlicesBehaviour : MonoBehaviour {
 		float multiplier = minScaleMultipier + slicesGrowthNumber*baseScaleMultipier;
 		// The scale starts at 0.35 and grows by 0.05 per slice, so it reaches the 1.0 cap after 13
 		// slices.
-		if (multiplier > maxScaleMultipier) {
-			multiplier = maxScaleMultipier;
+		if (multiplier > maxScaleMultiplier) {
+			multiplier = maxScaleMultiplier;
 		}
 		return multiplier;
 	}

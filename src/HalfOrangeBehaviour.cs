@@ -204,10 +204,9 @@ public class HalfOrangeBehaviour : MonoBehaviour {
 		a1.Normalize();
 		a2.Normalize();
 		
-		const float PI = 3.1415926535897932f; // a circle constant. 
 		const float Epsilon = 1.0E-06f;
 		
-		float PId180 = PI/180;
+		float PId180 = Mathf.PI/180;
 		
 		float dot = Vector2.Dot(a1,a2 );
 		float dotAbs = Mathf.Abs(dot-1); // set Range.
@@ -220,14 +219,14 @@ public class HalfOrangeBehaviour : MonoBehaviour {
 			rad =0;
 		}
 		else if( Mathf.Abs(dot + 1) <= Epsilon ) {
-			rad =PI;
+			rad =Mathf.PI;
 		}
 		else {
 			rad = Mathf.Acos( dot );
 			
 			double cross = (a1.x* a2.y)- a2.x*a1.y;
 			if( cross < 0 ) {
-				 rad = 2 * PI - rad;
+				 rad = 2 * Mathf.PI - rad;
 			}
 		}
 		

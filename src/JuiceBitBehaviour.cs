@@ -18,8 +18,8 @@ public class JuiceBitBehaviour : MonoBehaviour {
 		gameObject.transform.RotateAroundLocal(new Vector3(0.0f, 0.0f, 1.0f),Random.Range(1 , 359));
 		shotOut = false;
 
-		xMovement = ReturnRandomPositiveOrNegitiveNumber();
-		yMovement = ReturnRandomPositiveOrNegitiveNumber();
+		xMovement = ReturnRandomPositiveOrNegativeNumber();
+		yMovement = ReturnRandomPositiveOrNegativeNumber();
 	}
 	
 	void Update() {
@@ -36,14 +36,14 @@ public class JuiceBitBehaviour : MonoBehaviour {
 			if(gameObject.transform.position.y > juicerBottom.min.y && gameObject.transform.position.y < juicerBottom.max.y) {
 				gameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x + (xMovement * 0.007f), gameObject.transform.localPosition.y + (yMovement * 0.007f), gameObject.transform.localPosition.z);
 			} else {
-				xMovement = ReturnRandomPositiveOrNegitiveNumber();
-				yMovement = ReturnRandomPositiveOrNegitiveNumber();
+				xMovement = ReturnRandomPositiveOrNegativeNumber();
+				yMovement = ReturnRandomPositiveOrNegativeNumber();
 				gameObject.transform.localPosition = new Vector3(0, 0, gameObject.transform.localPosition.z);
 				shotOut = false;
 			}
 		} else {
-			xMovement = ReturnRandomPositiveOrNegitiveNumber();
-			yMovement = ReturnRandomPositiveOrNegitiveNumber();
+			xMovement = ReturnRandomPositiveOrNegativeNumber();
+			yMovement = ReturnRandomPositiveOrNegativeNumber();
 			gameObject.transform.localPosition = new Vector3(0, 0, gameObject.transform.localPosition.z);
 			shotOut = false;
 		}
@@ -57,10 +57,10 @@ public class JuiceBitBehaviour : MonoBehaviour {
 	public void FloatAround() {
 	}
 
-	private float ReturnRandomPositiveOrNegitiveNumber() {
+	private float ReturnRandomPositiveOrNegativeNumber() {
 		float randomNumber = Random.Range (0.11f, 0.8f);
 		// Only 6 to 9 out of 0 to 9 count as positive, so a sign is positive 40% of the time.
-		bool isRandomPositive = Random.Range(0, 10) > 5 ? true : false;
+		bool isRandomPositive = Random.Range(0, 10) > 5;
 		if(!isRandomPositive) {
 			randomNumber = -randomNumber;
 		}

@@ -103,11 +103,11 @@ public class OilBottleBehaviour : MonoBehaviour
 	{
 		// This one delegate serves every animation: the end of animation 0 drops oil, the end of
 		// animation 1 removes the bottle.
-		int tempIndex = GetComponent<PackedSprite>().GetCurAnim().index;
+		int animIndex = GetComponent<PackedSprite>().GetCurAnim().index;
 		
-		if (tempIndex == 0) {
+		if (animIndex == 0) {
 			createOilDrop ();
-		} else if (tempIndex == 1) {			
+		} else if (animIndex == 1) {			
 			Destroy (gameObject);
 		}
 	}

@@ -34,7 +34,7 @@ public class OnionCutBehaviour : MonoBehaviour
 		
 		// The number of lines is the stop condition; lineIds are expected to run from 0 up to
 		// count - 1 with no gaps.
-		onionCutLines = (OnionCutLineBehaviour[])GetComponentsInChildren<OnionCutLineBehaviour> ();
+		onionCutLines = GetComponentsInChildren<OnionCutLineBehaviour> ();
 	}
 	
 	// Update is called once per frame

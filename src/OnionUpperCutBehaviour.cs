@@ -66,7 +66,7 @@ public class OnionUpperCutBehaviour : MonoBehaviour
 		bool isMinimal = false;
 		
 		float distance = Vector3.Distance (pointFirst, pointSecond);
-		if (distance >= 000.0f) {
+		if (distance >= 0.0f) {
 			isMinimal = true;
 		}
 		

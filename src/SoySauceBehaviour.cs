@@ -43,8 +43,8 @@ public class SoySauceBehaviour : MonoBehaviour {
 	/// </summary>
 	void detachFromPandaHand(){
 		if (!isDetached){
-			PandaHandBehaviour[] panadaHands = (PandaHandBehaviour[])FindObjectsOfType(typeof(PandaHandBehaviour));
-			foreach (PandaHandBehaviour hand in panadaHands){
+			PandaHandBehaviour[] pandaHands = (PandaHandBehaviour[])FindObjectsOfType(typeof(PandaHandBehaviour));
+			foreach (PandaHandBehaviour hand in pandaHands){
 				if (transform.parent == hand.transform){
 					isDetached = true;			
 					transform.parent = hand.transform.parent;
@@ -64,9 +64,7 @@ public class SoySauceBehaviour : MonoBehaviour {
 	void OnTouchRelease (UnityInputDetectorTouch t)
 	{		
 		// The cap position, not the bottle centre, decides whether the pour lands over the wok.
-		bool assert = wok.assertPointOverSurface(soySauceCap.position);
-		
-		if(assert){
+		if(wok.assertPointOverSurface(soySauceCap.position)){
 			Vector3 bottlePosition = wok.getBottlePosition();
 			Vector3 soySauceCurrentPosition = transform.position;
 			

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -33,9 +32,7 @@ public class WokBehaviour : MonoBehaviour {
 		CapsuleCollider capsuleCollider = GetComponentInChildren<CapsuleCollider>();
 		// The point is moved to the collider's depth so only x and y decide containment.
 		Vector3 checkPoint = new Vector3(point.x, point.y,capsuleCollider.gameObject.transform.position.z);
-		bool assert = capsuleCollider.bounds.Contains(checkPoint);
-				
-		return assert;
+		return capsuleCollider.bounds.Contains(checkPoint);
 	}
 	
 	public void putOnWokSurface(GameObject gameObject){
@@ -62,7 +59,7 @@ public class WokBehaviour : MonoBehaviour {
 		audio.Play();
 	}
 	
-	public void stopWoKFrying(){
+	public void stopWokFrying(){
 		audio.Stop();	
 	}
 }

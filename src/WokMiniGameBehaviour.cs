@@ -101,7 +101,7 @@ public class WokMiniGameBehaviour : MonoBehaviour
 		
 		} else if (state == WokMiniGameState.PutSoySauce) {
 			if (assertSoySauceAdded()){
-				wokBehaviour.stopWoKFrying();
+				wokBehaviour.stopWokFrying();
 				// The star effect is delayed half a second, while the state becomes completed at
 				// once.
 				Invoke ("delayToShowStar", 0.5f);
@@ -178,13 +178,13 @@ public class WokMiniGameBehaviour : MonoBehaviour
 	/// Uses UnityEngine.Object equality, so a destroyed object compares equal to null.
 	/// </summary>
 	bool assertObjectIsNull(Object nullObject){
-		bool assert = false;
+		bool isNull = false;
 		
 		if (nullObject == null){
-			assert = true;
+			isNull = true;
 		}
 		
-		return assert;
+		return isNull;
 	}
 	
 	void putOnPlate(FriedFoodBehaviour friedFood){		
