@@ -44,7 +44,7 @@ public class CutleryBehaviour : MonoBehaviour {
 	//this method detaches the cutlery on first collision instead of waiting to for the sprite to be on top. 
 	private void detachFromPandaHand(){
 		if(!isDetached){
-			//interate trough hands and detach from correct one.
+			//iterate trough hands and detach from correct one.
 			PandaHandBehaviour[] hands = (PandaHandBehaviour[]) FindObjectsOfType(typeof(PandaHandBehaviour));
 			foreach(PandaHandBehaviour hand in hands) {
 				//Check if the collided hand was its parent
@@ -78,8 +78,8 @@ public class CutleryBehaviour : MonoBehaviour {
 			this.gameObject.transform.position = new Vector3( position.x, position.y, position.z-1);
 			this.gameObject.transform.localRotation = Quaternion.identity;
 			isPlaced = true;
-			GameObject temp = (GameObject)Instantiate(sparkles);
-			temp.transform.position = new Vector3(position.x , position.y , position.z -2);
+			GameObject sparkle = (GameObject)Instantiate(sparkles);
+			sparkle.transform.position = new Vector3(position.x , position.y , position.z -2);
 
 			//play audio for this cutlery.
 			if(gameObject.name == "Plate") {

@@ -16,7 +16,7 @@ public class LeftoverBehaviour : MonoBehaviour {
 		int randomRot = Random.Range(0,180);
 		//set random sprite
 		GetComponent<PackedSprite>().PlayAnim(0,random);
-		//sett random rotation
+		//set random rotation
 		gameObject.transform.RotateAroundLocal( new Vector3(0,0,1), randomRot);
 		// Collider added at runtime so the cloth can hit it.
 		gameObject.AddComponent<SphereCollider>();
@@ -25,11 +25,11 @@ public class LeftoverBehaviour : MonoBehaviour {
 	void Update () {
 		if(beenHit) {
 			gameObject.transform.RotateAroundLocal( new Vector3(0,0,1), 0.5f);
-			DestorySelfOnLeavingScreen();
+			DestroySelfOnLeavingScreen();
 		}
 	}
 	
-	private void DestorySelfOnLeavingScreen()
+	private void DestroySelfOnLeavingScreen()
 	{
 		
 		// Destroyed once it is more than offSet (1 unit) beyond the table bounds on any side.

@@ -11,7 +11,7 @@ public class MiniGameRecycleBehaviour : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		setDampBoardThroghCamera();
+		setDampBoardThroughCamera();
 	}
 	
 	// Update is called once per frame
@@ -38,15 +38,15 @@ public class MiniGameRecycleBehaviour : MonoBehaviour {
 	}
 
 
-	private void setDampBoardThroghCamera() {
+	private void setDampBoardThroughCamera() {
 		Debug.Log(recycleCamera.GetScreenWidth());
 		// Screens wider than 1024 make the IpadDampBoard colliders triggers, so they no longer
 		// block physically.
 		if(recycleCamera.GetScreenWidth() > 1024.0f) {
 			Debug.Log("in");
-			Transform ipad_damp_holder = GameObject.Find("IpadDampBoard").transform;
-			foreach(Transform ipad_damp_board in ipad_damp_holder) {
-				ipad_damp_board.GetComponentInChildren<BoxCollider>().isTrigger = true;
+			Transform ipadDampHolder = GameObject.Find("IpadDampBoard").transform;
+			foreach(Transform ipadDampBoard in ipadDampHolder) {
+				ipadDampBoard.GetComponentInChildren<BoxCollider>().isTrigger = true;
 			}
 		}
 	}

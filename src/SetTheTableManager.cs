@@ -29,7 +29,7 @@ public class SetTheTableManager : MonoBehaviour {
 	/// <summary>
 	/// Items left out on floor 2 (chopsticks); assumes they come last in the cutlery array.
 	/// </summary>
-	private int usingChineseCutlery = 0;
+	private int itemsLeftOut = 0;
 
 
 	void Start () {
@@ -46,7 +46,7 @@ public class SetTheTableManager : MonoBehaviour {
 		effect = (CompletedEffectBehaviour)FindObjectOfType(typeof(CompletedEffectBehaviour));
 
 		if(DataPersistence.getInstance().getLastFloorIndex() == 2) {
-			usingChineseCutlery = 2;
+			itemsLeftOut = 2;
 		}
 	}
 	
@@ -130,7 +130,7 @@ public class SetTheTableManager : MonoBehaviour {
 	private void GiveNextItem()
 	{ 
 		// When there is no item to give, the state still moves on to HoldingItem.
-		if(itemIndex < cutlery.Length - this.usingChineseCutlery)
+		if(itemIndex < cutlery.Length - this.itemsLeftOut)
 		{
 			cutlery[itemIndex].transform.parent.GetComponent<PandaHandBehaviour>().enabled = true;
 			cutlery[itemIndex].transform.parent.GetComponent<PandaHandBehaviour>().showHand();
@@ -143,7 +143,7 @@ public class SetTheTableManager : MonoBehaviour {
 	{
 		// Advance first, then compare against the count of used items.
 		itemIndex++;
-		if(itemIndex < cutlery.Length - this.usingChineseCutlery)
+		if(itemIndex < cutlery.Length - this.itemsLeftOut)
 		{
 			setGameState( TableState.GiveItem );
 		}

@@ -40,14 +40,14 @@ public class SetsManager : MonoBehaviour {
 		return items[index].gameObject.transform.position;
 	}
 
-	public int CheckCutleryAgainstShadow(string cutleryName, Vector3 cutleryPositon)
+	public int CheckCutleryAgainstShadow(string cutleryName, Vector3 cutleryPosition)
 	{
 		int indexOfCheck = -1;
 		for(int i = 0; i < items.Length; i++)
 		{
 			// The first free slot named "Shadow"+name within 0.5 units of its bounds wins; -1
 			// means no match.
-			if(items[i].name == "Shadow"+cutleryName && CheckIfEmptyAndCorrect(i, cutleryPositon))
+			if(items[i].name == "Shadow"+cutleryName && CheckIfEmptyAndCorrect(i, cutleryPosition))
 			{
 				indexOfCheck = i;
 				break;
@@ -59,15 +59,15 @@ public class SetsManager : MonoBehaviour {
 
 	private bool CheckIfEmptyAndCorrect(int index, Vector3 position)
 	{
-		bool isEmpty = false;
+		bool isEmptyAndCorrect = false;
 		if(!items[index].GetIsUsed())
 		{
 			if(position.x > items[index].renderer.bounds.min.x-0.5f && position.x < items[index].renderer.bounds.max.x +0.5f &&
 			   position.y > items[index].renderer.bounds.min.y-0.5f && position.y < items[index].renderer.bounds.max.y +0.5f)
 			{
-				isEmpty = true;
+				isEmptyAndCorrect = true;
 			}
 		}
-		return isEmpty;
+		return isEmptyAndCorrect;
 	}
 }

@@ -30,8 +30,8 @@ public class TrashBinBehaviour : MonoBehaviour {
 		miniGameRecycleBehaviour = (MiniGameRecycleBehaviour)FindObjectOfType(typeof(MiniGameRecycleBehaviour));
 
 		// Throws if the bin has no child named TrashDestroyPoint, since FindChild returns null.
-		Transform dropStarPoint = transform.FindChild("TrashDestroyPoint");
-		trashDestroyPosition = dropStarPoint.position;
+		Transform destroyPoint = transform.FindChild("TrashDestroyPoint");
+		trashDestroyPosition = destroyPoint.position;
 	}
 	
 	// Update is called once per frame
@@ -40,23 +40,23 @@ public class TrashBinBehaviour : MonoBehaviour {
 	}
 
 	public void openTrashBinMouth(){
-		ifOpenTrashLid(TrashBinBehaviour.TrashBinMouthState.Open);
+		showTrashLid(TrashBinBehaviour.TrashBinMouthState.Open);
 	}
 
 	public void closeTrashBinMouth(){
-		ifOpenTrashLid(TrashBinBehaviour.TrashBinMouthState.Close);
+		showTrashLid(TrashBinBehaviour.TrashBinMouthState.Close);
 	}
 
 	public void showDropStar(){
 
 		miniGameRecycleBehaviour.playDropStar();
 
-		GameObject starobject = Instantiate(sparkPrefab,getTrashDestroyPosition(),transform.rotation) as GameObject;
+		Instantiate(sparkPrefab,getTrashDestroyPosition(),transform.rotation);
 		trashCollectedCount ++;
 		// Equality, not >=, so the burp plays once, on the second drop only, and never again for
 		// later drops.
 		if (trashCollectedCount == 2) {
-			playFullBurb ();
+			playFullBurp ();
 		}
 
 	}
@@ -67,14 +67,13 @@ public class TrashBinBehaviour : MonoBehaviour {
 
 
 	public GameObject getTrashBinObject(){
-		GameObject binobject = transform.gameObject;
-		return binobject;
+		return transform.gameObject;
 
 	}
 
 
 	// illustrate the mouth state of the trashbin
-	public void ifOpenTrashLid(TrashBinBehaviour.TrashBinMouthState binState){
+	public void showTrashLid(TrashBinBehaviour.TrashBinMouthState binState){
 
 		if (binState ==  TrashBinBehaviour.TrashBinMouthState.Open) {
 
@@ -92,7 +91,7 @@ public class TrashBinBehaviour : MonoBehaviour {
 
 	}
 
-	void playFullBurb(){
+	void playFullBurp(){
 		// The int overload excludes the upper bound, so this yields 1 or 2, an even pick between
 		// the two clips.
 		int clipIndex = Random.Range (1,3);

@@ -21,7 +21,7 @@ public class WasteBehaviour : MonoBehaviour {
 	public int wasteId;
 
 	// my position
-	Vector3 OriginPosition;
+	Vector3 originPosition;
 	
 	//is the waste dragged
 	bool isDragged;
@@ -30,7 +30,7 @@ public class WasteBehaviour : MonoBehaviour {
 	bool closeEnough;
 
 	// is the waste destroyed
-	bool isWasteDetroyed;
+	bool isWasteDestroyed;
 
 	//get the waste set
 	WasteSetBehaviour wasteSet;
@@ -50,7 +50,7 @@ public class WasteBehaviour : MonoBehaviour {
 	//gravity force
 	float force;
 	private float[] cannotDropArea = new float[4];
-	private bool AllowGroundCollider = true;
+	private bool allowGroundCollider = true;
 	private AudioSource wasteSetAudio;
 
 
@@ -123,12 +123,12 @@ public class WasteBehaviour : MonoBehaviour {
 				}		
 			}else{
 				// drop star 
-				trashBin.ifOpenTrashLid(TrashBinBehaviour.TrashBinMouthState.Close);
+				trashBin.showTrashLid(TrashBinBehaviour.TrashBinMouthState.Close);
 				trashBin.showDropStar();
 				
 				// Destroy takes effect at the end of the frame, so the flag below is still set.
 				Destroy(gameObject);
-				isWasteDetroyed = true;
+				isWasteDestroyed = true;
 			}
 		}
 		
@@ -146,24 +146,24 @@ public class WasteBehaviour : MonoBehaviour {
 
 	// check whether the waste is close enough to the trashbin
 	bool isCloseEnough(){
-		bool isclose = false;
-		Vector3 destroyPositon = wasteSet.getTrashDestroyPointByBinId(targetBinId);
+		bool isClose = false;
+		Vector3 destroyPosition = wasteSet.getTrashDestroyPointByBinId(targetBinId);
 		
-		destroyPositon.z = transform.position.z;
-		if(Vector3.Distance(transform.position,destroyPositon) <= dropDistance){
-			isclose = true;	
+		destroyPosition.z = transform.position.z;
+		if(Vector3.Distance(transform.position,destroyPosition) <= dropDistance){
+			isClose = true;	
 		}
-		return isclose;
+		return isClose;
 	}
 
 	void calculateDistance(){
 		
 		// Assumes bins are numbered 1 to 4; a missing id makes the lookup null and throws.
 		for(int i = 0 ; i<4 ; i ++){
-			Vector3 destroyPositon= wasteSet.getTrashDestroyPointByBinId(i+1);
+			Vector3 destroyPosition= wasteSet.getTrashDestroyPointByBinId(i+1);
 			
-			destroyPositon.z = transform.position.z;
-			cannotDropArea[i] = Vector3.Distance(destroyPositon,transform.position);
+			destroyPosition.z = transform.position.z;
+			cannotDropArea[i] = Vector3.Distance(destroyPosition,transform.position);
 		}
 	}
 
@@ -176,11 +176,11 @@ public class WasteBehaviour : MonoBehaviour {
 		
 		bool inArea = false;
 		
-		float cannotdropareaDistance = 4f;
+		float cannotDropAreaDistance = 4f;
 		
 		for(int i = 0  ; i < 4 ; i++){
 			
-			if(cannotDropArea[i] <= cannotdropareaDistance ||transform.position.y <=fallArea){
+			if(cannotDropArea[i] <= cannotDropAreaDistance ||transform.position.y <=fallArea){
 				inArea = true;
 				
 			}
@@ -192,11 +192,11 @@ public class WasteBehaviour : MonoBehaviour {
 
 
 	void trackPosition(){
-		OriginPosition = transform.position;
+		originPosition = transform.position;
 	}
 	
 	void applyForce(){
-		float forcedirection = Random.Range(-15f,15f);
+		float forceDirection = Random.Range(-15f,15f);
 
 		force = Random.Range(3f,25f);
 		gameObject.rigidbody.mass = 3;
@@ -209,15 +209,15 @@ public class WasteBehaviour : MonoBehaviour {
 
 	void OnCollisionEnter(Collision hit){
 		// Only the first ground hit records the return point; later hits leave it unchanged.
-		if (hit.gameObject.name == "ground"&& AllowGroundCollider) {
-			OriginPosition = transform.position;
-			AllowGroundCollider =false;
+		if (hit.gameObject.name == "ground"&& allowGroundCollider) {
+			originPosition = transform.position;
+			allowGroundCollider =false;
 		}
 	}
 	
 
 	void setToOriginalPosition(){
-		transform.position =  OriginPosition;
+		transform.position =  originPosition;
 	}
 
 	// calculate the mouse velocity , return a vector3 struct

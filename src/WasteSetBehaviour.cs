@@ -39,8 +39,8 @@ public class WasteSetBehaviour : MonoBehaviour {
 
 	public Vector3 getTrashDestroyPointByBinId(int binId){
 
-		TrashBinBehaviour trashbin = getTrashBinById (binId);
-		return trashbin.getTrashDestroyPosition ();
+		TrashBinBehaviour trashBin = getTrashBinById (binId);
+		return trashBin.getTrashDestroyPosition ();
 
 	}
 

@@ -5,20 +5,20 @@ using UnityEngine;
 /// </summary>
 public class finishRecycle : MonoBehaviour {
 
-	private GameObject completeEmmiter;
+	private GameObject completeEmitter;
 	private bool isEffected;
 
 	// Use this for initialization
 	void Start () {
-		completeEmmiter = GameObject.Find("CompletedEffect");
+		completeEmitter = GameObject.Find("CompletedEffect");
 
 	}
 	
 	// Update is called once per frame
 	void Update () {
 			// If CompletedEffect is absent the effect is simply never played.
-			if(transform.GetChildCount()==0 && !isEffected && completeEmmiter != null){
-					completeEmmiter.SendMessage("startEffect");
+			if(transform.GetChildCount()==0 && !isEffected && completeEmitter != null){
+					completeEmitter.SendMessage("startEffect");
 					isEffected = true;
 
 			}
