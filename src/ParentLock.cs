@@ -128,9 +128,9 @@ public class ParentLock : MonoBehaviour {
     /// Ignored while a lock session is already running; building scrolling and the play button are
     /// disabled until OnLockDown.
     /// </summary>
-    public void BringParentLock(GameObject onUnlockTagret) {
+    public void BringParentLock(GameObject onUnlockTarget) {
         if (!isLocked) {
-            this.onUnlockTarget = onUnlockTagret;
+            this.onUnlockTarget = onUnlockTarget;
             isLocked = true;
             TriggerScrollBuilding(false);
             TriggerPlayButton(false);
@@ -237,8 +237,7 @@ public class ParentLock : MonoBehaviour {
         List<ParentLock.TapNumberName> tapNumberNames = new List<ParentLock.TapNumberName>((ParentLock.TapNumberName[]) Enum.GetValues(typeof(ParentLock.TapNumberName)));
         RandomList<ParentLock.TapNumberName> randomTapNumberNames = new RandomList<ParentLock.TapNumberName>(tapNumberNames);
 
-        ParentLock.TapNumberName result = randomTapNumberNames.GetAny();
-        return result;
+        return randomTapNumberNames.GetAny();
     }
 
     private void TriggerScrollBuilding(bool on) {

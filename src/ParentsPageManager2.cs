@@ -35,14 +35,14 @@ public class ParentsPageManager2 : DispatchingMonoBehaviour {
 		GameObject homeButton = transform.Find("HomeButton").gameObject;		
 		// Shifts the home button right by the gap between its collider's right edge and the screen
 		// edge, so it sits flush with the edge.
-		float xButtomRight = homeButton.collider.bounds.max.x;
+		float xButtonRight = homeButton.collider.bounds.max.x;
 		float xEdgeRight = Camera.mainCamera.ScreenToWorldPoint(
 			new Vector3(Camera.mainCamera.GetScreenWidth(), 0, 0)
 			).x;
 		
-		float l = xEdgeRight - xButtomRight;
+		float gap = xEdgeRight - xButtonRight;
 		
-		homeButton.transform.position += new Vector3(l,0,0);	
+		homeButton.transform.position += new Vector3(gap,0,0);	
 		
 		homeButton.GetComponent<UnityInputDetectorBehaviour>().addExternalListener(gameObject);
 	}

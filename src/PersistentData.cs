@@ -3,8 +3,6 @@ using UnityEngine;
 using System;
 
 public class PersistentData {
-	private static Dictionary<string, int> br;
-	
 	public bool showPromotion = true;
 	public bool showPurchase = true;
 	public bool playSound = true;
@@ -36,8 +34,8 @@ public class PersistentData {
 		
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		
-		foreach(string l in list) {
-			string[] parts = l.Split('=');
+		foreach(string pair in list) {
+			string[] parts = pair.Split('=');
 			if(parts.Length != 2) {
 				return false;
 			}
