@@ -19,10 +19,9 @@ public class AddBannerButtonBehaviour : MonoBehaviour {
 
 		this.crossPromotionScript = (CrossPromotionScript) FindObjectOfType(typeof(CrossPromotionScript));
 		this.parentLock = UnityObjectHelper.FindObjectByType<ParentLock>();
-		this.buildingScrollingBehaviour = (BuildingScrollingBehaviour) FindObjectOfType(typeof(BuildingScrollingBehaviour)) as BuildingScrollingBehaviour;
+		this.buildingScrollingBehaviour = (BuildingScrollingBehaviour) FindObjectOfType(typeof(BuildingScrollingBehaviour));
 
-        string buttonText = string.Empty;
-		this.setButtonText(buttonText);
+		this.setButtonText(string.Empty);
 	}
 
 	private void OnTouchRelease(UnityInputDetectorTouch touch){

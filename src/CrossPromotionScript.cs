@@ -25,7 +25,7 @@ public class CrossPromotionScript : MonoBehaviour
 	private static string pid = string.Empty;
 	private static string uuid;
 	private static bool sendAckUuid = false;
-	private Dictionary<SystemLanguage, string> customTextDisctionary = new Dictionary<SystemLanguage, string>();
+	private Dictionary<SystemLanguage, string> customTextDictionary = new Dictionary<SystemLanguage, string>();
 	
 	private int textureRedownloads;
 	private const int textureRedownloadsLimit = 3;
@@ -40,9 +40,9 @@ public class CrossPromotionScript : MonoBehaviour
 	void Start (){
 		// Start runs after every Awake, so a duplicate created in a later scene destroys itself
 		// here, keeping the first copy alive across loads.
-		CrossPromotionScript[] Tu = (CrossPromotionScript[]) FindObjectsOfType(typeof(CrossPromotionScript));
+		CrossPromotionScript[] scripts = (CrossPromotionScript[]) FindObjectsOfType(typeof(CrossPromotionScript));
 		
-		if(Tu.Length>1){
+		if(scripts.Length>1){
 			Destroy(gameObject);
 		} else {
 			DontDestroyOnLoad(gameObject);
@@ -52,7 +52,7 @@ public class CrossPromotionScript : MonoBehaviour
 	void Awake()
 	{
 		// The request is only made when a promotion screen exists in the scene at Awake.
-		if(FindObjectOfType(typeof(screenPromotionScript)) as screenPromotionScript != null) 
+		if(FindObjectOfType(typeof(screenPromotionScript)) != null) 
 		{
 			Debug.Log("Init!!!!!");
 			Init();
@@ -361,19 +361,19 @@ public class CrossPromotionScript : MonoBehaviour
 	{
 		string messageText = www.text;
 		Debug.Log("XML: "+messageText);
-		XmlDocument xmluDoc = new XmlDocument();
+		XmlDocument xmlDoc = new XmlDocument();
 		// With no resolver, the parser fetches no external DTDs or entities.
-		xmluDoc.XmlResolver = null;
-		xmluDoc.LoadXml(messageText.Trim());
+		xmlDoc.XmlResolver = null;
+		xmlDoc.LoadXml(messageText.Trim());
 		
 		XmlNode gamesNode = null;
 		XmlNode gameNode = null;
 		XmlNode fullVersionNode = null;
 		
 		// Only the top-level "games" element is read; when a name repeats, the last match wins.
-		for(int i = 0; i<xmluDoc.ChildNodes.Count; i++){
-			if(xmluDoc.ChildNodes[i].Name == "games"){
-				gamesNode = xmluDoc.ChildNodes[i];
+		for(int i = 0; i<xmlDoc.ChildNodes.Count; i++){
+			if(xmlDoc.ChildNodes[i].Name == "games"){
+				gamesNode = xmlDoc.ChildNodes[i];
 			}
 		}
 		
@@ -414,7 +414,7 @@ public class CrossPromotionScript : MonoBehaviour
 				}
 				// Replaces the whole localized text table with the one in this response.
 				if(gamesNode.ChildNodes[j].Name == "dictionary"){
-					customTextDisctionary = this.GetCustomTextDictionary(gamesNode.ChildNodes[j]);
+					customTextDictionary = this.GetCustomTextDictionary(gamesNode.ChildNodes[j]);
 				}
 			}
 		}
@@ -482,9 +482,9 @@ public class CrossPromotionScript : MonoBehaviour
 				if(!System.Enum.IsDefined(typeof(SystemLanguage), languageString)) {
 					continue;
 				}
-				SystemLanguage sys = (SystemLanguage) System.Enum.Parse(typeof(SystemLanguage), languageString);
+				SystemLanguage language = (SystemLanguage) System.Enum.Parse(typeof(SystemLanguage), languageString);
 				
-				languageDictionary.Add(sys,value);
+				languageDictionary.Add(language,value);
 			}
 		}
 		
@@ -496,8 +496,8 @@ public class CrossPromotionScript : MonoBehaviour
 	/// </summary>
 	public string GetCustomTextForLanguage(SystemLanguage language){
 		string result = string.Empty;
-		if(customTextDisctionary.ContainsKey(language)){
-			customTextDisctionary.TryGetValue(language, out result);
+		if(customTextDictionary.ContainsKey(language)){
+			customTextDictionary.TryGetValue(language, out result);
 		}
 		return result;
 	}

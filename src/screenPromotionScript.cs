@@ -101,20 +101,20 @@ public class screenPromotionScript : MonoBehaviour {
 	
 	private void LoadingAnimation(bool turnOn)
 	{
-		GameObject Loading = GameObject.Find(this.name + "/LoadingImage");
+		GameObject loading = GameObject.Find(this.name + "/LoadingImage");
 
 		if(turnOn)
 		{
 			Debug.Log("PlayAnimation");
-			Loading.GetComponent<PackedSprite>().Hide(false);
+			loading.GetComponent<PackedSprite>().Hide(false);
 			// A loopCycles value of -1 makes the spinner loop until it is hidden.
-			Loading.GetComponent<PackedSprite>().animations[0].loopCycles = -1;
-			Loading.GetComponent<PackedSprite>().PlayAnim(0);
+			loading.GetComponent<PackedSprite>().animations[0].loopCycles = -1;
+			loading.GetComponent<PackedSprite>().PlayAnim(0);
 		}
 		else
 		{
 			Debug.Log("StopAnimation");
-			Loading.renderer.enabled = false;
+			loading.renderer.enabled = false;
 		}
 	}
 	
@@ -123,9 +123,7 @@ public class screenPromotionScript : MonoBehaviour {
 	}
 	
 	public bool IsShowPromotionEnabled(){
-		bool result = PersistentStorageManager.data.showPromotion;
-		
-		return result;
+		return PersistentStorageManager.data.showPromotion;
 	}
 
 	public void PlayScreenAnimation() {
