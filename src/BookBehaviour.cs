@@ -80,8 +80,8 @@ public class BookBehaviour : MonoBehaviour {
 		placedParticles = this.transform.FindChild("placedParticles").GetComponent<ParticleEmitter>();
 		
 		console = this.transform.FindChild("console");
-		area1 = (BoxCollider)this.transform.FindChild("area1").GetComponent<BoxCollider>();	
-		area2 = (BoxCollider)this.transform.FindChild("area2").GetComponent<BoxCollider>();	
+		area1 = this.transform.FindChild("area1").GetComponent<BoxCollider>();	
+		area2 = this.transform.FindChild("area2").GetComponent<BoxCollider>();	
 		
 		rewards = new Transform[4];
 		
@@ -158,8 +158,7 @@ public class BookBehaviour : MonoBehaviour {
 
 	private void setOpenTrashBin(bool open)
 	{
-		PackedSprite ps;
-		ps = trashBin.gameObject.GetComponent<PackedSprite>();
+		PackedSprite ps = trashBin.gameObject.GetComponent<PackedSprite>();
 		if(open)
 			ps.PlayAnim(0,1);
 		else
@@ -241,12 +240,11 @@ public class BookBehaviour : MonoBehaviour {
 			
 			
 			touch.source.transform.parent = null;
-			List<Transform> stickers2 = new List<Transform>();
-			stickers2 = new List<Transform>(this.data2sticker.Values);
+			List<Transform> placedStickers = new List<Transform>(this.data2sticker.Values);
 
-			for(int i = 0; i<stickers2.Count; i++)
+			for(int i = 0; i<placedStickers.Count; i++)
 			{
-				Transform trans = stickers2[i];
+				Transform trans = placedStickers[i];
 				trans.parent = book;
 				Vector3 v = trans.position;
 				// Restacks placed stickers from z -2 away by 0.001 each, e.g. the third at -2.002.
@@ -257,7 +255,7 @@ public class BookBehaviour : MonoBehaviour {
 			
 			Vector3 pos = touch.source.transform.position;
 			// The dragged sticker goes one step past the last, so it draws on top.
-			pos.z = -2f - (stickers2.Count)*0.001f;
+			pos.z = -2f - (placedStickers.Count)*0.001f;
 			touch.source.transform.position = pos;
 			
 			

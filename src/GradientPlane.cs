@@ -26,8 +26,7 @@ public class GradientPlane : MonoBehaviour {
 
 
 
-		Mesh m;
-		m = new Mesh();
+		Mesh m = new Mesh();
 		// A quad spanning -1..1 at z = 1. Vertices 0 and 1 are the top, 2 and 3 the bottom, which
 		// the color order relies on.
 		m.vertices = new Vector3[]{

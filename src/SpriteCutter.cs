@@ -34,12 +34,11 @@ public class SpriteCutter : MonoBehaviour
 		lastCut = perc;
 		perc /= mod;
 		
-		MeshFilter mf = (MeshFilter)GetComponent<MeshFilter>();
+		MeshFilter mf = GetComponent<MeshFilter>();
 		meshData = mf.mesh;
 		Vector2[] newUv = meshData.uv;
 		
-		Vector3 spritetemp = (Vector3)newUv[2];
-		spritetemp = (Vector3)newUv[1];
+		Vector3 spritetemp = (Vector3)newUv[1];
 		
 		// Moves corners 1 and 2 along y toward corners 0 and 3, and the vertices below get the
 		// same factor.
@@ -72,12 +71,11 @@ public class SpriteCutter : MonoBehaviour
 		lastCut = perc;
 		perc /= mod;
 		
-		MeshFilter mf = (MeshFilter)GetComponent<MeshFilter>();
+		MeshFilter mf = GetComponent<MeshFilter>();
 		meshData = mf.mesh;
 		Vector2[] newUv = meshData.uv;
 			
-		Vector3 temp = (Vector3)newUv[2];		
-		temp = (Vector3)newUv[2];
+		Vector3 temp = (Vector3)newUv[2];
 		// Moves corners 2 and 3 along x toward corners 1 and 0, and the vertices below get the
 		// same factor.
 		temp.x = newUv [1].x + ((temp.x - newUv [1].x) * perc);

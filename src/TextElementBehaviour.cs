@@ -10,8 +10,7 @@ public class TextElementBehaviour : MonoBehaviour {
 	void Start () {
 		// The formatter is optional. Start blanks every child text mesh, then rewraps them.
 		simpleFormatter = this.GetComponent<SimpleFormatterUtil>();
-		string textToSet = string.Empty;
-		setText(textToSet);
+		setText(string.Empty);
 	}
 	
 	// Update is called once per frame

@@ -85,9 +85,9 @@ public class TextureLoader : MonoBehaviour{
 		// The jar: URL with "!/" addresses an entry inside the expansion archive.
 		string url = expPath + "!/" + material.name + ".bytes";
 		Debug.Log("Requesting binary atlas from obb: " + url);
-		WWW tempWWW = new WWW(url);
+		WWW request = new WWW(url);
 		// Dictionary.Add throws if this material already has a pending request.
-		materialObbAtlasDictionary.Add(material, tempWWW);
+		materialObbAtlasDictionary.Add(material, request);
 		
 	}
 	
@@ -95,31 +95,31 @@ public class TextureLoader : MonoBehaviour{
 	{
 		if(materialObbAtlasDictionary.Count > 0)
 		{
-			List<Material> tempList = new List<Material>();
-			foreach(KeyValuePair<Material, WWW> tempPair in materialObbAtlasDictionary)
+			List<Material> finishedMaterials = new List<Material>();
+			foreach(KeyValuePair<Material, WWW> pair in materialObbAtlasDictionary)
 			{	
 				// A failed request leaves the material unloaded, so a later load asks again.
-				if(tempPair.Value.isDone && tempPair.Value.error != null)
+				if(pair.Value.isDone && pair.Value.error != null)
 				{
-					tempList.Add(tempPair.Key);
+					finishedMaterials.Add(pair.Key);
 				}
-				else if(tempPair.Value.isDone)
+				else if(pair.Value.isDone)
 				{
-					Debug.Log("Loading binary atlas from obb: " + tempPair.Key.name);
-					byte[] textureBytes = tempPair.Value.bytes;
+					Debug.Log("Loading binary atlas from obb: " + pair.Key.name);
+					byte[] textureBytes = pair.Value.bytes;
 					Texture2D texture2d = createTexture(textureBytes);
-					setTextureForMaterial(tempPair.Key, texture2d);
-					tempList.Add(tempPair.Key);
+					setTextureForMaterial(pair.Key, texture2d);
+					finishedMaterials.Add(pair.Key);
 					
 				}
 			}
 			
 			// Finished entries are removed after the loop because a dictionary cannot change while
 			// it is being enumerated.
-			foreach(Material tempMat in tempList)
+			foreach(Material material in finishedMaterials)
 			{
 			
-				materialObbAtlasDictionary.Remove(tempMat);
+				materialObbAtlasDictionary.Remove(material);
 			}
 		}	
 	}
@@ -157,10 +157,10 @@ public class TextureLoader : MonoBehaviour{
 	/// </summary>
 	void OnDestroy(){
 		
-		foreach(Material tempMaterial in materialsToLoadAtStart)
+		foreach(Material material in materialsToLoadAtStart)
 		{
 		
-			Object.Destroy(tempMaterial.mainTexture);
+			Object.Destroy(material.mainTexture);
 		}
 		
 	}
@@ -171,11 +171,11 @@ public class TextureLoader : MonoBehaviour{
 		// is destroyed.
 		if(pauseStatus == false)
 		{
-			foreach(Material tempMaterial in materialReallyLoaded)
+			foreach(Material material in materialReallyLoaded)
 			{
-				Object.Destroy(tempMaterial.mainTexture);
-				tempMaterial.mainTexture = null;
-				setBinaryAtlasForMaterial(tempMaterial);
+				Object.Destroy(material.mainTexture);
+				material.mainTexture = null;
+				setBinaryAtlasForMaterial(material);
 			}
 		}
 	}

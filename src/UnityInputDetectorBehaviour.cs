@@ -106,15 +106,15 @@ public class UnityInputDetectorBehaviour : MonoBehaviour
 		bool touchStarted = (phase == TouchPhase.Began);
 
 		// Moves are handled only if at least one instance has detectMove set.
-		bool areWeDetectingTouches = false;
+		bool areWeDetectingMoves = false;
 		for(int i=0;i<instances.Count;i++){
 			
 			if(instances[i].detectMove){
-				areWeDetectingTouches = true;
+				areWeDetectingMoves = true;
 			}
 		}
 		
-		if(!touchReleased && !touchStarted  && !areWeDetectingTouches){
+		if(!touchReleased && !touchStarted  && !areWeDetectingMoves){
 			return;
 		}
 		
@@ -141,7 +141,7 @@ public class UnityInputDetectorBehaviour : MonoBehaviour
 		
 		// One object is shared by all listeners. On the broadcast it keeps the source of the hit,
 		// or null.
-		UnityInputDetectorTouch tempTouch = new UnityInputDetectorTouch();
+		UnityInputDetectorTouch touch = new UnityInputDetectorTouch();
 		
 		string command = string.Empty;
 		
@@ -166,11 +166,11 @@ public class UnityInputDetectorBehaviour : MonoBehaviour
 				
 				
 				List<GameObject> all = lookup[behaviour];
-				tempTouch.fingerId = index;
-				tempTouch.position = position;
-				tempTouch.source = behaviour;
+				touch.fingerId = index;
+				touch.position = position;
+				touch.source = behaviour;
 				for (int i=0; i<all.Count; i++) {
-					all[i].SendMessage(command, tempTouch, SendMessageOptions.DontRequireReceiver);
+					all[i].SendMessage(command, touch, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 		}
@@ -187,8 +187,8 @@ public class UnityInputDetectorBehaviour : MonoBehaviour
 			for (int i=0; i<instances.Count; i++) {
 				List<GameObject> all = lookup[instances[i]];
 				
-				tempTouch.fingerId = index;
-				tempTouch.position = position;
+				touch.fingerId = index;
+				touch.position = position;
 				
 				int len = all.Count;
 
@@ -203,7 +203,7 @@ public class UnityInputDetectorBehaviour : MonoBehaviour
 						continue;
 					}
 					
-					all[j].SendMessage(command, tempTouch, SendMessageOptions.DontRequireReceiver);
+					all[j].SendMessage(command, touch, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 		}

@@ -132,8 +132,7 @@ public class tk2dTextureLoader : MonoBehaviour {
 		}
 		
 		// try loading from Resources path
-		string loadPath = collection.spriteCollectionName;
-		loadPath = "binaryatlases/" + loadPath;
+		string loadPath = "binaryatlases/" + collection.spriteCollectionName;
 		
 		Debug.Log("loading " + loadPath);
 		TextAsset atlasFile = Resources.Load(loadPath, typeof(TextAsset)) as TextAsset;
