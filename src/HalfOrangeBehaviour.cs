@@ -206,8 +206,6 @@ public class HalfOrangeBehaviour : MonoBehaviour {
 		
 		const float Epsilon = 1.0E-06f;
 		
-		float PId180 = Mathf.PI/180;
-		
 		float dot = Vector2.Dot(a1,a2 );
 		float dotAbs = Mathf.Abs(dot-1); // set Range.
 		
@@ -230,6 +228,6 @@ public class HalfOrangeBehaviour : MonoBehaviour {
 			}
 		}
 		
-		return  rad/PId180;
+		return  rad/Mathf.Deg2Rad;
 	}
 }

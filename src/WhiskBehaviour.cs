@@ -177,8 +177,8 @@ public class WhiskBehaviour : MonoBehaviour
                         
             // Radius 3 around the eggs, raised by 2 and pushed 0.1 towards the camera so the whisk
             // draws in front of the eggs.
-            whisk.transform.localPosition = new Vector3(eggs.transform.position.x + 3 * Mathf.Cos(degree * (Mathf.PI / 180)) + whiskOffset,
-                                                            eggs.transform.position.y + 3 * Mathf.Sin(degree * (Mathf.PI / 180)) + 2 , 
+            whisk.transform.localPosition = new Vector3(eggs.transform.position.x + 3 * Mathf.Cos(degree * Mathf.Deg2Rad) + whiskOffset,
+                                                            eggs.transform.position.y + 3 * Mathf.Sin(degree * Mathf.Deg2Rad) + 2 , 
                                                             eggs.transform.position.z - 0.1f);
         }
         
